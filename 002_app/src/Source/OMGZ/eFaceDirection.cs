@@ -1,0 +1,10 @@
+namespace OMGZ
+{
+    public enum eFaceDirection
+    {
+        eNorth,
+        eSouth,
+        eEast,
+        eWest
+    }
+}

@@ -1,0 +1,13 @@
+namespace OMGZ
+{
+    public enum eLevelSelectState
+    {
+        eLevelIn,
+        eLevel,
+        eLevelOutToGame,
+        eLevelOutMain,
+        eUpgradeIn,
+        eUpgrade,
+        eUpgradeOut,
+    }
+}

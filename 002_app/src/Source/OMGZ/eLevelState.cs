@@ -1,0 +1,13 @@
+namespace OMGZ
+{
+    public enum eLevelState
+    {
+        eEnter,
+        eInProgress,
+        eOver,
+        ePaused,
+        eExiting,
+        eRestartIn,
+        eRestartOut
+    }
+}

@@ -1,0 +1,44 @@
+namespace OMGZ
+{
+    public enum eSFX
+    {
+        eExplosion,
+        eBiliousAcid,
+        eCopShot,
+        eFattieBurst,
+        eMenuCancel,
+        eMenuMovement,
+        eMoneyCounter,
+        eNonLethalHit1,
+        eNonLethalHit2,
+        ePlayerRifleFire,
+        eReload,
+        eRicochet1,
+        eRicochet2,
+        eRicochet3,
+        eSoldierGunshot,
+        eZombieBurst1,
+        eZombieBurst2,
+        eZombieBurst3,
+        eZombieBurst4,
+        eZombieBurst5,
+        eZombieBurst6,
+        eZombieBurst7,
+        eZombieBurst8,
+        eZombieBurst9,
+        eZombieBurst10,
+        eZombieBurst11,
+        eZombieBurst12,
+        eZombieBurst13,
+        eZombieRollover1,
+        eZombieRollover2,
+        eZombieRollover3,
+        eZombieRollover4,
+        eZombieRollover5,
+        eZombieRollover6,
+        eZombieRollover7,
+        eZombieRollover8,
+
+        eNumSFX
+    }
+}

@@ -1,0 +1,10 @@
+namespace OMGZ
+{
+    enum eSceneSelectState
+    {
+        eEnter,
+        eExit,
+        eActive,
+        eExitToScene
+    }
+}

@@ -1,0 +1,15 @@
+namespace OMGZ
+{
+    public enum eTargetLoad
+    {
+        eMainMenu = 0,
+        eLevelSelect,
+        eLevel,
+        eTutorial,
+        eTutorialSelect,
+        eStats,
+        eCutScene,
+        eCutSceneSelection,
+        eNone,
+    }
+}

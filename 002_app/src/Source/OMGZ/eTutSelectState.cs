@@ -1,0 +1,9 @@
+namespace OMGZ
+{
+    public enum eTutSelectState
+    {
+        eLoadTut,
+        eTutExit,
+        eTutActive
+    }
+}

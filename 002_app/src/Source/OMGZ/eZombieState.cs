@@ -1,0 +1,11 @@
+namespace OMGZ
+{
+    public enum eZombieState
+    {
+        eIdle,
+        eWalking,
+        eDying,
+        eDead,
+        eStunned
+    }
+}
