@@ -15,7 +15,9 @@ namespace Nereid
 		TNCNVF	= 0x180,
 		TNC8VF	= 0x19C,
 		TFCNVF	= 0x183,
-		TFC8VF	= 0x19F
+		TFC8VF	= 0x19F,
+		UV		= 0x03,
+		Colour	= 0x1C
 	};
 
 	/*! \brief Vertex Formats supported by the loader */
@@ -87,5 +89,8 @@ namespace Nereid
 		eTJ_Left	= 0,
 		eTJ_Centre	= 1,
 		eTJ_Right	= 2,
+		eTJ_CentreRight = eTJ_Right,
+		Left = eTJ_Left, Center = eTJ_Centre, Right = eTJ_Right,
+		eLeft = eTJ_Left, eCenter = eTJ_Centre, eRight = eTJ_Right,
 	};
 };

@@ -368,7 +368,7 @@ CheckEntityCollision
 		if(!m_bUpgraded)
 			pOtherZombie.Hit((uint)k_iExplosionDamageBase + (uint)ZombieManager.Instance.GetPlainZombieDamageIncrease());
 		else
-			pOtherZombie.Hit((uint)k_iExplosionDamageBase + ZombieManager.k_iPlainDamageIncrement * 4);
+			pOtherZombie.Hit((uint)k_iExplosionDamageBase + (uint)(ZombieManager.k_iPlainDamageIncrement * 4));
 		
 		if(pOtherZombie.GetState() == eZombieState.eDying || pOtherZombie.GetState() == eZombieState.eStunned)
 			GameSettings.Instance.UpgradeKilledBy(this);

@@ -4,24 +4,6 @@ using Sce.PlayStation.Core.Graphics;
 
 namespace OMGZ
 {
-	public enum eZombieType
-	{
-		ePlain = 0,
-		eFat,
-		ePolice,
-		eRifleman,
-		eBillious,
-		eBarrel
-	}
-	
-	public enum eZombieState
-	{
-		eIdle,
-		eWalking,
-		eDying,
-		eDead,
-	}
-	
 	public enum eFaceDirection
 	{
 		eNorth = 0,

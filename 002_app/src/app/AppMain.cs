@@ -4,6 +4,7 @@ using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.Core.Input;
 using Sce.PlayStation.Core.Environment;
 using Nereid;
+using Timer = Nereid.Timer;
 
 namespace OMGZ
 {
@@ -39,6 +40,8 @@ namespace OMGZ
 			
 			// Create Component
 			Intro.Instance.Initialise();
+			SoundEngine.Initialise();
+			GameSettings.Instance.LoadData();
 			
 			// Set Clean Component
 			SceneManager.SetComponent( Intro.Instance );
@@ -50,8 +53,6 @@ namespace OMGZ
 			m_SoundThread.Priority = ThreadPriority.Normal;
 			m_SoundThread.IsBackground = true;
 			m_SoundThread.Start();
-
-			GameSettings.Instance.LoadData();
 		}
 
 		public static void Update()

@@ -71,7 +71,7 @@ namespace OMGZ
 
 			for ( int l_i = 0; l_i < m_TrackName.Length; l_i++ )
 			{
-				m_BGMTracks[l_i] = new Bgm( "Application/" + m_TrackName[l_i] );
+				m_BGMTracks[l_i] = new Bgm( "/Application/" + m_TrackName[l_i] );
 			}
 		}
 

@@ -2,7 +2,7 @@ using System.IO;
 using Nereid;
 using Sce.PlayStation.Core;
 
-namespace HelperTypes
+namespace Nereid.HelperTypes
 {
 	public enum EHelperType
 	{

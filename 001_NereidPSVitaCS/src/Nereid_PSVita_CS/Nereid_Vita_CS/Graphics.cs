@@ -4,11 +4,6 @@ using Sce.PlayStation.Core.Graphics;
 
 namespace Nereid
 {
-	public enum MatrixMode
-	{
-		eMM_World, eMM_View
-	}
-	
 	public class Matrix
 	{
 		private static readonly Matrix _instance = new Matrix();

@@ -55,7 +55,6 @@ namespace OMGZ
 		void Preload(object threadContext)
 		{
 			// Certain loads need to occur non-blocking.
-			SoundEngine.Initialise();
 			MusicManager.Instance.Initialise();
 			SFXManager.Instance.PreLoad();
 			

@@ -1,5 +1,6 @@
 using Sce.PlayStation.Core;
 using Nereid;
+using HelperTypes = Nereid.HelperTypes;
 
 namespace OMGZ
 {
@@ -124,7 +125,7 @@ namespace OMGZ
 			int iBulletRicochetCount = ZombieManager.Instance.GetRiflemanRicochetCount() + 1;
 			for(int i = 0; i < k_iNumRiflemanBullets; ++i)
 			{
-				m_bullets[i].Reset((ushort)(iBulletRicochetCount+2), (uint)k_iBulletDamageBase, (ushort)(iBulletRicochetCount + 1));
+				m_bullets[i].Reset((ushort)(iBulletRicochetCount+2), (ushort)k_iBulletDamageBase, (ushort)(iBulletRicochetCount + 1));
 			}
 
 			m_Nodule.Reset();
@@ -138,7 +139,7 @@ namespace OMGZ
 		{
 			for(int i = 0; i < k_iNumRiflemanBullets; ++i)
 			{
-				m_bullets[i].Reset(7, (uint)k_iBulletDamageBase, 6);
+				m_bullets[i].Reset(7, (ushort)k_iBulletDamageBase, 6);
 			}
 		}
 		
@@ -272,7 +273,7 @@ namespace OMGZ
 		
 			v2Position = m_v2Position + m_v2ZombieRadiusOffset;
 
-			m_zombieRadius.Setup(v2Position);
+			m_zombieRadius.Position = v2Position;
 		
 			return m_zombieRadius;
 		}

@@ -257,7 +257,16 @@ namespace OMGZ
         eTE_AmmoIncrease,
         eTE_ReloadSpeed,
 
-        eTE_NumTranslations
+        eTE_NumTranslations,
+
+        eTE_LevelsStart = eTE_Level,
+        eTE_PlainBaseHeath = eTE_PlainExtraInfo,
+        eTE_FatBaseHeath = eTE_FatExtraInfo,
+        eTE_PoliceBaseHeath = eTE_PoliceExtraInfo,
+        eTE_RiflemanBaseHeath = eTE_RiflemanExtraInfo,
+        eTE_BilliousBaseHeath = eTE_BiliousExtraInfo,
+        eTE_RifleAmmoSize = eTE_PlayerExtraInfo,
+        eTE_BarrelExplosionSize = eTE_BarrelExtraInfo
 
     }
 }

@@ -39,6 +39,16 @@ namespace OMGZ
         eZombieRollover7,
         eZombieRollover8,
 
-        eNumSFX
+        eNumSFX,
+
+        // No such sounds ship: these play the loaded ones of the same meaning.
+        eSFX_Squelch01 = eZombieBurst1,
+        eBiliousDeath0 = eZombieBurst1,
+        eZombieDie1 = eZombieBurst1,
+        eMonsterTaunt1 = eZombieRollover1,
+        eBulletHitZombie1 = eNonLethalHit1,
+        eBulletRicochet1 = eRicochet1,
+        eSFX_Step01 = eMenuMovement,
+        eSFX_Step12 = eMenuMovement
     }
 }

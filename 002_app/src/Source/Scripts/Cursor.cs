@@ -5,6 +5,7 @@ using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.Core.Input;
 using Nereid;
+using HelperTypes = Nereid.HelperTypes;
 
 
 /**

@@ -239,7 +239,7 @@ public class Player
 				GameSettings.Instance.IncrementShotsFired();
 				
 				// Hit the highlighted object !
-				m_Cursor.GetHighligtedObject().Hit( k_iBaseDamage + ZombieManager.Instance.GetPlayerDamageIncrease() );
+				m_Cursor.GetHighligtedObject().Hit( (uint)(k_iBaseDamage + ZombieManager.Instance.GetPlayerDamageIncrease()) );
 				
 				// set the trigger to play the reload animation
 				m_Cursor.SetReloading( true );

@@ -6,6 +6,7 @@ using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.Core.Input;
 using Sce.PlayStation.Core.Imaging;
 using Sce.PlayStation.Core.Environment;
+using HelperTypes = Nereid.HelperTypes;
 
 namespace OMGZ
 {
@@ -583,7 +584,7 @@ namespace OMGZ
 				switch (m_iCurrentUpgrade)
 				{
 				case 0:
-					if (GameSettings.Instance.CanAffordUpgradeRegularZombie(GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain, out m_iPreUpg_MoneyTarget))
+					if (GameSettings.Instance.CanAffordUpgradeRegularZombie(GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain, ref m_iPreUpg_MoneyTarget))
 					{
 						m_iPreUpg_Plain++;
 						SFXManager.PlaySoundEffect(eSFX.ePlayerRifleFire);
@@ -591,7 +592,7 @@ namespace OMGZ
 					else SFXManager.PlaySoundEffect(eSFX.eMenuCancel);
 					break;
 				case 1:
-					if (GameSettings.Instance.CanAffordUpgradeFatZombie(GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat, out m_iPreUpg_MoneyTarget))
+					if (GameSettings.Instance.CanAffordUpgradeFatZombie(GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat, ref m_iPreUpg_MoneyTarget))
 					{
 						m_iPreUpg_Fat++;
 						SFXManager.PlaySoundEffect(eSFX.ePlayerRifleFire);
@@ -599,7 +600,7 @@ namespace OMGZ
 					else SFXManager.PlaySoundEffect(eSFX.eMenuCancel);
 					break;
 				case 2:
-					if (GameSettings.Instance.CanAffordUpgradePoliceZombie(GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop, out m_iPreUpg_MoneyTarget))
+					if (GameSettings.Instance.CanAffordUpgradePoliceZombie(GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop, ref m_iPreUpg_MoneyTarget))
 					{
 						m_iPreUpg_Cop++;
 						SFXManager.PlaySoundEffect(eSFX.ePlayerRifleFire);
@@ -607,7 +608,7 @@ namespace OMGZ
 					else SFXManager.PlaySoundEffect(eSFX.eMenuCancel);
 					break;
 				case 3:
-					if (GameSettings.Instance.CanAffordUpgradeRiflemanZombie(GameSettings.Instance.GetRiflemanZombieUpgrade()  + m_iPreUpg_Rifleman, out m_iPreUpg_MoneyTarget))
+					if (GameSettings.Instance.CanAffordUpgradeRiflemanZombie(GameSettings.Instance.GetRiflemanZombieUpgrade()  + m_iPreUpg_Rifleman, ref m_iPreUpg_MoneyTarget))
 					{
 						m_iPreUpg_Rifleman++;
 						SFXManager.PlaySoundEffect(eSFX.ePlayerRifleFire);
@@ -615,7 +616,7 @@ namespace OMGZ
 					else SFXManager.PlaySoundEffect(eSFX.eMenuCancel);
 					break;
 				case 4:
-					if (GameSettings.Instance.CanAffordUpgradeBilliousZombie(GameSettings.Instance.GetBilliousZombieUpgrade()  + m_iPreUpg_Bilious, out m_iPreUpg_MoneyTarget))
+					if (GameSettings.Instance.CanAffordUpgradeBilliousZombie(GameSettings.Instance.GetBilliousZombieUpgrade()  + m_iPreUpg_Bilious, ref m_iPreUpg_MoneyTarget))
 					{
 						m_iPreUpg_Bilious++;
 						SFXManager.PlaySoundEffect(eSFX.ePlayerRifleFire);
@@ -623,7 +624,7 @@ namespace OMGZ
 					else SFXManager.PlaySoundEffect(eSFX.eMenuCancel);
 					break;
 				case 5:
-					if (GameSettings.Instance.CanAffordUpgradePlayerRifle(GameSettings.Instance.GetPlayerRifleUpgrade()  + m_iPreUpg_Player, out m_iPreUpg_MoneyTarget))
+					if (GameSettings.Instance.CanAffordUpgradePlayerRifle(GameSettings.Instance.GetPlayerRifleUpgrade()  + m_iPreUpg_Player, ref m_iPreUpg_MoneyTarget))
 					{
 						m_iPreUpg_Player++;
 						SFXManager.PlaySoundEffect(eSFX.ePlayerRifleFire);
@@ -631,7 +632,7 @@ namespace OMGZ
 					else SFXManager.PlaySoundEffect(eSFX.eMenuCancel);
 					break;
 				case 6:
-					if (GameSettings.Instance.CanAffordUpgradeExplosiveBarrels(GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel, out m_iPreUpg_MoneyTarget))
+					if (GameSettings.Instance.CanAffordUpgradeExplosiveBarrels(GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel, ref m_iPreUpg_MoneyTarget))
 					{
 						m_iPreUpg_Barrel++;
 						SFXManager.PlaySoundEffect(eSFX.ePlayerRifleFire);
@@ -648,49 +649,49 @@ namespace OMGZ
 				{
 				case 0:	if (m_iPreUpg_Plain > 0)
 					{
-						GameSettings.Instance.Refund(GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain, out m_iPreUpg_MoneyTarget);
+						GameSettings.Instance.Refund(GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain, ref m_iPreUpg_MoneyTarget);
 						m_iPreUpg_Plain--;
 						SFXManager.PlaySoundEffect(eSFX.eReload);
 					}
 					break;
 				case 1:	if (m_iPreUpg_Fat > 0)
 					{
-						GameSettings.Instance.Refund(GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat, out m_iPreUpg_MoneyTarget);
+						GameSettings.Instance.Refund(GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat, ref m_iPreUpg_MoneyTarget);
 						m_iPreUpg_Fat--;
 						SFXManager.PlaySoundEffect(eSFX.eReload);
 					}
 					break;
 				case 2:	if (m_iPreUpg_Cop > 0)
 					{
-						GameSettings.Instance.Refund(GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop, out m_iPreUpg_MoneyTarget);
+						GameSettings.Instance.Refund(GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop, ref m_iPreUpg_MoneyTarget);
 						m_iPreUpg_Cop--;
 						SFXManager.PlaySoundEffect(eSFX.eReload);
 					}
 					break;
 				case 3:	if (m_iPreUpg_Rifleman > 0)
 					{
-						GameSettings.Instance.Refund(GameSettings.Instance.GetRiflemanZombieUpgrade() + m_iPreUpg_Rifleman, out m_iPreUpg_MoneyTarget);
+						GameSettings.Instance.Refund(GameSettings.Instance.GetRiflemanZombieUpgrade() + m_iPreUpg_Rifleman, ref m_iPreUpg_MoneyTarget);
 						m_iPreUpg_Rifleman--;
 						SFXManager.PlaySoundEffect(eSFX.eReload);
 					}
 					break;
 				case 4:	if (m_iPreUpg_Bilious > 0)
 					{
-						GameSettings.Instance.Refund(GameSettings.Instance.GetBilliousZombieUpgrade() + m_iPreUpg_Bilious, out m_iPreUpg_MoneyTarget);
+						GameSettings.Instance.Refund(GameSettings.Instance.GetBilliousZombieUpgrade() + m_iPreUpg_Bilious, ref m_iPreUpg_MoneyTarget);
 						m_iPreUpg_Bilious--;
 						SFXManager.PlaySoundEffect(eSFX.eReload);
 					}
 					break;
 				case 5:	if (m_iPreUpg_Player > 0)
 					{
-						GameSettings.Instance.Refund(GameSettings.Instance.GetPlayerRifleUpgrade() + m_iPreUpg_Player, out m_iPreUpg_MoneyTarget);
+						GameSettings.Instance.Refund(GameSettings.Instance.GetPlayerRifleUpgrade() + m_iPreUpg_Player, ref m_iPreUpg_MoneyTarget);
 						m_iPreUpg_Player--;
 						SFXManager.PlaySoundEffect(eSFX.eReload);
 					}
 					break;
 				case 6:	if (m_iPreUpg_Barrel > 0)
 					{
-						GameSettings.Instance.Refund(GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel, out m_iPreUpg_MoneyTarget);
+						GameSettings.Instance.Refund(GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel, ref m_iPreUpg_MoneyTarget);
 						m_iPreUpg_Barrel--;
 						SFXManager.PlaySoundEffect(eSFX.eReload);
 					}

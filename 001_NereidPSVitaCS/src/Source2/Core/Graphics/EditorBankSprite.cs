@@ -12,7 +12,7 @@ namespace Nereid
 			m_spriteDescriptor = vd;
 		}
 
-		private static void Render()
+		public static void Render()
 		{			
 			for (int wI = 0; wI < m_spriteDescriptor.GetVertexBufferCount(); wI++)
 			{

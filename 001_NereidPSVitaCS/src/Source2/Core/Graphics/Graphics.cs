@@ -144,6 +144,10 @@ namespace Nereid
 			_instance.m_graphicsContext.SwapBuffers();
 		}
 
+		// The game's screen, as set up by AppMain's Matrix.Ortho
+		public const float ScreenWidth = 480.0f;
+		public const float ScreenHeight = 272.0f;
+
 		public static ImageRect ScreenSize()
 		{
 			return _instance.m_graphicsContext.Screen.Rectangle;

@@ -29,7 +29,7 @@ namespace Nereid
 			}
 		}
 
-		public static Texture2D LoadTexture(string sFilename, int iBankStorage, string sForcename = null)
+		public static Texture2D LoadTexture(string sFilename, int iBankStorage = 0, string sForcename = null)
 		{
 			string[] sFileInfo = sFilename.Split('/');
 			string[] sExtInfo = sFileInfo[sFileInfo.Length - 1].Split('.');

@@ -7,6 +7,7 @@ using Sce.PlayStation.Core.Input;
 
 using Nereid;
 using Nereid.HelperTypes;
+using HelperTypes = Nereid.HelperTypes;
 
 namespace OMGZ
 {
@@ -699,7 +700,7 @@ namespace OMGZ
             Utility.Vector2Set(ref m_v2Position, iPosX, iPosY);            
             Utility.Vector2Set(ref m_v2Velocity, Utility.RandRange(-1.0f,1.0f), Utility.RandRange(-1.0f,1.0f));
             
-            m_fRotation = FMath.Atan2(m_v2Velocity.Y, m_v2Velocity.X) * FMath.Rad2Deg + 90.0f;
+            m_fRotation = FMath.Atan2(m_v2Velocity.Y, m_v2Velocity.X) * FMath.RadToDeg + 90.0f;
 
             m_bActive = true;
 		}
@@ -714,7 +715,7 @@ namespace OMGZ
             Utility.Vector2Set(ref m_v2Position, iPosX, iPosY);
             Utility.Vector2Set(ref m_v2Velocity, fVelocityX, fVelocityY);
             
-            m_fRotation = FMath.Atan2(m_v2Velocity.Y, m_v2Velocity.X) * FMath.Rad2Deg + 90.0f;
+            m_fRotation = FMath.Atan2(m_v2Velocity.Y, m_v2Velocity.X) * FMath.RadToDeg + 90.0f;
 
             m_bActive = true;
 		}
@@ -753,7 +754,7 @@ namespace OMGZ
                                 v2Temp = m_v2Velocity.Rotate(Utility.RandRange(0.0f, 360.0f));
 
                                 Utility.Vector2Copy(ref m_v2Velocity, ref v2Temp);
-                                m_fRotation = FMath.Atan2(m_v2Velocity.Y, m_v2Velocity.X) * FMath.Rad2Deg + 90.0f;
+                                m_fRotation = FMath.Atan2(m_v2Velocity.Y, m_v2Velocity.X) * FMath.RadToDeg + 90.0f;
 
                                 int iSFX = Utility.RandRange(0, 2);
                                 SFXManager.PlaySoundEffect((eSFX)eSFX.eBulletRicochet1 + iSFX);
@@ -797,7 +798,7 @@ namespace OMGZ
             Vector2 v2RotatedOffset = Vector2.Zero;
             Vector2 v2BulletRadius = Vector2.Zero;
 
-            Nereid.Utility.SinCos(m_fRotation * FMath.Rad2Deg, ref fSin, ref fCos);
+            Nereid.Utility.SinCos(m_fRotation * FMath.RadToDeg, ref fSin, ref fCos);
             Nereid.Utility.RotatePoint(ref v2RotatedOffset, m_v2BulletRadiusOffset, fSin, fCos);
             Nereid.Utility.Vector2Add(ref v2BulletRadius, ref m_v2Position, ref v2RotatedOffset);
 
@@ -829,7 +830,7 @@ namespace OMGZ
             if (m_bActive)
             {
                 EditorBankSprite.Initialise(ZombieManager.Instance.GetBulletBank().GetSprite(0));
-                EditorBankSprite.Render3D(m_v2Position.X, m_v2Position.Y, 480.0f - m_v2Position.Y, m_fRotation * FMath.Deg2Rad);
+                EditorBankSprite.Render3D(m_v2Position.X, m_v2Position.Y, 480.0f - m_v2Position.Y, m_fRotation * FMath.DegToRad);
             }
         }
 		

@@ -3,7 +3,7 @@ using Nereid;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Input;
 using Sce.PlayStation.Core.Graphics;
-using OMGZ.HelperTypes;
+using Nereid.HelperTypes;
 
 namespace OMGZ
 {
@@ -250,7 +250,7 @@ namespace OMGZ
         {
             m_OverlayBank = null;
 
-            TextureManager.Unload((int)OMGZConstants.TextureCategory.eLevelSelect);
+            TextureManager.Unload((int)TextureBanks.eTB_Background);
         }
 
         // After its come back from the loading screen, it restarts the level but this time
@@ -1215,12 +1215,12 @@ namespace OMGZ
             if (m_BackgroundTexture != null)
             {
                 m_BackgroundTexture = null;
-                TextureManager.Unload((int)OMGZConstants.TextureCategory.eLevelSelect);
+                TextureManager.Unload((int)TextureBanks.eTB_Background);
             }
 
             string levelBackground = "GameData/Level/" + LevelManager.Instance.GetLevelData(iLevel).m_ImageFilename;
 
-            m_BackgroundTexture = TextureManager.LoadTexture(levelBackground, (int)OMGZConstants.TextureCategory.eLevelSelect);
+            m_BackgroundTexture = TextureManager.LoadTexture(levelBackground, (int)TextureBanks.eTB_Background);
         }
 
         // Cycles through and randomises the positions of all the objects loaded into the level

@@ -1,6 +1,7 @@
 using System.Linq;
 using Sce.PlayStation.Core;
 using Nereid;
+using HelperTypes = Nereid.HelperTypes;
 
 namespace OMGZ
 {

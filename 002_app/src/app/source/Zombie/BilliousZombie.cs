@@ -4,6 +4,7 @@ using Sce.PlayStation.Core;
 using Nereid;
 
 using OMGZ;
+using HelperTypes = Nereid.HelperTypes;
 
 namespace OMGZ
 {

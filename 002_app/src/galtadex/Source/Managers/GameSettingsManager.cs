@@ -298,6 +298,7 @@ namespace OMGZ
 		public static readonly int k_iNumLevels = 81;
 		public static readonly int k_iMaxUpgradeLevel = 10;
 		public static readonly int k_iPricePerLevel = 50;
+		public static readonly float kZombieHealth = 1.0f;
 		
 		// Constructor
 		public GameSettings()

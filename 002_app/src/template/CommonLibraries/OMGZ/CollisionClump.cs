@@ -1,5 +1,6 @@
 using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Graphics;
+using HelperTypes = Nereid.HelperTypes;
 
 namespace OMGZ
 {

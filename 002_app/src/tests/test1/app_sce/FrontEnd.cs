@@ -68,10 +68,10 @@ namespace OMGZ
         {
             if (m_bTexturesCleared) 
             {
-                TextureManager.LoadTexture ("GameData/Menu/Sky.png", (int)eTextureContext.eTC_Menu);
-                TextureManager.LoadTexture ("GameData/Menu/Middle_Far_buildings.png", (int)eTextureContext.eTC_Menu);
-                TextureManager.LoadTexture ("GameData/Menu/Options_1.png", (int)eTextureContext.eTC_Menu);
-                TextureManager.LoadTexture ("GameData/Menu/Options_2.png", (int)eTextureContext.eTC_Menu);
+                TextureManager.LoadTexture ("GameData/Menu/Sky.png", (int)TextureBanks.eTB_FrontEnd);
+                TextureManager.LoadTexture ("GameData/Menu/Middle_Far_buildings.png", (int)TextureBanks.eTB_FrontEnd);
+                TextureManager.LoadTexture ("GameData/Menu/Options_1.png", (int)TextureBanks.eTB_FrontEnd);
+                TextureManager.LoadTexture ("GameData/Menu/Options_2.png", (int)TextureBanks.eTB_FrontEnd);
 
 		        m_EditorBank = new EditorBank ();
 		        m_EditorBank.LoadBank ("GameData/Menu/FrontEnd.edb");
@@ -110,7 +110,7 @@ namespace OMGZ
 
         public void Exit ()
         {
-            TextureManager.Unload ((int)eTextureContext.eTC_Menu);
+            TextureManager.Unload ((int)TextureBanks.eTB_FrontEnd);
 	        m_EditorBank = null;
 	        m_bTexturesCleared = true;
         }

@@ -1,9 +1,0 @@
-namespace OMGZ
-{
-    internal enum EIntroState
-    {
-        eIS_FadeLogoIn,
-        eIS_FadeLogoOut,
-        eIS_WaitExit
-    }
-}
