@@ -257,6 +257,7 @@ namespace OMGZ
 				        AppMain.GlobalFader.SetFadeValue (1f, 2.0f);
 
 				        m_frontEndState = eFrontEndState.eNewGameIn;
+				        m_bResetSelected = false;
 				        m_fNewGameAlpha = 0f;
 				        m_fMainAlpha = 0f;
 				        m_fOptionsAlpha = 0f;
