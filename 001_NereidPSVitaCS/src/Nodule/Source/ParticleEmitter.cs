@@ -75,6 +75,7 @@ namespace Nereid
                 if (particle.HasExpired())
                 {
                     // Send free on pool
+                    attachNode = attachNode.GetRealPrev();
                     ParticleEngine.Instance.FreeParticle(particle);
                     continue;
                 }
