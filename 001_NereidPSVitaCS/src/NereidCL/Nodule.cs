@@ -41,7 +41,7 @@ namespace Nereid
 		}
 		public bool IsAttached()
 		{
-			return m_Prev != null;
+			return m_Prev != null && m_Next != null;
 		}
 		public void InsertAfter(Nodule<T> nodule)
 		{
