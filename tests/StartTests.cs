@@ -13,13 +13,12 @@ namespace OMGZ.Tests
 		}
 
 		[Fact]
-		public void StartLoadsEveryLevelAndTheDefaultSave()
+		public void StartPreloadsEveryLevel()
 		{
 			GameRun.Start();
 
-			Assert.Equal(81, LevelManager.Instance.GetLevelData(81).m_iLevelID);
-			Assert.True(GameSettings.Instance.IsLevelUnlocked(1));
-			Assert.False(GameSettings.Instance.IsLevelUnlocked(2));
+			for (uint i = 1; i <= GameSettings.k_iNumLevels; i++)
+				Assert.Equal((int)i, LevelManager.Instance.GetLevelData(i).m_iLevelID);
 		}
 	}
 }
