@@ -44,6 +44,10 @@ namespace OMGZ.Tests
 			VertexPTC[] v = emitter.Vertices;
 			Assert.Equal(new[] { 107.0f, -29.0f, 110.0f, -32.0f, 113.0f, -29.0f }, new[] { v[0].px, v[0].py, v[1].px, v[1].py, v[2].px, v[2].py });
 			Assert.Equal(new[] { 1.0f, 0.5f, 0.0f, 1.0f }, new[] { v[1].cr, v[1].cg, v[1].cb, v[1].ca });
+			Particle.SetGlobalRenderOffset(5.0f, -5.0f);
+			emitter.UpdateParticleBatch();
+			Particle.SetGlobalRenderOffset(0.0f, 0.0f);
+			Assert.Equal(new[] { 112.0f, -34.0f }, new[] { v[0].px, v[0].py });
 			int free = 0;
 			while (ParticleEngine.Instance.AllocParticle() != null)
 			{
@@ -96,6 +100,77 @@ namespace OMGZ.Tests
 			Assert.Equal(new[] { 1.0f, 1.0f, 0.0f, 0.0f }, new[] { v[0].tx, v[0].ty, v[1].tx, v[1].ty });
 			Assert.Equal(new[] { 0x20 / 255.0f, 0x40 / 255.0f, 1.0f, 0x80 / 255.0f }, new[] { v[0].cr, v[0].cg, v[0].cb, v[0].ca });
 			Assert.Equal(new[] { 132.0f, 82.0f, 116.0f, 66.0f }, new[] { v[6].px, v[6].py, v[7].px, v[7].py });
+
+			// A strip of three vertices with a colour each (format 0x19F: u, v, colour, x, y, z): one quad, its last corner
+			// repeated, colours as 0..1 like the shared colour's.
+			BinaryReader data = new BinaryReader(new MemoryStream(Chunk("VTXB", 4, 3, 0x19F, 0,
+				0.0f, 0.0f, 0xFF0080FFu, 0.0f, 0.0f, 0.0f, 0.0f, 1.0f, 0xFF0080FFu, 0.0f, 16.0f, 0.0f, 1.0f, 0.0f, 0xFF0080FFu, 16.0f, 0.0f, 0.0f)));
+			data.ReadBytes(8);
+			VertexDescriptor triangle = new VertexDescriptor();
+			triangle.Initialise(data);
+			batcher.StartBatch(null);
+			triangle.Batch(batcher, ref position);
+			Assert.Equal(6, batcher.BatchIndex);
+			Assert.Equal(new[] { 116.0f, 50.0f, 100.0f, 50.0f, 116.0f, 50.0f, 100.0f, 66.0f }, new[] { v[0].px, v[0].py, v[1].px, v[1].py, v[2].px, v[2].py, v[3].px, v[3].py });
+			Assert.Equal(new[] { 1.0f, 0x80 / 255.0f, 0.0f, 1.0f }, new[] { v[3].cr, v[3].cg, v[3].cb, v[3].ca });
+		}
+
+		[Fact]
+		public void IdentityGivesTheMatrixThatIsDrawnWith()
+		{
+			GameRun.Start();
+			Matrix.PushMatrix();
+			Matrix.Translate(10.0f, 20.0f, 0.0f);
+			Matrix.Identity();
+			Matrix4 drawn = Matrix.CurrentMatrix();
+			Matrix.PopMatrix();
+
+			Assert.Equal(Matrix.CurrentProjectionMatrix(), drawn);
+		}
+
+		// A caller's font of 10x10 glyphs "abcd": each glyph drawn is noted.
+		private class TestFont : FontRenderer
+		{
+			public string Drawn = "";
+
+			public TestFont()
+			{
+				SetRemap("abcd");
+				SetCharacterSize(new Vector2(10.0f, 10.0f));
+			}
+
+			public override void RenderCharacter(char glyph_index, ref Vector2 position)
+			{
+				Drawn += (char)('a' + glyph_index);
+			}
+
+			public override void PreRender()
+			{
+			}
+
+			public override void PostRender()
+			{
+			}
+		}
+
+		[Fact]
+		public void FontDrawsTheGlyphsItHasWrapsAreasUpToItsRenderLimitAndMeasuresThem()
+		{
+			TestFont font = new TestFont();
+			string text = "ab\u2019cd";
+			Vector2 position = Vector2.Zero;
+			font.Print(ref text, ref position, ETextJustification.eTJ_Left);
+			Assert.Equal("abcd", font.Drawn);
+
+			// Rows of six characters: "aa bb " and "cc dd"; ten characters drawn, spaces counted, "cc d" the last four.
+			font.Drawn = "";
+			text = "aa bb cc dd";
+			Vector4 area = new Vector4(0.0f, 0.0f, 60.0f, 100.0f);
+			font.SetRenderLimit(10);
+			font.Print(ref text, ref area, ETextJustification.eTJ_Left);
+			Assert.Equal("aabbccd", font.Drawn);
+			font.SetRenderLimit(0x7fffffff);
+			Assert.Equal(20.0f, font.CalculateStringHeight(ref text, ref area));
 		}
 
 		[Fact]
@@ -122,12 +197,14 @@ namespace OMGZ.Tests
 			Assert.Equal(new[] { 8.0f, 9.0f, 12.0f }, new[] { region.m_CollisionCenterX, region.m_CollisionCenterY, region.m_CollisionRadius });
 			Assert.Equal(new[] { new Vector2(0.0f, 0.0f), new Vector2(16.0f, 0.0f), new Vector2(0.0f, 16.0f) }, region.m_PointArray);
 			Assert.IsType<PolygonPath>(sprite.GetHelper(3));
+			Assert.Null(sprite.GetHelper("none"));
 			Assert.Equal(0, bank.GetSprite(1).GetVertexBufferCount());
 			Assert.Equal(new Vector2(-1.0f, 2.0f), ((GenericNode)bank.GetSprite(1).GetHelper(0)).Position);
 		}
 
 		// Two sprites in the format of gamedata.md §2: sprite 0 has two 16x16 quads (texture ids 1 and 0 of the
-		// TXTRs "zombies", "player") and one helper of each type; sprite 1 only a node.
+		// TXTRs "zombies", "player"), one helper of each type the engine reads and a line path it passes over; sprite 1
+		// only a node. Chunks of other types, in the bank and in a sprite, are passed over.
 		private static EditorBank LoadTestBank()
 		{
 			byte[] bank = Chunk("EDB1",
@@ -138,8 +215,10 @@ namespace OMGZ.Tests
 					Chunk("HLPR", "GNND", 3.0f, 4.0f, "gun"),
 					Chunk("HLPR", "CPTH", 5.0f, 6.0f, 7.0f, 8.0f, 0.5f, "walk"),
 					Chunk("HLPR", "PRGN", 3, 8.0f, 9.0f, 12.0f, 0.0f, 0.0f, 16.0f, 0.0f, 0.0f, 16.0f, "hit"),
-					Chunk("HLPR", "PPTH")),
-				Chunk("CNVS", Chunk("HLPR", "GNND", -1.0f, 2.0f, "")));
+					Chunk("HLPR", "PPTH"),
+					Chunk("HLPR", "LPTH", 1.0f, 2.0f, "line")),
+				Chunk("INFO", "made by hand"),
+				Chunk("CNVS", Chunk("NOTE", "x"), Chunk("HLPR", "GNND", -1.0f, 2.0f, "")));
 			string file = Path.GetTempFileName();
 			File.WriteAllBytes(file, bank);
 			EditorBank editorBank = new EditorBank();

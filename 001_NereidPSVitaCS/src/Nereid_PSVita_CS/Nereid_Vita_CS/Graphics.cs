@@ -111,6 +111,7 @@ namespace Nereid
 
 		public static void Identity() {
 			_instance.m_currentMatrixStack[_instance.GetCurrentModeIndex()] = Matrix4.Identity;
+			BindCurrentMatrix(Graphics.GetShaderProgram());
 		}
 		
 		public static void Ortho(float left, float right, float bottom, float top, float near, float far) {

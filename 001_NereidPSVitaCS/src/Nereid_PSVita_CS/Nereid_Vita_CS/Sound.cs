@@ -121,7 +121,7 @@ namespace Nereid
 			_instance.m_SFXVol = Utility.Clamp<float>(sfx, 0, 1);
 			
 			if (_instance.m_bgmPlayer != null) {
-				_instance.m_bgmPlayer.Volume = _instance.m_MusicVol;
+				_instance.m_bgmPlayer.Volume = _instance.m_MusicVol * _instance.m_MP3FadeVolume;
 			}
 			
 			for (int i=0;i<k_iNumSoundPlayers;++i)

@@ -114,7 +114,7 @@ namespace Nereid
                 Utility.Vector2Multiply(ref v1, ref r, ref a1);
                 Utility.Vector2Multiply(ref v2, ref r, ref a2);
 
-                VertexPTC.SetPosition(ref verts[index], v1.X + v1.Y + m_Position.X, v2.X + v2.Y + m_Position.Y, z);
+                VertexPTC.SetPosition(ref verts[index], v1.X + v1.Y + m_Position.X + m_GlobalRenderOffset.X, v2.X + v2.Y + m_Position.Y + m_GlobalRenderOffset.Y, z);
                 VertexPTC.SetColour(ref verts[index], vColour.R, vColour.G, vColour.B, vColour.A);
                 VertexPTC.SetUVs(ref verts[index], m_UVPoints[m_Texture, 3 - i].X, m_UVPoints[m_Texture, 3 - i].Y);
 

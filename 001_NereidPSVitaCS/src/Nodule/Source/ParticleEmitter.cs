@@ -117,6 +117,11 @@ namespace Nereid
                 long numParticles = m_ParticleCount * 3;
                 int stride = sizeof(float) * 9;
 
+                for (int iVertex = 0; iVertex < numParticles; ++iVertex)
+                {
+                    m_Vertices[iVertex].pz = z;
+                }
+
 				Graphics.SetTexture(m_Texture);
 
                 m_VertexBuffer.SetVertices(0, m_Vertices, sizeof(float) * 2, stride);

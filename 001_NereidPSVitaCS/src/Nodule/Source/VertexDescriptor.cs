@@ -128,10 +128,10 @@ namespace Nereid
                 if ((m_vertexFormat & SupportedFormat.Colour) != (SupportedFormat)0)
                 {
                     uint colour = bankData.ReadUInt32();
-                    m_Vertices[iVertex].cr = (int)(colour & 0xff);
-                    m_Vertices[iVertex].cg = (int)((colour & 0xff00) >> 8);
-                    m_Vertices[iVertex].cb = (int)((colour & 0xff0000) >> 16);
-                    m_Vertices[iVertex].ca = (int)((colour & 0xff000000) >> 24);
+                    m_Vertices[iVertex].cr = (int)(colour & 0xff) / 255.0f;
+                    m_Vertices[iVertex].cg = (int)((colour & 0xff00) >> 8) / 255.0f;
+                    m_Vertices[iVertex].cb = (int)((colour & 0xff0000) >> 16) / 255.0f;
+                    m_Vertices[iVertex].ca = (int)((colour & 0xff000000) >> 24) / 255.0f;
                 }
                 else
                 {
@@ -201,9 +201,9 @@ namespace Nereid
                     Console.WriteLine("Odd number of verts in sprite: " + m_iVertexCount);
                 }
 
-                int iVert = m_iVertexCount - (iOverflow * 2);
-                sb.AddToBatch(ref m_Vertices[iVert + 3], ref m_Vertices[iVert],
-                          ref m_Vertices[iVert + 2], ref m_Vertices[iVert + 1],
+                int iVert = Math.Max(m_iVertexCount - 4, 0);
+                sb.AddToBatch(ref m_Vertices[Math.Min(iVert + 3, m_iVertexCount - 1)], ref m_Vertices[iVert],
+                          ref m_Vertices[Math.Min(iVert + 2, m_iVertexCount - 1)], ref m_Vertices[iVert + 1],
                           ref position);
             }
         }

@@ -12,7 +12,7 @@ namespace Nereid
 		{
 			m_RenderLimit = 0x7fffffff;
 			m_ParseLimit = 0x7fffffff;
-			m_RemapTable = Enumerable.Repeat<char>( (char)255, 256 ).ToArray();
+			m_RemapTable = Enumerable.Repeat<char>( (char)255, char.MaxValue + 1 ).ToArray();
 
 			m_HorizKernTable = null;
 
@@ -229,6 +229,7 @@ namespace Nereid
 			long render_limit = m_RenderLimit;
 			if ( render_limit == 0 )
 			{
+				if ( !size_calc ) PostRender();
 				return 0;
 			}
 
@@ -242,7 +243,7 @@ namespace Nereid
 			long render_index = 0;
 			float area_bottom = area.Y + area.W;
 
-			while ( render_pos.Y < area_bottom && render_limit > 0 )
+			while ( render_pos.Y < area_bottom && render_limit > 0 && render_index < text.Length )
 			{
 				long next_idx = -1;
 				float row_width = 0.0f;
@@ -371,6 +372,10 @@ namespace Nereid
 							{
 								break;
 							}
+						}
+						else
+						{
+							break;
 						}
 					}
 				}

@@ -19,8 +19,10 @@ namespace Nereid
 
 		public void LoadBank(string sBank)
 		{
-			BinaryReader bankData = new BinaryReader(File.OpenRead("/Application/" + sBank));
-			LoadBankFromMemory(bankData);
+			using (BinaryReader bankData = new BinaryReader(File.OpenRead("/Application/" + sBank)))
+			{
+				LoadBankFromMemory(bankData);
+			}
 		}
 
 		private void LoadBankFromMemory(BinaryReader bankData)
@@ -46,6 +48,10 @@ namespace Nereid
 					{				
 						ProcessCanvasChunk(bankData, sub_header);	
 						m_iSpriteCount++;
+					}
+					else
+					{
+						NextChunkAddress(bankData, sub_header);
 					}
 				}		
 				

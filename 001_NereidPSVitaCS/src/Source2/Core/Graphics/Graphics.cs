@@ -42,7 +42,7 @@ namespace Nereid
 		{
 			foreach(string resourceName in Assembly.GetExecutingAssembly().GetManifestResourceNames())
 			{
-				Stream st = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
+				using Stream st = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
 			
 				string[] spriteInfo = resourceName.Split('.');
 				if (string.Compare(spriteInfo[spriteInfo.Length - 1], "cgx") == 0)

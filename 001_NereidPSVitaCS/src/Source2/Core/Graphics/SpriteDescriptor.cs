@@ -36,7 +36,11 @@ namespace Nereid
 				else if (EditorBank.IsChunkOfType(sub_header, "HLPR".ToCharArray()))
 				{		
 					ParseHelper(bankData, sub_header);	
-					m_iHelperCount++; 
+					m_iHelperCount = m_HelperArray.Count; 
+				}
+				else
+				{
+					bankData.ReadBytes((int)sub_header.m_DataSize);
 				}
 			}
 		}
@@ -90,6 +94,7 @@ namespace Nereid
 					break;
 				
 				default: System.Console.WriteLine("Unhandled helper type: " + eht);
+					bankData.ReadBytes((int)header.m_DataSize - 4);
 					break;
 			}
 		}
