@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using Nereid;
 using Sce.PlayStation.Core;
 using Xunit;
@@ -19,9 +20,9 @@ namespace OMGZ.Tests
 		// Crosshair moves and shots that clear level 1 and level 72 at seed 0 (see RunAtMidnight): each aims where
 		// the next zombie is on its own path, found by playing the level in-process; each shot waits out the reload.
 		private const string ClearLevel1 = "Left 18\nDown 3\nCross\nwait 130\nRight 10\nDown 53\nCross\nwait 131\n"
-			+ "Right 69\nUp 57\nCross\nwait 130\nLeft 85\nUp 48\nCross\nwait 131\nLeft 52\nUp 10\nCross\nwait 130\n";
+			+ "Right 69\nUp 57\nCross\nwait 130\nLeft+Up 38\nLeft 135\nCross\nwait 130\n";
 		private const string ClearLevel72 = "Left 14\nDown 47\nCross\nwait 130\nLeft 16\nUp 126\nCross\nwait 130\n"
-			+ "Left 22\nCross\nwait 130\nLeft 4\nDown 21\nCross\nwait 130\nLeft 29\nDown 67\nCross\nwait 130\n";
+			+ "Left 22\nCross\nwait 130\nLeft+Down 50\nCross\nwait 130\nLeft 37\nCross\nwait 130\n";
 
 		/// <summary>
 		/// Runs the game as GameRun does, with the local hour at 0. LevelScene.RandomisePositions seeds the barrel's
@@ -93,7 +94,7 @@ namespace OMGZ.Tests
 			Assert.True(GameSettings.Instance.IsLevelUnlocked(2) && GameSettings.Instance.IsLevelUnlocked(3) && GameSettings.Instance.IsLevelUnlocked(4));
 			Assert.False(GameSettings.Instance.IsLevelUnlocked(5));
 			StatsData stats = GameSettings.Instance.GetStatsData();
-			Assert.Equal(5, stats.m_iShotsFired);
+			Assert.Equal(4, stats.m_iShotsFired);
 			Assert.Equal(7, stats.m_iTotalZombiesKilled);
 			Assert.Equal(3, stats.m_iPlainZombiesKilled);
 			Assert.Equal(1, stats.m_iBarrelsExploded);
@@ -147,14 +148,16 @@ namespace OMGZ.Tests
 		[InlineData(eZombieType.eRifleman, 0, -32, 0, 100, "Ricochet_")]
 		[InlineData(eZombieType.eBillious, 10, 5, 0, -100, null)]
 		[InlineData(eZombieType.eBarrel, 0, 40, 0, -100, "Barrel_Explode")]
-		public void AKilledZombiesDeathKillsItsNeighbourAsItsKindDoes(eZombieType kind, int nearX, int nearY, int farX, int farY, string sound)
+		[InlineData(eZombieType.eRifleman, -32, 0, 0, -100, null, -100, -40)]
+		public void AKilledZombiesDeathKillsItsNeighbourAsItsKindDoes(eZombieType kind, int nearX, int nearY, int farX, int farY, string sound, int walkX = 0, int walkY = -100)
 		{
 			GameRun.Start();
 			GameSettings.Instance.DefaultGameSettings();
 			Utility.SeedRand(1);
-			// Shot, facing north, beside one plain zombie and away from another; then the level's collision pass, frame by frame.
+			// Shot, facing where it walks (north, or west to the upper left), beside one plain zombie and away from another;
+			// then the level's collision pass, frame by frame.
 			GameObject killed = Make(kind, 240, 136);
-			killed.AIStartWalk(new Vector2(240, 36));
+			killed.AIStartWalk(new Vector2(240 + walkX, 136 + walkY));
 			GameObject near = Make(eZombieType.ePlain, 240 + nearX, 136 + nearY);
 			GameObject far = Make(eZombieType.ePlain, 240 + farX, 136 + farY);
 			GameObject[] all = { killed, near, far };
@@ -289,6 +292,47 @@ namespace OMGZ.Tests
 				Restore();
 			}
 			Assert.Equal(eLevelTrophy.ePlatinum, GameSettings.Instance.GetLevelTrophy(1));
+		}
+
+		[Fact]
+		public void ZombieWalksStopAtTheScreensSides()
+		{
+			GameRun.Start();
+			LevelGrid grid = LevelManager.Instance.GetLevelGrid(1);
+			Utility.SeedRand(1);
+			// From the rightmost and the leftmost column, walks of up to six tiles of 20 px, never round onto the other side.
+			for (int i = 0; i < 100; i++)
+			{
+				Vector2 from = new Vector2(i % 2 == 0 ? 470.0f : 10.0f, 136.0f);
+				Vector2 to = from;
+				grid.TraverseToNewPoint(ref from, ref to);
+				Assert.True(Math.Abs(to.X - from.X) < 240.0f, "walked from " + from + " to " + to);
+			}
+		}
+
+		[Fact]
+		public async Task AKilledZombieStunnedBesideABarrelDoesNotStopTheLevel()
+		{
+			GameRun.Start();
+			GameSettings.Instance.DefaultGameSettings();
+			try
+			{
+				StartLevelOne(1, 1, 9);
+				Play(0.25f);
+				GameObject zombie = LevelScene.Instance.Zombies().First.GetObject();
+				if (zombie.GetZombieType() == eZombieType.eBarrel)
+					zombie = LevelScene.Instance.Zombies().First.Next.GetObject();
+				zombie.Hit(1);
+				Assert.Equal(eZombieState.eStunned, zombie.GetState());
+				// The zombie walkers are handed out while it is stunned and the barrel stands.
+				Task play = Task.Run(() => Play(2.0f));
+				Assert.True(play == await Task.WhenAny(play, Task.Delay(20000)), "the level stopped");
+				Assert.Equal(eZombieState.eDying, zombie.GetState());
+			}
+			finally
+			{
+				Restore();
+			}
 		}
 
 		[Fact]

@@ -316,6 +316,7 @@ namespace OMGZ
 			        m_iCurrentTutorial++;
 		        else if(m_iCurrentTutorial == m_iTutorialsInScene -1)
 		        {
+			        m_bBack = true;
 			        AppMain.GlobalFader.SetFadeValue(1.0f, 2.0f);
 		        }
 	        }

@@ -200,6 +200,7 @@ namespace OMGZ
 				        m_tutSelectState = eTutSelectState.eTutExit;
 				        break;
 		        }
+		        return;
 	        }
 	        if (Input.IsKeyDown(GamePadButtons.Up) )
 	        {

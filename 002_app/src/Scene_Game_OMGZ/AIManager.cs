@@ -50,6 +50,7 @@ namespace OMGZ
 			ushort iTotalWalking = 0;
 			
 			if(iMaxWalkers > m_iNumberOfZombiesInScene) iMaxWalkers = (ushort)m_iNumberOfZombiesInScene;
+			ushort iStartWalkers = iMaxWalkers;
 			
 			LevelGrid	grid = LevelScene.Instance.GetLevelGrid();
 			Vector2		v2Spot = Vector2.Zero;
@@ -93,6 +94,9 @@ namespace OMGZ
 				if(iTotalWalking >= (float)m_iNumberOfZombiesInScene - fTarget)
 					return;
 				if(iMaxWalkers <= 0)
+					return;
+				// Or if a whole round of the list found none walking, dying, dead or set walking
+				if(iTotalWalking == 0 && iMaxWalkers == iStartWalkers && --nNumZombies <= 0)
 					return;
 				
 				if(m_LastProcessed == null)

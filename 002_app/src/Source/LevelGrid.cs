@@ -95,6 +95,9 @@ namespace OMGZ
 				return;
 			if (iThirdTest < 0 || iThirdTest > iMaxIndex)
 				return;
+			// and for moves off the side, which would wrap onto the other edge
+			if (Math.Abs((iFirstTest % LevelData.k_iNumGridsX) - (iCurrent % LevelData.k_iNumGridsX)) > 1)
+				return;
 			
 			Grid currentGrid = null;
 			Grid fovCheckGrid = m_Grids[iCurrent];

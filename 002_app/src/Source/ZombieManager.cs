@@ -161,6 +161,7 @@ namespace OMGZ
 		public void UpdateDirection()
 		{
 			m_fRotation = FMath.Atan2(m_v2TargetPosition.Y - m_v2Position.Y, m_v2TargetPosition.X - m_v2Position.X) * 57.29578f + 90.0f;
+			if (m_fRotation < 0.0f) m_fRotation = 360.0f + m_fRotation;
 			
 			if (m_fRotation < 22.5f)
 				m_faceDirection = eFaceDirection.eNorth;

@@ -130,6 +130,7 @@ namespace OMGZ
 			m_iPlainDamageIncrease = 0;
 			m_fPlainZombieSpeedDecrease = 0;
 			m_fPlainRadiusIncrease = 0;
+			m_iPlainPopulationIncrease = 0;
 
 			m_iFatPopulationIncrease = 0;
 			m_fFatRadiusIncrease = 0;

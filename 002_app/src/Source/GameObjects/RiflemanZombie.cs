@@ -55,9 +55,9 @@ namespace OMGZ
 		public static void SetupCollisions(EditorBank editorBank)
 		{
 			SpriteDescriptor indicatrixNorth = editorBank.GetSprite(0);
-			SpriteDescriptor indicatrixSouth = editorBank.GetSprite(3);
-			SpriteDescriptor indicatrixWest = editorBank.GetSprite(1);
-			SpriteDescriptor indicatrixEast = editorBank.GetSprite(2);
+			SpriteDescriptor indicatrixSouth = editorBank.GetSprite(1);
+			SpriteDescriptor indicatrixWest = editorBank.GetSprite(2);
+			SpriteDescriptor indicatrixEast = editorBank.GetSprite(3);
 
 			SpriteDescriptor zombieRadius = editorBank.GetSprite(0);
 			SpriteDescriptor shotSpawningNorth = editorBank.GetSprite(70);

@@ -272,7 +272,7 @@ public class Player
 			if( m_fAnimationTime > kVictoryLength )
 			{
 				// alternate between two facing different directions!
-				m_fAnimationTime = 0.8333333f;
+				m_fAnimationTime = 1.0f / kVictoryFPS * 5.0f;
 			}
 		}
 		else

@@ -780,7 +780,7 @@ namespace OMGZ
             Nereid.Utility.Vector2Sub(ref v2Offset, pOffset, m_v2Position);
 			
 			m_BulletCollisionClump.SetupForRotationFrom(m_BulletCollisionClump);
-            m_BulletCollisionClump.Rotate(m_fRotation);
+            m_BulletCollisionClump.Rotate(m_fRotation * FMath.DegToRad);
 			
             if (m_BulletCollisionClump.Collide(pOtherClump, v2Offset))
             {
@@ -798,7 +798,7 @@ namespace OMGZ
             Vector2 v2RotatedOffset = Vector2.Zero;
             Vector2 v2BulletRadius = Vector2.Zero;
 
-            Nereid.Utility.SinCos(m_fRotation * FMath.RadToDeg, ref fSin, ref fCos);
+            Nereid.Utility.SinCos(m_fRotation * FMath.DegToRad, ref fSin, ref fCos);
             Nereid.Utility.RotatePoint(ref v2RotatedOffset, m_v2BulletRadiusOffset, fSin, fCos);
             Nereid.Utility.Vector2Add(ref v2BulletRadius, ref m_v2Position, ref v2RotatedOffset);
 

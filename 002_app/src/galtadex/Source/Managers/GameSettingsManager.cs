@@ -350,7 +350,15 @@ namespace OMGZ
 					bf.Binder = new SaveDataBinder();
 					FileStream file = new FileStream("/Documents/SaveData.dat", FileMode.Open);
 				
-					m_Data = (SaveData)bf.Deserialize(file);
+					try
+					{
+						m_Data = (SaveData)bf.Deserialize(file);
+					}
+					catch (SerializationException)
+					{
+						m_Data = new SaveData();
+						DefaultGameSettings();
+					}
 				
 					file.Close();
 			}
