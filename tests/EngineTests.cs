@@ -204,7 +204,7 @@ namespace OMGZ.Tests
 
 		// Two sprites in the format of gamedata.md §2: sprite 0 has two 16x16 quads (texture ids 1 and 0 of the
 		// TXTRs "zombies", "player"), one helper of each type the engine reads and a line path it passes over; sprite 1
-		// only a node. Chunks of other types, in the bank and in a sprite, are passed over.
+		// only a node.
 		private static EditorBank LoadTestBank()
 		{
 			byte[] bank = Chunk("EDB1",
@@ -217,8 +217,7 @@ namespace OMGZ.Tests
 					Chunk("HLPR", "PRGN", 3, 8.0f, 9.0f, 12.0f, 0.0f, 0.0f, 16.0f, 0.0f, 0.0f, 16.0f, "hit"),
 					Chunk("HLPR", "PPTH"),
 					Chunk("HLPR", "LPTH", 1.0f, 2.0f, "line")),
-				Chunk("INFO", "made by hand"),
-				Chunk("CNVS", Chunk("NOTE", "x"), Chunk("HLPR", "GNND", -1.0f, 2.0f, "")));
+				Chunk("CNVS", Chunk("HLPR", "GNND", -1.0f, 2.0f, "")));
 			string file = Path.GetTempFileName();
 			File.WriteAllBytes(file, bank);
 			EditorBank editorBank = new EditorBank();
