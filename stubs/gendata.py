@@ -2,12 +2,12 @@
 # Placeholder data tool: writes the blank placeholder art, silent sound and level files of OMG-Z.
 # The real art, sound and music are not part of this source; this tool stands beside the PSM runtime's
 # stand-in (stubs/). Run from the checkout root: python3 stubs/gendata.py
-# It (re)writes 002_app/Application/GameData (mounted as /Application/GameData), same bytes every run.
+# It (re)writes OMGZ/Application/GameData (mounted as /Application/GameData), same bytes every run.
 # Formats: .edb banks as parsed by Nereid.EditorBank (doc: gamedata.md section 2), level XML as read by
 # OMGZ.LevelData.LoadLevel; PNG 8-bit RGBA, fully transparent; WAV 16-bit PCM mono; MP3 MPEG-1 Layer III.
 import math, os, struct, zlib
 
-OUT = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '002_app', 'Application', 'GameData')
+OUT = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', 'OMGZ', 'Application', 'GameData')
 
 
 def put(rel, data):

@@ -1,7 +1,7 @@
 #!/bin/bash
-# A stand-in for the PSM runtime's mounts: /Application is the checkout's 002_app/Application (read by the game),
+# A stand-in for the PSM runtime's mounts: /Application is the checkout's OMGZ/Application (read by the game),
 # /Documents a writable folder git ignores (<checkout>/.documents). Then runs its arguments, e.g.
-#   stubs/psm.sh dotnet run --project 002_app < input.txt
+#   stubs/psm.sh dotnet run --project OMGZ < input.txt
 set -e
 checkout="$(cd "$(dirname "$0")/.." && pwd)"
 mkdir -p "$checkout/.documents"
@@ -11,6 +11,6 @@ for mount in /Application /Documents; do
 		exit 1
 	fi
 done
-ln -sfn "$checkout/002_app/Application" /Application
+ln -sfn "$checkout/OMGZ/Application" /Application
 ln -sfn "$checkout/.documents" /Documents
 exec "$@"
