@@ -45,7 +45,7 @@ namespace Nereid
 				m_Vertices[i].pz = 0;
 
 				m_Vertices[i+1].px = x;
-				m_Vertices[i+1].py = 272;
+				m_Vertices[i+1].py = Graphics.ScreenHeight;
 				m_Vertices[i+1].pz = 0;
 
 				m_Vertices[i].cr = m_Vertices[i + 1].cr	= m_vertColour.R;
@@ -66,7 +66,7 @@ namespace Nereid
 				m_IndexBuffer[j] = j;
 			}
 			
-			int iNumPrims = 36;
+			int iStride = 36;
 			
 			// <Add Vertex Data to the vertex buffer>
 			// positions
@@ -74,21 +74,21 @@ namespace Nereid
 				/* stream                              */ 0,
 				/* vertices[]   array to add           */ m_Vertices,
 				/* offset       byte offset in vertex  */ 8,
-				/* stride       bytes per vertex       */ iNumPrims);
+				/* stride       bytes per vertex       */ iStride);
 			
 			// texture coordinates
 			m_VertexBuffer.SetVertices(
 				/* stream                              */ 1,
 				/* vertices[]   array to add           */ m_Vertices,
 				/* offset       byte offset in vertex  */ 0,
-				/* stride       bytes per vertex       */ iNumPrims);
+				/* stride       bytes per vertex       */ iStride);
 			
 			// colours
 			m_VertexBuffer.SetVertices(
 				/* stream                              */ 2,
 				/* vertices[]   array to add           */ m_Vertices,
 				/* offset       byte offset in vertex  */ 20,
-				/* stride       bytes per vertex       */ iNumPrims);
+				/* stride       bytes per vertex       */ iStride);
 			
 			m_VertexBuffer.SetIndices(m_IndexBuffer);
         }

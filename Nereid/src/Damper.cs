@@ -26,7 +26,7 @@ namespace Nereid
 		{
 	    	m_Damp    = tracking_tension;
 	    	m_Spring  = tracking_tension*0.5f;
-	    	m_Spring  = (float)(m_Spring * m_Spring);
+	    	m_Spring  = m_Spring * m_Spring;
 	    	m_Epsilon = epsilon;
 	    	Reset();
 		}
@@ -36,7 +36,7 @@ namespace Nereid
 		{
 	    	m_Damp    = damping_tension;
 	    	m_Spring  = spring_tension*0.5f;
-	    	m_Spring  = (float)(m_Spring * m_Spring);
+	    	m_Spring  = m_Spring * m_Spring;
 	    	m_Epsilon = epsilon;
 	    	Reset();
 		}
@@ -63,13 +63,13 @@ namespace Nereid
 		    float accel = spring_force - damper_force;
 		
 		    // update velocity
-		    m_Velocity  += (float)(accel * time);
+		    m_Velocity  += accel * time;
 		
 		    // update position
-		    fValue      += (float)(m_Velocity * time);
+		    fValue      += m_Velocity * time;
 		
 		    // snap to target if close enough
-		    x = (float)(Math.Abs(fValue-target));
+		    x = Math.Abs(fValue-target);
 		    if (x < m_Epsilon)
 		    {
 		    	fValue      = target;
@@ -118,16 +118,16 @@ namespace Nereid
 		    float accel = spring_force - damper_force;
 		
 		    // update velocity
-		    m_Velocity  += (float)(accel * time);
+		    m_Velocity  += accel * time;
 		
 		    // clamp to bound range
 		    m_Velocity = Utility.Clamp<float>(m_Velocity, -m_BoundSpeed, m_BoundSpeed );
 		
 		    // update position
-		    value      += (float)(m_Velocity * time);
+		    value      += m_Velocity * time;
 		
 		    // snap to target if close enough
-		    x = (float)(Math.Abs(value-target));
+		    x = Math.Abs(value-target);
 		    if (x < m_Epsilon)
 		    {
 		        value      = target;

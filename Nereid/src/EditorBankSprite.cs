@@ -7,17 +7,16 @@ namespace Nereid
 	{
 		static private SpriteDescriptor m_spriteDescriptor;
 
-		public static void Initialise(SpriteDescriptor vd)
+		public static void Initialise(SpriteDescriptor sd)
 		{
-			m_spriteDescriptor = vd;
+			m_spriteDescriptor = sd;
 		}
 
 		public static void Render()
 		{			
 			for (int wI = 0; wI < m_spriteDescriptor.GetVertexBufferCount(); wI++)
 			{
-				VertexDescriptor v = m_spriteDescriptor.GetVertexDescriptor(wI);
-				v.Render();
+				m_spriteDescriptor.GetVertexDescriptor(wI).Render();
 			}				
 		}
 		
@@ -25,8 +24,7 @@ namespace Nereid
 		{			
 			for (int wI = 0; wI < m_spriteDescriptor.GetVertexBufferCount(); wI++)
 			{
-				VertexDescriptor v = m_spriteDescriptor.GetVertexDescriptor(wI);
-				v.Batch(sb, ref position);
+				m_spriteDescriptor.GetVertexDescriptor(wI).Batch(sb, ref position);
 			}
 		}
 			

@@ -1,5 +1,4 @@
 using Sce.PlayStation.Core;
-using Sce.PlayStation.Core.Geometry;
 using Sce.PlayStation.Core.Graphics;
 
 namespace Nereid
@@ -41,9 +40,9 @@ namespace Nereid
 			Vector3[] vertexArray = new Vector3[]
 			{
 				new Vector3(0.0f, 	0.0f,	m_Depth),
-				new Vector3(0.0f, 	272.0f,	m_Depth),
-				new Vector3(480.0f,	0.0f,	m_Depth),
-				new Vector3(480.0f,	272.0f,	m_Depth)
+				new Vector3(0.0f, 	Graphics.ScreenHeight,	m_Depth),
+				new Vector3(Graphics.ScreenWidth,	0.0f,	m_Depth),
+				new Vector3(Graphics.ScreenWidth,	Graphics.ScreenHeight,	m_Depth)
 			};
 
 			m_FaderVertexBuffer.SetVertices(0, vertexArray);

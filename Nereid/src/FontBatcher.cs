@@ -1,5 +1,4 @@
 using Sce.PlayStation.Core;
-using Sce.PlayStation.Core.Geometry;
 using Sce.PlayStation.Core.Graphics;
 
 namespace Nereid
@@ -29,7 +28,7 @@ namespace Nereid
 
 			for (ushort i = 0; i < iNumVerts; i += 6)
 			{
-				m_IndexBuffer[i] = (ushort)(i);
+				m_IndexBuffer[i] = i;
 				m_IndexBuffer[i + 1] = (ushort)(i + 1);
 				m_IndexBuffer[i + 2] = (ushort)(i + 2);
 				m_IndexBuffer[i + 3] = (ushort)(i + 3);

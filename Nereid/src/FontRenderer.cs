@@ -67,7 +67,7 @@ namespace Nereid
 				glyph_info.gx = ( gridSize.X * glyph_info.gxi ) + glyphOffset.X;
 				glyph_info.gy = ( gridSize.Y * glyph_info.gyi ) + glyphOffset.Y;
 
-				glyph_info.gwidth = ( m_HorizKernTable != null ) ? (float)m_HorizKernTable[ glyph_index ].m_B : width;
+				glyph_info.gwidth = ( m_HorizKernTable != null ) ? m_HorizKernTable[ glyph_index ].m_B : width;
 				glyph_info.gheight = glyph_height;
 
 				glyph_info.gtw = ( ( glyph_info.gwidth ) / textureSize.X );
@@ -247,40 +247,40 @@ namespace Nereid
 			{
 				long next_idx = -1;
 				float row_width = 0.0f;
-				float voffset = 0.0f;
+				float scan_width = 0.0f;
 
 				long offset = 0;
-				long parse_limitt = parse_limit;
+				long row_parse_limit = parse_limit;
 
-				long loopy;
-				for ( loopy = render_index; loopy < text.Length; ++loopy )
+				long scan_index;
+				for ( scan_index = render_index; scan_index < text.Length; ++scan_index )
 				{
-					char character = text[(int)loopy];
-					if ( ' ' == character || 0 == character || '\n' == character || 0 == parse_limitt )
+					char character = text[(int)scan_index];
+					if ( ' ' == character || 0 == character || '\n' == character || 0 == row_parse_limit )
 					{
-						next_idx = loopy + 1; //valid render limit!
-						row_width = voffset;
+						next_idx = scan_index + 1; //valid render limit!
+						row_width = scan_width;
 					}
 
 
-					voffset += CalculateCharacterWidth( character );
+					scan_width += CalculateCharacterWidth( character );
 
-					if ( voffset > area.Z || 0 == character || '\n' == character || 0 == parse_limitt )
+					if ( scan_width > area.Z || 0 == character || '\n' == character || 0 == row_parse_limit )
 					{
 						if ( -1 != next_idx ) break;
-						next_idx = loopy + 1; //valid render limit! forces at least one character per row.
-						row_width = voffset;
+						next_idx = scan_index + 1; //valid render limit! forces at least one character per row.
+						row_width = scan_width;
 						break;
 					}
 
-					if ( loopy == ( text.Length - 1 ) )
+					if ( scan_index == ( text.Length - 1 ) )
 					{
-						next_idx = loopy + 1;
-						row_width = voffset;
+						next_idx = scan_index + 1;
+						row_width = scan_width;
 					}
 
 					++offset;
-					--parse_limitt;
+					--row_parse_limit;
 				}
 
 				if ( size_calc )
@@ -299,10 +299,10 @@ namespace Nereid
 							render_pos.X = 0.0f;
 							break;
 						case ETextJustification.eTJ_Centre:
-							render_pos.X = (float)( ( area.Z - row_width ) / 2.0f );
+							render_pos.X = ( area.Z - row_width ) / 2.0f;
 							break;
 						case ETextJustification.eTJ_Right:
-							render_pos.X = (float)( area.Z - row_width );
+							render_pos.X = area.Z - row_width;
 							break;
 					}
 					render_pos.X = render_pos.X + area.X;
@@ -363,7 +363,7 @@ namespace Nereid
 					{
 						if ( ' ' == text[ j ] || '\n' == text[ j ] )
 						{
-							bool newline = ( '\n' == text[ (int)j ] );
+							bool newline = ( '\n' == text[ j ] );
 
 							--render_limit;
 							--parse_limit;
@@ -489,7 +489,7 @@ namespace Nereid
 					shift.X = (float)Math.Floor( ( (double)CalculateStringWidth( ref text, ref iStartIndex, parse_limit ) * -0.5 ) );
 					return;
 				case ETextJustification.eTJ_Right:
-					shift.X = (float)-CalculateStringWidth( ref text, ref iStartIndex, parse_limit );
+					shift.X = -CalculateStringWidth( ref text, ref iStartIndex, parse_limit );
 					return;
 			}
 		}
@@ -535,7 +535,7 @@ namespace Nereid
 
 		private float GetSpaceWidth()
 		{
-			return (float)m_CharacterSize.X;
+			return m_CharacterSize.X;
 		}
 
 		public virtual void PrintScaled( ref string text, ref Vector2 position, ETextJustification justification, float scale )
@@ -615,8 +615,8 @@ namespace Nereid
 
 		public virtual float CalculateScale( ref string text, float width )
 		{
-			int loopy = 0;
-			float sx = CalculateStringWidth( ref text, ref loopy );
+			int start_index = 0;
+			float sx = CalculateStringWidth( ref text, ref start_index );
 			if ( sx > width )
 			{
 				return width / sx;

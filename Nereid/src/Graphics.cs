@@ -44,13 +44,13 @@ namespace Nereid
 			{
 				using Stream st = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
 			
-				string[] spriteInfo = resourceName.Split('.');
-				if (string.Compare(spriteInfo[spriteInfo.Length - 1], "cgx") == 0)
+				string[] nameParts = resourceName.Split('.');
+				if (string.Compare(nameParts[nameParts.Length - 1], "cgx") == 0)
 				{
 					byte[] shaderProgram = new byte[st.Length];
 					st.Read(shaderProgram, 0, (int)st.Length);		
 					
-					m_shaders.Add(spriteInfo[spriteInfo.Length - 2], new ShaderProgram(shaderProgram));		
+					m_shaders.Add(nameParts[nameParts.Length - 2], new ShaderProgram(shaderProgram));		
 					Console.WriteLine("Loaded Engine Shader: " + resourceName);
 				}
 			}

@@ -89,8 +89,5 @@ namespace Nereid
 		eTJ_Left	= 0,
 		eTJ_Centre	= 1,
 		eTJ_Right	= 2,
-		eTJ_CentreRight = eTJ_Right,
-		Left = eTJ_Left, Center = eTJ_Centre, Right = eTJ_Right,
-		eLeft = eTJ_Left, eCenter = eTJ_Centre, eRight = eTJ_Right,
 	};
 };

@@ -13,7 +13,7 @@ namespace Nereid
 		private int m_iCurrentWorldMatrixIndex;
 		private int m_iCurrentViewMatrixIndex;
 		
-		private int m_iNumStacks;
+		private int m_iStackDepth;
 		
 		private Matrix4 m_projectionMatrix;
 		private Matrix4 m_currentMatrix;
@@ -26,10 +26,10 @@ namespace Nereid
 		{
 		}
 			
-		public static void Setup(int iNumStacks) {
-			_instance.m_worldMatrixStack = new Matrix4[iNumStacks];
-			_instance.m_viewMatrixStack = new Matrix4[iNumStacks];
-			for (int i = 0; i < iNumStacks; ++i) {
+		public static void Setup(int iStackDepth) {
+			_instance.m_worldMatrixStack = new Matrix4[iStackDepth];
+			_instance.m_viewMatrixStack = new Matrix4[iStackDepth];
+			for (int i = 0; i < iStackDepth; ++i) {
 				_instance.m_worldMatrixStack[i] = Matrix4.Identity;
 				_instance.m_viewMatrixStack[i] = Matrix4.Identity;
 			}
@@ -37,7 +37,7 @@ namespace Nereid
 			_instance.m_projectionMatrix = Matrix4.Identity;
 			_instance.m_currentMatrix = Matrix4.Identity;
 			
-			_instance.m_iNumStacks = iNumStacks;
+			_instance.m_iStackDepth = iStackDepth;
 			_instance.m_iCurrentWorldMatrixIndex = 0;
 			_instance.m_iCurrentViewMatrixIndex = 0;
 			

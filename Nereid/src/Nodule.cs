@@ -7,9 +7,9 @@ namespace Nereid
 		internal Nodule<T> m_Next;
 		internal Nodule<T> m_Prev;
 		private T m_Object;
-		public Nodule(T nodule)
+		public Nodule(T obj)
 		{
-			m_Object	= nodule;
+			m_Object	= obj;
 			m_Next		= null;
 			m_Prev		= null;
 		}
@@ -234,7 +234,7 @@ namespace Nereid
 		public Nodule<T> Last { get { return GetTail();} }
 		public void AddFirst(Nodule<T> nodule) { AddHead(nodule); }
 		public void AddLast(Nodule<T> nodule) { AddTail(nodule); }
-		public Nodule<T> RemovedFirst() { return RemoveHead(); }
+		public Nodule<T> RemoveFirst() { return RemoveHead(); }
 		public Nodule<T> RemoveLast() { return RemoveTail(); }
     }
 }

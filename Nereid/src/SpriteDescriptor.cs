@@ -101,12 +101,12 @@ namespace Nereid
 		
 		private void ParseGenericNode(BinaryReader bankData, SChunkHeader header)
 		{			
-			int sub_header = sizeof(uint) + sizeof(float) * 2;
+			int sub_header_size = sizeof(uint) + sizeof(float) * 2;
 			
 			float x = bankData.ReadSingle();
 			float y = bankData.ReadSingle();
 			
-			char[] descriptor = bankData.ReadChars((int)(header.m_DataSize - sub_header));
+			char[] descriptor = bankData.ReadChars((int)(header.m_DataSize - sub_header_size));
 			
 			GenericNode gn = new GenericNode();
 			gn.Description = new string(descriptor);
@@ -116,7 +116,7 @@ namespace Nereid
 
 		private void ParseCirclePath(BinaryReader bankData, SChunkHeader header)
 		{
-			int sub_header = sizeof(uint) + sizeof(float) * 5;
+			int sub_header_size = sizeof(uint) + sizeof(float) * 5;
 			
 			CirclePath cirPth = new CirclePath();
 			cirPth.m_X = bankData.ReadSingle();
@@ -125,7 +125,7 @@ namespace Nereid
 			cirPth.m_Height = bankData.ReadSingle();
 			cirPth.m_Rotation = bankData.ReadSingle();
 			
-			char[] descriptor = bankData.ReadChars((int)(header.m_DataSize - sub_header));
+			char[] descriptor = bankData.ReadChars((int)(header.m_DataSize - sub_header_size));
 			cirPth.Description = new string(descriptor);
 			m_HelperArray.Add(cirPth);
 		}

@@ -29,7 +29,7 @@ namespace Nereid
 		
 		public static bool Update()
 		{
-			double t_currentTime = (double)_instance.m_stopWatch.Elapsed.TotalSeconds;
+			double t_currentTime = _instance.m_stopWatch.Elapsed.TotalSeconds;
 			_instance.m_elapsedTime += t_currentTime - _instance.m_previousTime;			
 			_instance.m_previousTime = t_currentTime;
 			

@@ -76,7 +76,7 @@ namespace Nereid
 				s += speed;
 				if (s > d)
 				{
-					return (s = d);
+					return d;
 				}
 			}
 			else
@@ -84,7 +84,7 @@ namespace Nereid
 				s -= speed;
 				if (s < d)
 				{
-					return (s = d);
+					return d;
 				}
 			}
 

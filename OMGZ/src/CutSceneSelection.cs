@@ -322,17 +322,17 @@ namespace OMGZ
 			v2Base.X = 477.0f;
 			v2Base.Y = 232.0f;
 
-			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Back), ref v2Base, ETextJustification.eRight,0.4f);
+			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Back), ref v2Base, ETextJustification.eTJ_Right,0.4f);
 
 			v2Base.X = 477.0f;
 			v2Base.Y = 250.0f;
 
-			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Confirm), ref v2Base, ETextJustification.eRight,0.4f);
+			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Confirm), ref v2Base, ETextJustification.eTJ_Right,0.4f);
 
 			v2Base.X = 10.0f;
 			v2Base.Y = 250.0f;
 
-			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Navigate), ref v2Base, ETextJustification.eLeft,0.4f);
+			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Navigate), ref v2Base, ETextJustification.eTJ_Left,0.4f);
 		}
 		/// <summary>
 		/// Render the exit state

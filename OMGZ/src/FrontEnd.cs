@@ -804,7 +804,7 @@ namespace OMGZ
 	        GameFontRed.Instance.StartBatch();
 	
 		    string strTranslation = TranslationManager.GetTranslation(ETranslationEntry.eTE_EraseMessage);
-			GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.Center, 0.4f);
+			GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.eTJ_Centre, 0.4f);
 
 	        v.Y = 180f;
 
@@ -813,40 +813,40 @@ namespace OMGZ
 		        v.X = 200f;
 		        v.Y = 140f;
 			    strTranslation = TranslationManager.GetTranslation(ETranslationEntry.eTE_Yes);
-				GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.Center, 1f);
+				GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.eTJ_Centre, 1f);
 
 		        v.Y = 150f;
 		        v.X = 280f;
 			    strTranslation = TranslationManager.GetTranslation(ETranslationEntry.eTE_No);
-				GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.Center, 0.5f);
+				GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.eTJ_Centre, 0.5f);
 	        }
 	        else
 	        {
 		        v.Y = 150f;
 		        v.X = 200f;
 			    strTranslation = TranslationManager.GetTranslation(ETranslationEntry.eTE_Yes);
-				GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.Center, 0.5f);
+				GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.eTJ_Centre, 0.5f);
 
 		        v.Y = 140f;
 		        v.X = 280f;
 			    strTranslation = TranslationManager.GetTranslation(ETranslationEntry.eTE_No);
-				GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.Center, 1f);
+				GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.eTJ_Centre, 1f);
 	        }
 
 	        v.X = 477f;
 	        v.Y = 232f;
 	        strTranslation = TranslationManager.GetTranslation(ETranslationEntry.eTE_Cancel);
-			GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.Right, 0.4f);
+			GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.eTJ_Right, 0.4f);
 			
 	        v.X = 477f;
 	        v.Y = 250f;
 	        strTranslation = TranslationManager.GetTranslation(ETranslationEntry.eTE_Confirm);
-			GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.Right, 0.4f);
+			GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.eTJ_Right, 0.4f);
 
 	        v.X = 10f;
 	        v.Y = 250f;
 	        strTranslation = TranslationManager.GetTranslation(ETranslationEntry.eTE_Navigate);
-			GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.Left, 0.4f);
+			GameFontRed.Instance.PrintScaled(ref strTranslation, ref v, ETextJustification.eTJ_Left, 0.4f);
 	
 	        GameFontRed.Instance.RenderBatch();
         }
@@ -940,54 +940,54 @@ namespace OMGZ
             if (m_iCurrentSelection== 0)
 		    {
                 v.Y = 145f;
-                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_NewGame), ref v, ETextJustification.Center, k_fSelectionScale);
+                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_NewGame), ref v, ETextJustification.eTJ_Centre, k_fSelectionScale);
 		    }
 		    else
 		    {
                 v.Y = 150f;
-                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_NewGame), ref v, ETextJustification.Center, 0.5f);
+                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_NewGame), ref v, ETextJustification.eTJ_Centre, 0.5f);
 		    }
 		    
 		    if (m_iCurrentSelection== 1)
 		    {
 		        v.Y = 175f;
-                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_ContinueMain), ref v, ETextJustification.Center, k_fSelectionScale);
+                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_ContinueMain), ref v, ETextJustification.eTJ_Centre, k_fSelectionScale);
 		    }
 		    else
 		    {
 		        v.Y = 180f;
-                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_ContinueMain), ref v, ETextJustification.Center, 0.5f);
+                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_ContinueMain), ref v, ETextJustification.eTJ_Centre, 0.5f);
 		    }
 		    
 		    if (m_iCurrentSelection == 2)
 		    {
 			    v.Y = 205f;
-                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Options), ref v, ETextJustification.Center, k_fSelectionScale);
+                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Options), ref v, ETextJustification.eTJ_Centre, k_fSelectionScale);
 		    }
 		    else
 		    {
 			    v.Y = 210f;
-                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Options), ref v, ETextJustification.Center, 0.5f);
+                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Options), ref v, ETextJustification.eTJ_Centre, 0.5f);
 		    }
 		
             if (m_iCurrentSelection == 3)
 		    {
 			    v.Y = 235f;
-			    GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Scenes), ref v, ETextJustification.Center, k_fSelectionScale);
+			    GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Scenes), ref v, ETextJustification.eTJ_Centre, k_fSelectionScale);
 		    }
 		    else
 		    {
 			    v.Y = k_fCenter;
-                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Scenes), ref v, ETextJustification.Center, 0.5f);
+                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Scenes), ref v, ETextJustification.eTJ_Centre, 0.5f);
 
 		    }
 		
 		    v.X = 477f;
 		    v.Y = 250f;
-            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Confirm), ref v, ETextJustification.Right, 0.4f);
+            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Confirm), ref v, ETextJustification.eTJ_Right, 0.4f);
 		    v.X = 10f;
 		    v.Y = 250f;
-			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Navigate), ref v, ETextJustification.Left, 0.4f);
+			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Navigate), ref v, ETextJustification.eTJ_Left, 0.4f);
 		
             GameFontRed.Instance.RenderBatch();
 	    }
@@ -1003,73 +1003,73 @@ namespace OMGZ
 		    if (m_iOptionsSelection == 0)
 		    {
 		        v.Y = 50f;
-			    GameFontRed.Instance.PrintScaled (TranslationManager.GetTranslation(ETranslationEntry.eTE_SFX), ref v, ETextJustification.Left, 1f);
+			    GameFontRed.Instance.PrintScaled (TranslationManager.GetTranslation(ETranslationEntry.eTE_SFX), ref v, ETextJustification.eTJ_Left, 1f);
 		    }
 		    else
 		    {
 		        v.Y = 50f;
-			    GameFontRed.Instance.PrintScaled (TranslationManager.GetTranslation(ETranslationEntry.eTE_SFX), ref v, ETextJustification.Left, 0.8f);
+			    GameFontRed.Instance.PrintScaled (TranslationManager.GetTranslation(ETranslationEntry.eTE_SFX), ref v, ETextJustification.eTJ_Left, 0.8f);
 		    }
 		
 		    if (m_iOptionsSelection == 1)
 		    {
 		        v.Y = 90f;
-			    GameFontRed.Instance.PrintScaled (TranslationManager.GetTranslation(ETranslationEntry.eTE_Music), ref v, ETextJustification.Left, 1f);
+			    GameFontRed.Instance.PrintScaled (TranslationManager.GetTranslation(ETranslationEntry.eTE_Music), ref v, ETextJustification.eTJ_Left, 1f);
 		    }
 		    else
 		    {
 		        v.Y = 90f;
-			    GameFontRed.Instance.PrintScaled (TranslationManager.GetTranslation(ETranslationEntry.eTE_Music), ref v, ETextJustification.Left, 0.8f);
+			    GameFontRed.Instance.PrintScaled (TranslationManager.GetTranslation(ETranslationEntry.eTE_Music), ref v, ETextJustification.eTJ_Left, 0.8f);
 		    }
 		
 		    if (m_iOptionsSelection == 2)
 		    {
 			    v.X = k_fCenter;
 			    v.Y = 130f;
-                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Stats), ref v, ETextJustification.Center, 1f);
+                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Stats), ref v, ETextJustification.eTJ_Centre, 1f);
 		    }
 		    else
 		    {
 			    v.X = k_fCenter;
 			    v.Y = 130f;
-			    GameFontRed.Instance.PrintScaled (TranslationManager.GetTranslation(ETranslationEntry.eTE_Stats), ref v, ETextJustification.Center, 0.8f);
+			    GameFontRed.Instance.PrintScaled (TranslationManager.GetTranslation(ETranslationEntry.eTE_Stats), ref v, ETextJustification.eTJ_Centre, 0.8f);
 		    }
 		
 		    if (m_iOptionsSelection == 3)
 		    {
 			    v.X = k_fCenter;
 			    v.Y = 170f;
-                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Tutorials), ref v, ETextJustification.Center, 1f);
+                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Tutorials), ref v, ETextJustification.eTJ_Centre, 1f);
 		    }
 		    else
 		    {
 			    v.X = k_fCenter;
 			    v.Y = 170f;
-                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Tutorials), ref v, ETextJustification.Center, 0.8f);
+                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Tutorials), ref v, ETextJustification.eTJ_Centre, 0.8f);
 		    }
 
 		    if (m_iOptionsSelection == 4)
 		    {
 			    v.X = k_fCenter;
 			    v.Y = 230f;
-                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_BackOptions), ref v, ETextJustification.Center, 1f);
+                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_BackOptions), ref v, ETextJustification.eTJ_Centre, 1f);
 		    }
 		    else
 		    {
 			    v.X = k_fCenter;
 			    v.Y = 230f;
-                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_BackOptions), ref v, ETextJustification.Center, 0.8f);
+                GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_BackOptions), ref v, ETextJustification.eTJ_Centre, 0.8f);
 		    }
 
 		    v.X = 477f;
 		    v.Y = 232f;
-            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Cancel), ref v, ETextJustification.Right, 0.4f);
+            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Cancel), ref v, ETextJustification.eTJ_Right, 0.4f);
 		    v.X = 477f;
 		    v.Y = 250f;
-            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Confirm), ref v, ETextJustification.Right, 0.4f);
+            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Confirm), ref v, ETextJustification.eTJ_Right, 0.4f);
 		    v.X = 10f;
 		    v.Y = 250f;
-            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Navigate), ref v, ETextJustification.Left, 0.4f);
+            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Navigate), ref v, ETextJustification.eTJ_Left, 0.4f);
 		
             GameFontRed.Instance.RenderBatch();
 	    }

@@ -1027,9 +1027,9 @@ namespace OMGZ
             string zombiesAlive = "" + m_iZombiesAlive;
             string chainText = TranslationManager.GetTranslation(ETranslationEntry.eTE_Chain) + " " +(int)m_iChainRender;
 
-            GameFontLarge.Instance.Print(ref shotsLeft, ref m_v2BulletRenderPosition, ETextJustification.Left);
-            GameFontLarge.Instance.Print(ref zombiesAlive, ref m_v2ZombieCountRenderPosition, ETextJustification.Left);
-            GameFontRed.Instance.PrintScaled(ref chainText, ref chainScaleLocation, ETextJustification.Left, 0.4f);
+            GameFontLarge.Instance.Print(ref shotsLeft, ref m_v2BulletRenderPosition, ETextJustification.eTJ_Left);
+            GameFontLarge.Instance.Print(ref zombiesAlive, ref m_v2ZombieCountRenderPosition, ETextJustification.eTJ_Left);
+            GameFontRed.Instance.PrintScaled(ref chainText, ref chainScaleLocation, ETextJustification.eTJ_Left, 0.4f);
 
             GameFontRed.Instance.RenderBatch();
             GameFontLarge.Instance.RenderBatch();
@@ -1045,21 +1045,21 @@ namespace OMGZ
 
             GameFontRed.Instance.StartBatch();
             string message = TranslationManager.GetTranslation(ETranslationEntry.eTE_Paused);
-            GameFontRed.Instance.Print(ref message, ref location, ETextJustification.Center);
+            GameFontRed.Instance.Print(ref message, ref location, ETextJustification.eTJ_Centre);
 
             location.X = 435.0f;
             location.Y = 206.0f;
-            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Restart), ref location, ETextJustification.Right, 0.4f);
+            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Restart), ref location, ETextJustification.eTJ_Right, 0.4f);
 
             location.Y = 227.0f;
-            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Quit), ref location, ETextJustification.Right, 0.4f);
+            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Quit), ref location, ETextJustification.eTJ_Right, 0.4f);
 
             location.Y = 250.0f;           
-            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Resume), ref location, ETextJustification.Right, 0.4f);
+            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Resume), ref location, ETextJustification.eTJ_Right, 0.4f);
 
             string levelName = m_LevelData.m_iLevelID + "-" + TranslationManager.GetTranslation(ETranslationEntry.eTE_LevelsStart + m_LevelData.m_iLevelID);
 
-            GameFontRed.Instance.PrintScaled(ref levelName, ref m_v2TitleRenderPosition, ETextJustification.Center, 0.4f);
+            GameFontRed.Instance.PrintScaled(ref levelName, ref m_v2TitleRenderPosition, ETextJustification.eTJ_Centre, 0.4f);
             GameFontRed.Instance.RenderBatch();
 
             EditorBankSprite.Initialise(m_LevelBank.GetSprite(3));
@@ -1108,7 +1108,7 @@ namespace OMGZ
 
             string levelName = m_LevelData.m_iLevelID + "-" + TranslationManager.GetTranslation(ETranslationEntry.eTE_LevelsStart + m_LevelData.m_iLevelID);
 
-            GameFontLarge.Instance.Print(ref levelName, ref m_v2TitleRenderPosition, ETextJustification.Center);
+            GameFontLarge.Instance.Print(ref levelName, ref m_v2TitleRenderPosition, ETextJustification.eTJ_Centre);
 
             string plainKilled = "" + (int)m_iPlainKilled;
             string fatKilled = "" + (int)m_iFatKilled;
@@ -1116,11 +1116,11 @@ namespace OMGZ
             string rifleKilled = "" + (int)m_iRifleKilled;
             string biliousKilled = "" + (int)m_iBiliousKilled;
 
-            GameFontLarge.Instance.Print(ref plainKilled, ref m_v2PlainKilledPosition, ETextJustification.Left);
-            GameFontLarge.Instance.Print(ref fatKilled, ref m_v2FatKilledPosition, ETextJustification.Left);
-            GameFontLarge.Instance.Print(ref policeKilled, ref m_v2PoliceKilledPosition, ETextJustification.Left);
-            GameFontLarge.Instance.Print(ref rifleKilled, ref m_v2RiflemanKilledPosition, ETextJustification.Left);
-            GameFontLarge.Instance.Print(ref biliousKilled, ref m_v2BiliousKilledPosition, ETextJustification.Left);
+            GameFontLarge.Instance.Print(ref plainKilled, ref m_v2PlainKilledPosition, ETextJustification.eTJ_Left);
+            GameFontLarge.Instance.Print(ref fatKilled, ref m_v2FatKilledPosition, ETextJustification.eTJ_Left);
+            GameFontLarge.Instance.Print(ref policeKilled, ref m_v2PoliceKilledPosition, ETextJustification.eTJ_Left);
+            GameFontLarge.Instance.Print(ref rifleKilled, ref m_v2RiflemanKilledPosition, ETextJustification.eTJ_Left);
+            GameFontLarge.Instance.Print(ref biliousKilled, ref m_v2BiliousKilledPosition, ETextJustification.eTJ_Left);
 
             string baseReward = "" + (int)m_iReward;
 
@@ -1129,19 +1129,19 @@ namespace OMGZ
             string goldReward = "" + (int)m_iGoldReward;
             string platinumReward = "" + (int)m_iPlatinumReward;
 
-            GameFontLarge.Instance.Print(ref baseReward, ref m_v2MoneyRewardPosition, ETextJustification.Left);
-            GameFontLarge.Instance.Print(ref bronzeReward, ref m_v2BronzeAwardPosition, ETextJustification.Left);
-            GameFontLarge.Instance.Print(ref silverReward, ref m_v2SilverAwardPosition, ETextJustification.Left);
-            GameFontLarge.Instance.Print(ref goldReward, ref m_v2GoldAwardPosition, ETextJustification.Left);
-            GameFontLarge.Instance.Print(ref platinumReward, ref m_v2PlatinumAwardPosition, ETextJustification.Left);
+            GameFontLarge.Instance.Print(ref baseReward, ref m_v2MoneyRewardPosition, ETextJustification.eTJ_Left);
+            GameFontLarge.Instance.Print(ref bronzeReward, ref m_v2BronzeAwardPosition, ETextJustification.eTJ_Left);
+            GameFontLarge.Instance.Print(ref silverReward, ref m_v2SilverAwardPosition, ETextJustification.eTJ_Left);
+            GameFontLarge.Instance.Print(ref goldReward, ref m_v2GoldAwardPosition, ETextJustification.eTJ_Left);
+            GameFontLarge.Instance.Print(ref platinumReward, ref m_v2PlatinumAwardPosition, ETextJustification.eTJ_Left);
 
             location.X = 435.0f;
             location.Y = 227.0f;
 
-            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Restart), ref location, ETextJustification.Right, 0.4f);
+            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Restart), ref location, ETextJustification.eTJ_Right, 0.4f);
 
             location.Y = 250.0f;
-            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Finish), ref location, ETextJustification.Right, 0.4f);
+            GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Finish), ref location, ETextJustification.eTJ_Right, 0.4f);
 
             GameFontRed.Instance.RenderBatch();
             GameFontLarge.Instance.RenderBatch();

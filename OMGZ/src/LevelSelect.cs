@@ -976,7 +976,7 @@ namespace OMGZ
 				text = "$"+k_iMaxMoneyDisplay;
 			
 			GameFontLarge.Instance.StartBatch();
-			GameFontLarge.Instance.PrintScaled(ref text, ref m_v2MoneyDrawPos, ETextJustification.eLeft, 0.75f);
+			GameFontLarge.Instance.PrintScaled(ref text, ref m_v2MoneyDrawPos, ETextJustification.eTJ_Left, 0.75f);
 			GameFontLarge.Instance.RenderBatch();
 			
 			// Fade
@@ -1168,12 +1168,12 @@ namespace OMGZ
 			if (level.m_bUnlocked)
 			{
 				string text = "%" + m_iTotalProgress;
-				GameFontSmall.Instance.Print(ref text, ref m_v2ProgressDrawPos, ETextJustification.eLeft);
+				GameFontSmall.Instance.Print(ref text, ref m_v2ProgressDrawPos, ETextJustification.eTJ_Left);
 
 				Vector4 extendedTextPosition = new Vector4(10.0f, 69.0f, 116.0f, 16.0f);
 				int textID1 = 62 + ((int) m_iSelectedLevel + 1);
 				string text2 = (m_iSelectedLevel+1) + "-" + TranslationManager.GetTranslation((ETranslationEntry) textID1);
-				GameFontSmall.Instance.Print(ref text2, ref extendedTextPosition, ETextJustification.eLeft);
+				GameFontSmall.Instance.Print(ref text2, ref extendedTextPosition, ETextJustification.eTJ_Left);
 			}	
 			
 			// Money
@@ -1183,7 +1183,7 @@ namespace OMGZ
 			else
 				text3 = "$"+k_iMaxMoneyDisplay;
 				
-			GameFontLarge.Instance.PrintScaled(ref text3, ref m_v2MoneyDrawPos, ETextJustification.eLeft, 0.75f);
+			GameFontLarge.Instance.PrintScaled(ref text3, ref m_v2MoneyDrawPos, ETextJustification.eTJ_Left, 0.75f);
 			
 			// Counters
 			if (level.m_bUnlocked)
@@ -1194,31 +1194,31 @@ namespace OMGZ
 				string riflemanCount = "" + LevelManager.Instance.GetLevelData(m_iSelectedLevel + 1).m_iRifleZombieCount;
 				string biliousCount  = "" + LevelManager.Instance.GetLevelData(m_iSelectedLevel + 1).m_iBilliousZombieCount;
 				
-				GameFontSmall.Instance.Print(ref plainCount, ref m_v2PlainCountDrawPos, ETextJustification.eLeft);
-				GameFontSmall.Instance.Print(ref fatCount, ref m_v2FatCountDrawPos, ETextJustification.eLeft);
-				GameFontSmall.Instance.Print(ref policeCount, ref m_v2PoliceCountDrawPos, ETextJustification.eLeft);
-				GameFontSmall.Instance.Print(ref riflemanCount, ref m_v2RiflemanCountDrawPos, ETextJustification.eLeft);
-				GameFontSmall.Instance.Print(ref biliousCount, ref m_v2BiliousCountDrawPos, ETextJustification.eLeft);
+				GameFontSmall.Instance.Print(ref plainCount, ref m_v2PlainCountDrawPos, ETextJustification.eTJ_Left);
+				GameFontSmall.Instance.Print(ref fatCount, ref m_v2FatCountDrawPos, ETextJustification.eTJ_Left);
+				GameFontSmall.Instance.Print(ref policeCount, ref m_v2PoliceCountDrawPos, ETextJustification.eTJ_Left);
+				GameFontSmall.Instance.Print(ref riflemanCount, ref m_v2RiflemanCountDrawPos, ETextJustification.eTJ_Left);
+				GameFontSmall.Instance.Print(ref biliousCount, ref m_v2BiliousCountDrawPos, ETextJustification.eTJ_Left);
 			}
 			
 			// Descriptions
 			Vector2 pos = new Vector2(477, 214);
-			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Navigate), ref pos, ETextJustification.eRight, 0.4f);
+			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Navigate), ref pos, ETextJustification.eTJ_Right, 0.4f);
 			pos.X = 477; pos.Y = 232;
-			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Cancel), ref pos, ETextJustification.eRight, 0.4f);
+			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Cancel), ref pos, ETextJustification.eTJ_Right, 0.4f);
 			pos.X = 477; pos.Y = 250;
-			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Confirm), ref pos, ETextJustification.eRight, 0.4f);
+			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Confirm), ref pos, ETextJustification.eTJ_Right, 0.4f);
 			
 			pos.X = 404; pos.Y = 28;
-			GameFontSmall.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Upgrades), ref pos, ETextJustification.eLeft, 1.0f);
+			GameFontSmall.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Upgrades), ref pos, ETextJustification.eTJ_Left, 1.0f);
 			
 			// Upgrade Descriptions
 			if (m_eCurrentState == eLevelSelectState.eUpgrade)
 			{
 				pos.X = 245; pos.Y = 232;
-				GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Navigate), ref pos, ETextJustification.eRight, 0.4f);
+				GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Navigate), ref pos, ETextJustification.eTJ_Right, 0.4f);
 				pos.X = 245; pos.Y = 250;
-				GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Confirm), ref pos, ETextJustification.eRight, 0.4f);
+				GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Confirm), ref pos, ETextJustification.eTJ_Right, 0.4f);
 			}
 			
 			GameFontSmall.Instance.RenderBatch();
@@ -1239,7 +1239,7 @@ namespace OMGZ
 			else
 				moneyText = "$"+k_iMaxMoneyDisplay;
 			
-			GameFontLarge.Instance.PrintScaled(ref moneyText, ref m_v2UpgradeMoneyRenderPoint, ETextJustification.eLeft, 0.75f);
+			GameFontLarge.Instance.PrintScaled(ref moneyText, ref m_v2UpgradeMoneyRenderPoint, ETextJustification.eTJ_Left, 0.75f);
 			
 			// Costs
 			string text;
@@ -1275,7 +1275,7 @@ namespace OMGZ
 				{
 					// Display Cost
 					text = "$" + ((iCurrentLevel+1) * GameSettings.k_iPricePerLevel);
-					GameFontSmall.Instance.Print(ref text, ref v2CostDrawPos, ETextJustification.eCenter);
+					GameFontSmall.Instance.Print(ref text, ref v2CostDrawPos, ETextJustification.eTJ_Centre);
 				}
 
 				// Increment Position
@@ -1284,7 +1284,7 @@ namespace OMGZ
 			
 			// Back/Options
 			Vector2 pos = new Vector2(21, 28);
-			GameFontSmall.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_BackOptions), ref pos, ETextJustification.eLeft, 1.0f);
+			GameFontSmall.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_BackOptions), ref pos, ETextJustification.eTJ_Left, 1.0f);
 			
 			GameFontSmall.Instance.RenderBatch();
 			GameFontLarge.Instance.RenderBatch();
@@ -1355,8 +1355,8 @@ namespace OMGZ
 			string txtCurrent	= TranslationManager.GetTranslation(ETranslationEntry.eTE_Current);
 			string txtNext		= TranslationManager.GetTranslation(ETranslationEntry.eTE_Next);
 
-			GameFontSmall.Instance.Print(ref txtCurrent, ref m_v2CurrentTextPosition, ETextJustification.eCenter);
-			GameFontSmall.Instance.Print(ref txtNext, ref m_v2NextTextPosition, ETextJustification.eCenter);
+			GameFontSmall.Instance.Print(ref txtCurrent, ref m_v2CurrentTextPosition, ETextJustification.eTJ_Centre);
+			GameFontSmall.Instance.Print(ref txtNext, ref m_v2NextTextPosition, ETextJustification.eTJ_Centre);
 			
 			Vector4 extendedTextPosition = Vector4.Zero;
 			extendedTextPosition.X = m_v2CurrentTopLeftPosition.X;
@@ -1369,31 +1369,31 @@ namespace OMGZ
 			switch (m_iCurrentUpgrade)
 			{
 			case 0:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_PlainBaseHeath + (GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_PlainBaseHeath + (GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 1:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_FatBaseHeath + (GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_FatBaseHeath + (GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 2:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_PoliceBaseHeath + (GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_PoliceBaseHeath + (GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 3:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_RiflemanBaseHeath + (GameSettings.Instance.GetRiflemanZombieUpgrade() + m_iPreUpg_Rifleman))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_RiflemanBaseHeath + (GameSettings.Instance.GetRiflemanZombieUpgrade() + m_iPreUpg_Rifleman))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 4:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_BilliousBaseHeath + (GameSettings.Instance.GetBilliousZombieUpgrade() + m_iPreUpg_Bilious))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_BilliousBaseHeath + (GameSettings.Instance.GetBilliousZombieUpgrade() + m_iPreUpg_Bilious))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 5:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_RifleAmmoSize + (GameSettings.Instance.GetPlayerRifleUpgrade() + m_iPreUpg_Player))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_RifleAmmoSize + (GameSettings.Instance.GetPlayerRifleUpgrade() + m_iPreUpg_Player))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 6:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_BarrelExplosionSize + (GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_BarrelExplosionSize + (GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 			}
 			
@@ -1404,43 +1404,43 @@ namespace OMGZ
 			case 0:
 				if (GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_PlainBaseHeath + ((GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain) + 1))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_PlainBaseHeath + ((GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 				
 			case 1:
 				if (GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_FatBaseHeath + ((GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat) + 1))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_FatBaseHeath + ((GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 2:
 				if (GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_PoliceBaseHeath + ((GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop) + 1))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_PoliceBaseHeath + ((GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 3:
 				if (GameSettings.Instance.GetRiflemanZombieUpgrade() + m_iPreUpg_Rifleman == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_RiflemanBaseHeath + ((GameSettings.Instance.GetRiflemanZombieUpgrade() + m_iPreUpg_Rifleman) + 1))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_RiflemanBaseHeath + ((GameSettings.Instance.GetRiflemanZombieUpgrade() + m_iPreUpg_Rifleman) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 4:
 				if (GameSettings.Instance.GetBilliousZombieUpgrade() + m_iPreUpg_Bilious == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_BilliousBaseHeath + ((GameSettings.Instance.GetBilliousZombieUpgrade() + m_iPreUpg_Bilious) + 1))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_BilliousBaseHeath + ((GameSettings.Instance.GetBilliousZombieUpgrade() + m_iPreUpg_Bilious) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 5:
 				if (GameSettings.Instance.GetPlayerRifleUpgrade() + m_iPreUpg_Player == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_RifleAmmoSize + ((GameSettings.Instance.GetPlayerRifleUpgrade() + m_iPreUpg_Player) + 1))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_RifleAmmoSize + ((GameSettings.Instance.GetPlayerRifleUpgrade() + m_iPreUpg_Player) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 6:
 				if (GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_BarrelExplosionSize + ((GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel) + 1))), ref extendedTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_BarrelExplosionSize + ((GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 			}
 			
@@ -1523,9 +1523,9 @@ namespace OMGZ
 				string plainText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_PopulationIncrease);
 				string plainText2 = TranslationManager.GetTranslation(ETranslationEntry.eTE_ExplosionRadius);
 				string plainText3 = TranslationManager.GetTranslation(ETranslationEntry.eTE_DamageIncrease);
-				GameFontSmall.Instance.Print(ref plainText1, ref m_v2ThreeTopTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref plainText2, ref m_v2ThreeMiddleTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref plainText3, ref m_v2ThreeBottomTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(ref plainText1, ref m_v2ThreeTopTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref plainText2, ref m_v2ThreeMiddleTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref plainText3, ref m_v2ThreeBottomTextPosition, ETextJustification.eTJ_Centre);
 				break;
 				
 			case 1:
@@ -1578,8 +1578,8 @@ namespace OMGZ
 				// Text
 				string fatText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_ExplosionRadius);
 				string fatText2 = TranslationManager.GetTranslation(ETranslationEntry.eTE_PopulationIncrease);
-				GameFontSmall.Instance.Print(ref fatText1, ref m_v2TwoTopTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref fatText2, ref m_v2TwoBottomTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(ref fatText1, ref m_v2TwoTopTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref fatText2, ref m_v2TwoBottomTextPosition, ETextJustification.eTJ_Centre);
 				break;
 				
 			case 2:
@@ -1633,9 +1633,9 @@ namespace OMGZ
 				string policeText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_DamageIncrease);
 				string policeText2 = TranslationManager.GetTranslation(ETranslationEntry.eTE_PopulationIncrease);
 				string policeText3 = TranslationManager.GetTranslation(ETranslationEntry.eTE_Penetration);
-				GameFontSmall.Instance.Print(ref policeText1, ref m_v2ThreeTopTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref policeText2, ref m_v2ThreeMiddleTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref policeText3, ref m_v2ThreeBottomTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(ref policeText1, ref m_v2ThreeTopTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref policeText2, ref m_v2ThreeMiddleTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref policeText3, ref m_v2ThreeBottomTextPosition, ETextJustification.eTJ_Centre);
 				break;
 				
 			case 3:
@@ -1689,9 +1689,9 @@ namespace OMGZ
 				string rifText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_ShotsFired);
 				string rifText2 = TranslationManager.GetTranslation(ETranslationEntry.eTE_PopulationIncrease);
 				string rifText3 = TranslationManager.GetTranslation(ETranslationEntry.eTE_RicochetCount);
-				GameFontSmall.Instance.Print(ref rifText1, ref m_v2ThreeTopTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref rifText2, ref m_v2ThreeMiddleTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref rifText3, ref m_v2ThreeBottomTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(ref rifText1, ref m_v2ThreeTopTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref rifText2, ref m_v2ThreeMiddleTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref rifText3, ref m_v2ThreeBottomTextPosition, ETextJustification.eTJ_Centre);
 				break;
 				
 			case 4:
@@ -1745,9 +1745,9 @@ namespace OMGZ
 				string bilText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_PoolDuration);
 				string bilText2 = TranslationManager.GetTranslation(ETranslationEntry.eTE_PopulationIncrease);
 				string bilText3 = TranslationManager.GetTranslation(ETranslationEntry.eTE_DamageIncrease);
-				GameFontSmall.Instance.Print(ref bilText1, ref m_v2ThreeTopTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref bilText2, ref m_v2ThreeMiddleTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref bilText3, ref m_v2ThreeBottomTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(ref bilText1, ref m_v2ThreeTopTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref bilText2, ref m_v2ThreeMiddleTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref bilText3, ref m_v2ThreeBottomTextPosition, ETextJustification.eTJ_Centre);
 				break;
 				
 			case 5:
@@ -1801,9 +1801,9 @@ namespace OMGZ
 				string playerText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_AmmoIncrease);
 				string playerText2 = TranslationManager.GetTranslation(ETranslationEntry.eTE_ReloadSpeed);
 				string playerText3 = TranslationManager.GetTranslation(ETranslationEntry.eTE_DamageIncrease);
-				GameFontSmall.Instance.Print(ref playerText1, ref m_v2ThreeTopTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref playerText2, ref m_v2ThreeMiddleTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref playerText3, ref m_v2ThreeBottomTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(ref playerText1, ref m_v2ThreeTopTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref playerText2, ref m_v2ThreeMiddleTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref playerText3, ref m_v2ThreeBottomTextPosition, ETextJustification.eTJ_Centre);
 				break;
 				
 			case 6:
@@ -1857,9 +1857,9 @@ namespace OMGZ
 				string barText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_PopulationIncrease);
 				string barText2 = TranslationManager.GetTranslation(ETranslationEntry.eTE_DamageIncrease);
 				string barText3 = TranslationManager.GetTranslation(ETranslationEntry.eTE_ExplosionRadius);
-				GameFontSmall.Instance.Print(ref barText1, ref m_v2ThreeTopTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref barText2, ref m_v2ThreeMiddleTextPosition, ETextJustification.eCenter);
-				GameFontSmall.Instance.Print(ref barText3, ref m_v2ThreeBottomTextPosition, ETextJustification.eCenter);
+				GameFontSmall.Instance.Print(ref barText1, ref m_v2ThreeTopTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref barText2, ref m_v2ThreeMiddleTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(ref barText3, ref m_v2ThreeBottomTextPosition, ETextJustification.eTJ_Centre);
 				break;
 			}
 			

@@ -45,7 +45,7 @@ namespace OMGZ
 			string load = "LOADING";
 			
 			GameFontRed.Instance.StartBatch();
-			GameFontRed.Instance.PrintScaled(ref load, ref pos, ETextJustification.eTJ_CentreRight, 0.5f);
+			GameFontRed.Instance.PrintScaled(ref load, ref pos, ETextJustification.eTJ_Right, 0.5f);
 				
 			AppMain.GlobalFader.SetFadeValue(0.0f, 1.0f);
 		}

@@ -271,7 +271,7 @@ namespace OMGZ
 			v2AddPos.X		= 477.0f;
 			v2AddPos.Y		= 250.0f;
 
-			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Back), ref v2AddPos, ETextJustification.eRight, 0.4f);
+			GameFontRed.Instance.PrintScaled(TranslationManager.GetTranslation(ETranslationEntry.eTE_Back), ref v2AddPos, ETextJustification.eTJ_Right, 0.4f);
 
 			GameFontRed.Instance.RenderBatch();
 			GameFontSmall.Instance.RenderBatch();
@@ -289,8 +289,8 @@ namespace OMGZ
 		/// <param name="pV2RightPos">The right position of the right string to print to.</param>
 		void PrintIncrement(ref string pLeftString, ref string pRightString, ref Vector2 pV2LeftPos, ref Vector2 pV2RightPos)
 		{
-			GameFontSmall.Instance.Print(ref pLeftString, ref pV2LeftPos, ETextJustification.eLeft);
-			GameFontSmall.Instance.Print(ref pRightString, ref pV2RightPos, ETextJustification.eRight);
+			GameFontSmall.Instance.Print(ref pLeftString, ref pV2LeftPos, ETextJustification.eTJ_Left);
+			GameFontSmall.Instance.Print(ref pRightString, ref pV2RightPos, ETextJustification.eTJ_Right);
 
 			pV2LeftPos.Y	+= k_fTextIncrement;
 			pV2RightPos.Y	+= k_fTextIncrement;
