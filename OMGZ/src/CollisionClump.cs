@@ -123,28 +123,28 @@ namespace OMGZ
 			
 			for ( int i = 0; i < m_CollisionTriangleCount; i++ )
 			{
-				Nereid.CollisionTriangle wire = m_CollisionTriangle [ i ];
+				Nereid.CollisionTriangle triangle = m_CollisionTriangle [ i ];
 				Nereid.CollisionTriangle base_triangle = m_RotateFrom.m_CollisionTriangle [ i ];
-				Nereid.CollisionBox clump_box = m_CollisionTriangleBox [ i ];
+				Nereid.CollisionBox box = m_CollisionTriangleBox [ i ];
 				
 				Nereid.Utility.RotatePoint ( ref point, base_triangle.Point1, sin, cos );
-				wire.Point1 = point;
+				triangle.Point1 = point;
 			
 				Nereid.Utility.RotatePoint ( ref point, base_triangle.Point2, sin, cos );
-				wire.Point2 = point;
+				triangle.Point2 = point;
 				
 				Nereid.Utility.RotatePoint ( ref point, base_triangle.Point3, sin, cos );
-				wire.Point3 = point;
+				triangle.Point3 = point;
 				
-				clump_box.Left = Nereid.Utility.Min ( Nereid.Utility.Min ( wire.Point1.X, wire.Point2.X ), wire.Point3.X );
-				clump_box.Right = Nereid.Utility.Max ( Nereid.Utility.Max ( wire.Point1.X, wire.Point2.X ), wire.Point3.X );
-				clump_box.Top = Nereid.Utility.Min ( Nereid.Utility.Min ( wire.Point1.Y, wire.Point2.Y ), wire.Point3.Y );
-				clump_box.Bottom = Nereid.Utility.Max ( Nereid.Utility.Max ( wire.Point1.Y, wire.Point2.Y ), wire.Point3.Y );
+				box.Left = Nereid.Utility.Min ( Nereid.Utility.Min ( triangle.Point1.X, triangle.Point2.X ), triangle.Point3.X );
+				box.Right = Nereid.Utility.Max ( Nereid.Utility.Max ( triangle.Point1.X, triangle.Point2.X ), triangle.Point3.X );
+				box.Top = Nereid.Utility.Min ( Nereid.Utility.Min ( triangle.Point1.Y, triangle.Point2.Y ), triangle.Point3.Y );
+				box.Bottom = Nereid.Utility.Max ( Nereid.Utility.Max ( triangle.Point1.Y, triangle.Point2.Y ), triangle.Point3.Y );
 				
-				m_CollisionBox.Top = Nereid.Utility.Min ( m_CollisionBox.Top, clump_box.Top );
-				m_CollisionBox.Bottom = Nereid.Utility.Max ( m_CollisionBox.Bottom, clump_box.Bottom );
-				m_CollisionBox.Left = Nereid.Utility.Min ( m_CollisionBox.Left, clump_box.Left );
-				m_CollisionBox.Right = Nereid.Utility.Max ( m_CollisionBox.Right, clump_box.Right );
+				m_CollisionBox.Top = Nereid.Utility.Min ( m_CollisionBox.Top, box.Top );
+				m_CollisionBox.Bottom = Nereid.Utility.Max ( m_CollisionBox.Bottom, box.Bottom );
+				m_CollisionBox.Left = Nereid.Utility.Min ( m_CollisionBox.Left, box.Left );
+				m_CollisionBox.Right = Nereid.Utility.Max ( m_CollisionBox.Right, box.Right );
 			}
 		}
 		

@@ -11,8 +11,8 @@ namespace OMGZ
     {
         private const float k_iStartMainAnim = 400f;
         private const float k_fOptionsStartY = 300f;
-        private const float k_fOptionsStartPosX = 480f;
-        private const float k_fOptionsStartNegX = -480f;
+        private const float k_fOptionsStartPosX = Graphics.ScreenWidth;
+        private const float k_fOptionsStartNegX = -Graphics.ScreenWidth;
         private const float k_iEndMainAnim = 0f;
         
         private const float k_iMainFarSpeed = 600f;
@@ -427,8 +427,8 @@ namespace OMGZ
 			        m_iOptionsVolumeMusic--;
 		        }
 
-		        m_iOptionsVolumeSFX = (int)Utility.Clamp(m_iOptionsVolumeSFX, 0, 10);
-		        m_iOptionsVolumeMusic = (int)Utility.Clamp(m_iOptionsVolumeMusic, 0, 10);
+		        m_iOptionsVolumeSFX = Utility.Clamp(m_iOptionsVolumeSFX, 0, 10);
+		        m_iOptionsVolumeMusic = Utility.Clamp(m_iOptionsVolumeMusic, 0, 10);
 		
 		        GameSettings.Instance.SetMusicVolume (m_iOptionsVolumeMusic / 10f);
 		        GameSettings.Instance.SetEffectsVolume (m_iOptionsVolumeSFX / 10f);
@@ -448,8 +448,8 @@ namespace OMGZ
 			        m_iOptionsVolumeMusic++;
 		        }
 
-		        m_iOptionsVolumeSFX = (int)Utility.Clamp (m_iOptionsVolumeSFX, 0, 10);
-		        m_iOptionsVolumeMusic = (int)Utility.Clamp (m_iOptionsVolumeMusic, 0, 10);
+		        m_iOptionsVolumeSFX = Utility.Clamp (m_iOptionsVolumeSFX, 0, 10);
+		        m_iOptionsVolumeMusic = Utility.Clamp (m_iOptionsVolumeMusic, 0, 10);
 		
 		        GameSettings.Instance.SetMusicVolume (m_iOptionsVolumeMusic / 10f);
 		        GameSettings.Instance.SetEffectsVolume (m_iOptionsVolumeSFX / 10f);
@@ -689,7 +689,7 @@ namespace OMGZ
 	        int iFrame = (int)(Math.Floor (m_fTitleAnimationTime * kTitleFPS));
 	        iFrame = Utility.Min (9, iFrame);
 	
-	        EditorBankSprite.Initialise (m_EditorBank.GetSprite (5 + iFrame));
+	        EditorBankSprite.Initialise (m_EditorBank.GetSprite ((int)Assets.FrontEnd.Title + iFrame));
 	        EditorBankSprite.Render (35f, 0f);
         }
 

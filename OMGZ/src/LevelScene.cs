@@ -140,21 +140,21 @@ namespace OMGZ
                 m_Player.PreLoad();
             }
 
-            SpriteDescriptor sprite1 = m_LevelBank.GetSprite(0);
-            SpriteDescriptor sprite2 = m_LevelBank.GetSprite(2);
-            GenericNode monetaryLocation = (GenericNode)sprite1.GetHelper(0);
-            GenericNode platinumLocation = (GenericNode)sprite1.GetHelper(1);
-            GenericNode goldLocation = (GenericNode)sprite1.GetHelper(2);
-            GenericNode silverLocation = (GenericNode)sprite1.GetHelper(3);
-            GenericNode bronzeLocation = (GenericNode)sprite1.GetHelper(4);
-            GenericNode plainZombiesKilled = (GenericNode)sprite1.GetHelper(5);
-            GenericNode fatZombiesKilled = (GenericNode)sprite1.GetHelper(6);
-            GenericNode policeZombiesKilled = (GenericNode)sprite1.GetHelper(7);
-            GenericNode rifleZombiesKilled = (GenericNode)sprite1.GetHelper(8);
-            GenericNode biliousZombiesKilled = (GenericNode)sprite1.GetHelper(9);
-            GenericNode titleLocation = (GenericNode)sprite1.GetHelper(10);
-            GenericNode bulletCountLocation = (GenericNode)sprite2.GetHelper(0);
-            GenericNode zombieCountLocation = (GenericNode)sprite2.GetHelper(1);
+            SpriteDescriptor levelOverSprite = m_LevelBank.GetSprite((int)Assets.LevelUI.LevelOver);
+            SpriteDescriptor levelStatsSprite = m_LevelBank.GetSprite((int)Assets.LevelUI.LevelStats);
+            GenericNode monetaryLocation = (GenericNode)levelOverSprite.GetHelper((int)Assets.LevelOverHelpers.MoneyPosition);
+            GenericNode platinumLocation = (GenericNode)levelOverSprite.GetHelper((int)Assets.LevelOverHelpers.PlatinumRewardPos);
+            GenericNode goldLocation = (GenericNode)levelOverSprite.GetHelper((int)Assets.LevelOverHelpers.GoldRewardPos);
+            GenericNode silverLocation = (GenericNode)levelOverSprite.GetHelper((int)Assets.LevelOverHelpers.SilverRewardPos);
+            GenericNode bronzeLocation = (GenericNode)levelOverSprite.GetHelper((int)Assets.LevelOverHelpers.BronzeRewardPos);
+            GenericNode plainZombiesKilled = (GenericNode)levelOverSprite.GetHelper((int)Assets.LevelOverHelpers.PlainCountPos);
+            GenericNode fatZombiesKilled = (GenericNode)levelOverSprite.GetHelper((int)Assets.LevelOverHelpers.FatCountPos);
+            GenericNode policeZombiesKilled = (GenericNode)levelOverSprite.GetHelper((int)Assets.LevelOverHelpers.PoliceCountPos);
+            GenericNode rifleZombiesKilled = (GenericNode)levelOverSprite.GetHelper((int)Assets.LevelOverHelpers.RiflemanCountPos);
+            GenericNode biliousZombiesKilled = (GenericNode)levelOverSprite.GetHelper((int)Assets.LevelOverHelpers.BiliousCountPos);
+            GenericNode titleLocation = (GenericNode)levelOverSprite.GetHelper((int)Assets.LevelOverHelpers.TitleRenderPos);
+            GenericNode bulletCountLocation = (GenericNode)levelStatsSprite.GetHelper((int)Assets.LevelStatsHelpers.BulletCount);
+            GenericNode zombieCountLocation = (GenericNode)levelStatsSprite.GetHelper((int)Assets.LevelStatsHelpers.ZombieCount);
 
             Utility.Vector2Copy(ref m_v2TitleRenderPosition, titleLocation.Position);
             Utility.Vector2Copy(ref m_v2MoneyRewardPosition, monetaryLocation.Position);
@@ -546,12 +546,12 @@ namespace OMGZ
 
                     CutScene.Instance.SetTargetReload(eReloadTarget.eGame);
                     LoadingScene.SetTargetLoad(eTargetLoad.eCutScene);
-                    SceneManager.SetComponent(LoadingScene.Instance as Component);
+                    SceneManager.SetComponent(LoadingScene.Instance);
                 }
                 else
                 {
                     LoadingScene.SetTargetLoad(eTargetLoad.eLevelSelect);
-                    SceneManager.SetComponent(LoadingScene.Instance as Component);
+                    SceneManager.SetComponent(LoadingScene.Instance);
                 }
             }
         }
@@ -742,12 +742,12 @@ namespace OMGZ
                 }
             }
 
-            float zCount = (float)m_iZombiesInSceneWithUpgrades;
-            float zK = (float)m_iZombiesKilled;
+            float zCount = m_iZombiesInSceneWithUpgrades;
+            float zK = m_iZombiesKilled;
 
-            float goldLimit = 65;
+            float bronzeLimit = 65;
             float silverLimit = 75;
-            float bronzeLimit = 90;
+            float goldLimit = 90;
             float platinumLimit = 100;
 
             float completion = ((zK / zCount) * 100);
@@ -773,7 +773,7 @@ namespace OMGZ
                     m_iPlatinumRewardTarget = 0;
                     GameSettings.Instance.IncrementPlatinumTrophiesAcquired();
 
-                    if (currentPercent < bronzeLimit)
+                    if (currentPercent < goldLimit)
                         {
                             m_iRewardTarget += m_LevelData.m_iGoldMoneyReward;
                             m_iGoldReward = m_LevelData.m_iGoldMoneyReward;
@@ -799,7 +799,7 @@ namespace OMGZ
                             m_iSilverRewardTarget = 0;
                         }
 
-                        if (currentPercent < goldLimit)
+                        if (currentPercent < bronzeLimit)
                         {
                             m_iRewardTarget += m_LevelData.m_iBronzeMoneyReward;
                             m_iBronzeReward = m_LevelData.m_iBronzeMoneyReward;
@@ -821,7 +821,7 @@ namespace OMGZ
                 }
             }
 
-            if (completion >= bronzeLimit && completion < platinumLimit)
+            if (completion >= goldLimit && completion < platinumLimit)
             {
                 GameSettings.Instance.UnlockLevel((uint)m_LevelData.m_iBroneLevelLink);
                 GameSettings.Instance.UnlockLevel((uint)m_LevelData.m_iSilverLevelLink);
@@ -830,7 +830,7 @@ namespace OMGZ
                 if(completion > currentPercent)
                     GameSettings.Instance.SetLevelTrophy((uint)m_LevelData.m_iLevelID, eLevelTrophy.eGold);
 
-                if (currentPercent < bronzeLimit)
+                if (currentPercent < goldLimit)
                 {
                     m_iRewardTarget += m_LevelData.m_iGoldMoneyReward;
                     m_iGoldReward = m_LevelData.m_iGoldMoneyReward;
@@ -850,7 +850,7 @@ namespace OMGZ
                         m_iSilverRewardTarget = 0;
                     }
 
-                    if (currentPercent < goldLimit)
+                    if (currentPercent < bronzeLimit)
                     {
                         m_iRewardTarget += m_LevelData.m_iBronzeMoneyReward;
                         m_iBronzeReward = m_LevelData.m_iBronzeMoneyReward;
@@ -872,7 +872,7 @@ namespace OMGZ
                 }
             }
 
-            if (completion >= silverLimit && completion < bronzeLimit)
+            if (completion >= silverLimit && completion < goldLimit)
             {
                 GameSettings.Instance.UnlockLevel((uint)m_LevelData.m_iBroneLevelLink);
                 GameSettings.Instance.UnlockLevel((uint)m_LevelData.m_iSilverLevelLink);
@@ -887,7 +887,7 @@ namespace OMGZ
                     m_iSilverRewardTarget = 0;
                     GameSettings.Instance.IncrementSilverTrophiesAcquired();
 
-                    if (currentPercent < goldLimit)
+                    if (currentPercent < bronzeLimit)
                     {
                         m_iRewardTarget += m_LevelData.m_iBronzeMoneyReward;
                         m_iBronzeReward = m_LevelData.m_iBronzeMoneyReward;
@@ -909,14 +909,14 @@ namespace OMGZ
                 }
             }
 
-            if (completion >= goldLimit && completion < silverLimit)
+            if (completion >= bronzeLimit && completion < silverLimit)
             {
                 GameSettings.Instance.UnlockLevel((uint)m_LevelData.m_iBroneLevelLink);
 
                 if (completion > currentPercent)
                     GameSettings.Instance.SetLevelTrophy((uint)m_LevelData.m_iLevelID, eLevelTrophy.eBronze);
 
-                if (currentPercent < goldLimit)
+                if (currentPercent < bronzeLimit)
                 {
                     m_iRewardTarget += m_LevelData.m_iBronzeMoneyReward;
                     m_iBronzeReward = m_LevelData.m_iBronzeMoneyReward;
@@ -943,7 +943,7 @@ namespace OMGZ
                 m_iBronzeReward = 0;
                 m_iBronzeRewardTarget = 0;
             }
-            else if (currentPercent > bronzeLimit)
+            else if (currentPercent > goldLimit)
             {
                 m_iGoldReward = 0;
                 m_iGoldRewardTarget = 0;
@@ -959,7 +959,7 @@ namespace OMGZ
                 m_iBronzeReward = 0;
                 m_iBronzeRewardTarget = 0;
             }
-            else if (currentPercent > goldLimit)
+            else if (currentPercent > bronzeLimit)
             {
                 m_iBronzeReward = 0;
                 m_iBronzeRewardTarget = 0;
@@ -971,7 +971,7 @@ namespace OMGZ
             {
                 GameSettings.Instance.SetPercentageComplete((int)completion, (uint)m_LevelData.m_iLevelID);
 
-                if (completion > goldLimit)
+                if (completion > bronzeLimit)
                     m_iMoneyChannel = SFXManager.PlaySoundEffect(eSFX.eMoneyCounter);
             }
 
@@ -1020,7 +1020,7 @@ namespace OMGZ
             chainScaleLocation.X = 26.0f;
             chainScaleLocation.Y = 210.0f;
 
-            EditorBankSprite.Initialise(m_LevelBank.GetSprite(2));
+            EditorBankSprite.Initialise(m_LevelBank.GetSprite((int)Assets.LevelUI.LevelStats));
             EditorBankSprite.Render();
 
             string shotsLeft = "" + m_Player.GetShotsLeft();
@@ -1062,7 +1062,7 @@ namespace OMGZ
             GameFontRed.Instance.PrintScaled(ref levelName, ref m_v2TitleRenderPosition, ETextJustification.eTJ_Centre, 0.4f);
             GameFontRed.Instance.RenderBatch();
 
-            EditorBankSprite.Initialise(m_LevelBank.GetSprite(3));
+            EditorBankSprite.Initialise(m_LevelBank.GetSprite((int)Assets.LevelUI.Paused));
             EditorBankSprite.Render();
         }
 
@@ -1079,14 +1079,14 @@ namespace OMGZ
             {
                 float clipAmount = m_fBarRenderPercent * k_fOnePercent;
 
-                EditorBankSprite.Initialise(m_LevelBank.GetSprite(1));
+                EditorBankSprite.Initialise(m_LevelBank.GetSprite((int)Assets.LevelUI.LevelProgress));
                 EditorBankSprite.Render(408f, 142f, -clipAmount);
             }
 
-            EditorBankSprite.Initialise(m_LevelBank.GetSprite(0));
+            EditorBankSprite.Initialise(m_LevelBank.GetSprite((int)Assets.LevelUI.LevelOver));
             EditorBankSprite.Render();
 
-            EditorBankSprite.Initialise(m_LevelBank.GetSprite(4));
+            EditorBankSprite.Initialise(m_LevelBank.GetSprite((int)Assets.LevelUI.LevelOverButtons));
             EditorBankSprite.Render();
 
             Nereid.Graphics.AmbientColour = Vector4.One;

@@ -182,7 +182,7 @@ namespace OMGZ
 			{	
 				// Bank
 				TextureManager.LoadTexture("GameData/Menu/FrontEnd_Splat.png",
-						5);
+						(int)TextureBanks.eTB_LevelSelect);
 				if (m_pLevelSelectBank == null)
 				{
 					// Load Bank
@@ -190,93 +190,93 @@ namespace OMGZ
 					m_pLevelSelectBank.LoadBank("GameData/Menu/LevelSelect.edb");
 				
 					// Sprites
-					SpriteDescriptor pSelectionSprite = m_pLevelSelectBank.GetSprite(55);
-					SpriteDescriptor pUpgradesSprite  = m_pLevelSelectBank.GetSprite(71);
-					SpriteDescriptor pThreeTierSprite = m_pLevelSelectBank.GetSprite(79);
+					SpriteDescriptor pSelectionSprite = m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.Main);
+					SpriteDescriptor pUpgradesSprite  = m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.Upgrade);
+					SpriteDescriptor pThreeTierSprite = m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.Upgrade3Tier);
 				
 					// Helpers
-					HelperTypes.GenericNode helper11 = (HelperTypes.GenericNode) pSelectionSprite.GetHelper(1);
-					HelperTypes.GenericNode helper12 = (HelperTypes.GenericNode) pSelectionSprite.GetHelper(2);
-					HelperTypes.GenericNode helper13 = (HelperTypes.GenericNode) pSelectionSprite.GetHelper(3);
-					HelperTypes.GenericNode helper14 = (HelperTypes.GenericNode) pSelectionSprite.GetHelper(4);
-					HelperTypes.GenericNode helper15 = (HelperTypes.GenericNode) pSelectionSprite.GetHelper(5);
-					HelperTypes.GenericNode helper16 = (HelperTypes.GenericNode) pSelectionSprite.GetHelper(6);
-					HelperTypes.GenericNode helper17 = (HelperTypes.GenericNode) pSelectionSprite.GetHelper(7);
-					HelperTypes.GenericNode helper18 = (HelperTypes.GenericNode) pSelectionSprite.GetHelper(8);
-					HelperTypes.GenericNode helper19 = (HelperTypes.GenericNode) pSelectionSprite.GetHelper(9);
-					HelperTypes.GenericNode helper110 = (HelperTypes.GenericNode) pSelectionSprite.GetHelper(10);
-					HelperTypes.GenericNode helper111 = (HelperTypes.GenericNode) pSelectionSprite.GetHelper(11);
-					HelperTypes.GenericNode helper11L = (HelperTypes.GenericNode) pSelectionSprite.GetHelper(0);
+					HelperTypes.GenericNode levelGridA = (HelperTypes.GenericNode) pSelectionSprite.GetHelper((int)Assets.MainHelpers.LevelGridA);
+					HelperTypes.GenericNode levelGridB = (HelperTypes.GenericNode) pSelectionSprite.GetHelper((int)Assets.MainHelpers.LevelGridB);
+					HelperTypes.GenericNode levelGridC = (HelperTypes.GenericNode) pSelectionSprite.GetHelper((int)Assets.MainHelpers.LevelGridC);
+					HelperTypes.GenericNode levelText = (HelperTypes.GenericNode) pSelectionSprite.GetHelper((int)Assets.MainHelpers.LevelText);
+					HelperTypes.GenericNode moneyRenderPoint = (HelperTypes.GenericNode) pSelectionSprite.GetHelper((int)Assets.MainHelpers.MoneyRenderPoint);
+					HelperTypes.GenericNode progressPoint = (HelperTypes.GenericNode) pSelectionSprite.GetHelper((int)Assets.MainHelpers.ProgressPoint);
+					HelperTypes.GenericNode plainCountPoint = (HelperTypes.GenericNode) pSelectionSprite.GetHelper((int)Assets.MainHelpers.PlainCountPoint);
+					HelperTypes.GenericNode fatCountPoint = (HelperTypes.GenericNode) pSelectionSprite.GetHelper((int)Assets.MainHelpers.FatCountPoint);
+					HelperTypes.GenericNode policeCountPoint = (HelperTypes.GenericNode) pSelectionSprite.GetHelper((int)Assets.MainHelpers.PoliceCountPoint);
+					HelperTypes.GenericNode riflemanCountPoint = (HelperTypes.GenericNode) pSelectionSprite.GetHelper((int)Assets.MainHelpers.RiflemanCountPoint);
+					HelperTypes.GenericNode biliousCountPoint = (HelperTypes.GenericNode) pSelectionSprite.GetHelper((int)Assets.MainHelpers.BiliousCountPoint);
+					HelperTypes.GenericNode previewPoint = (HelperTypes.GenericNode) pSelectionSprite.GetHelper((int)Assets.MainHelpers.PreviewPoint);
 					
-					HelperTypes.GenericNode helper21 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(0);
-					HelperTypes.GenericNode helper22 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(1);
-					HelperTypes.GenericNode helper23 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(3);
-					HelperTypes.GenericNode helper210 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(10);
-					HelperTypes.GenericNode helper24 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(4);
-					HelperTypes.GenericNode helper25 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(5);
-					HelperTypes.GenericNode helper26 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(6);
-					HelperTypes.GenericNode helper29 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(9);
-					HelperTypes.GenericNode helper27 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(7);
-					HelperTypes.GenericNode helper28 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(8);
-					HelperTypes.GenericNode helper211 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(11);
-					HelperTypes.GenericNode helper212 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(12);
-					HelperTypes.GenericNode helper213 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(13);
-					HelperTypes.GenericNode helper215 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(15);
-					HelperTypes.GenericNode helper214 = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper(14);
+					HelperTypes.GenericNode upgradeTop = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.UpgradeTop);
+					HelperTypes.GenericNode upgradeMiddle = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.UpgradeMiddle);
+					HelperTypes.GenericNode upgradeBottom = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.UpgradeBottom);
+					HelperTypes.GenericNode selectionPoint = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.SelectionPoint);
+					HelperTypes.GenericNode upgradeStart = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.UpgradeStart);
+					HelperTypes.GenericNode upgradeWidthOffset = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.UpgradeWidthOffset);
+					HelperTypes.GenericNode upgradeHeightOffset = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.UpgradeHeightOffset);
+					HelperTypes.GenericNode upgradeMoneyRenderPoint = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.MoneyRenderPoint);
+					HelperTypes.GenericNode upgradeInfoA = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.UpgradeInfoA);
+					HelperTypes.GenericNode upgradeInfoB = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.UpgradeInfoB);
+					HelperTypes.GenericNode currentRenderPoint = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.CurrentRenderPoint);
+					HelperTypes.GenericNode nextRenderPoint = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.NextRenderPoint);
+					HelperTypes.GenericNode currentTopLeft = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.CurrentTopLeft);
+					HelperTypes.GenericNode nextTopLeft = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.NextTopLeft);
+					HelperTypes.GenericNode currentBottomRight = (HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.CurrentBottomRight);
 					
 					// Store Values
-					Utility.Vector2Set(ref m_v2LevelGridDrawPos1, helper11.Position.X, helper11.Position.Y);
-					Utility.Vector2Set(ref m_v2LevelGridDrawPos2, helper12.Position.X, helper12.Position.Y);
-					Utility.Vector2Set(ref m_v2LevelGridDrawPos3, helper13.Position.X, helper13.Position.Y);
-					Utility.Vector2Set(ref m_v2LevelTextDrawPos, helper14.Position.X, helper14.Position.Y);
-					Utility.Vector2Set(ref m_v2MoneyDrawPos, helper15.Position.X, helper15.Position.Y);
-					Utility.Vector2Set(ref m_v2ProgressDrawPos, helper16.Position.X, helper16.Position.Y);
-					Utility.Vector2Set(ref m_v2PreviewDrawPos, helper11L.Position.X, helper11L.Position.Y);
+					Utility.Vector2Set(ref m_v2LevelGridDrawPos1, levelGridA.Position.X, levelGridA.Position.Y);
+					Utility.Vector2Set(ref m_v2LevelGridDrawPos2, levelGridB.Position.X, levelGridB.Position.Y);
+					Utility.Vector2Set(ref m_v2LevelGridDrawPos3, levelGridC.Position.X, levelGridC.Position.Y);
+					Utility.Vector2Set(ref m_v2LevelTextDrawPos, levelText.Position.X, levelText.Position.Y);
+					Utility.Vector2Set(ref m_v2MoneyDrawPos, moneyRenderPoint.Position.X, moneyRenderPoint.Position.Y);
+					Utility.Vector2Set(ref m_v2ProgressDrawPos, progressPoint.Position.X, progressPoint.Position.Y);
+					Utility.Vector2Set(ref m_v2PreviewDrawPos, previewPoint.Position.X, previewPoint.Position.Y);
 					
-					Utility.Vector2Set(ref m_v2PlainCountDrawPos, helper17.Position.X, helper17.Position.Y);
-					Utility.Vector2Set(ref m_v2FatCountDrawPos, helper18.Position.X, helper18.Position.Y);
-					Utility.Vector2Set(ref m_v2PoliceCountDrawPos, helper19.Position.X, helper19.Position.Y);
-					Utility.Vector2Set(ref m_v2RiflemanCountDrawPos, helper110.Position.X, helper110.Position.Y);
-					Utility.Vector2Set(ref m_v2BiliousCountDrawPos, helper111.Position.X, helper111.Position.Y);
+					Utility.Vector2Set(ref m_v2PlainCountDrawPos, plainCountPoint.Position.X, plainCountPoint.Position.Y);
+					Utility.Vector2Set(ref m_v2FatCountDrawPos, fatCountPoint.Position.X, fatCountPoint.Position.Y);
+					Utility.Vector2Set(ref m_v2PoliceCountDrawPos, policeCountPoint.Position.X, policeCountPoint.Position.Y);
+					Utility.Vector2Set(ref m_v2RiflemanCountDrawPos, riflemanCountPoint.Position.X, riflemanCountPoint.Position.Y);
+					Utility.Vector2Set(ref m_v2BiliousCountDrawPos, biliousCountPoint.Position.X, biliousCountPoint.Position.Y);
 					
-					Utility.Vector2Set(ref m_v2CurrentSelectionDrawPos, helper11.Position.X, helper11.Position.Y);
-					Utility.Vector2Set(ref m_v2TargetSelectionDrawPos, helper11.Position.X, helper11.Position.Y);
+					Utility.Vector2Set(ref m_v2CurrentSelectionDrawPos, levelGridA.Position.X, levelGridA.Position.Y);
+					Utility.Vector2Set(ref m_v2TargetSelectionDrawPos, levelGridA.Position.X, levelGridA.Position.Y);
 					
-					Utility.Vector2Set(ref m_v2UpgradeTopPoint, helper21.Position.X, helper21.Position.Y);
-					Utility.Vector2Set(ref m_v2UpgradeMiddlePoint, helper22.Position.X, helper22.Position.Y);
-					Utility.Vector2Set(ref m_v2UpgradeBottomPoint, helper23.Position.X, helper23.Position.Y);
-					Utility.Vector2Set(ref m_v2TopSelectionPoint, helper210.Position.X, helper210.Position.Y);
+					Utility.Vector2Set(ref m_v2UpgradeTopPoint, upgradeTop.Position.X, upgradeTop.Position.Y);
+					Utility.Vector2Set(ref m_v2UpgradeMiddlePoint, upgradeMiddle.Position.X, upgradeMiddle.Position.Y);
+					Utility.Vector2Set(ref m_v2UpgradeBottomPoint, upgradeBottom.Position.X, upgradeBottom.Position.Y);
+					Utility.Vector2Set(ref m_v2TopSelectionPoint, selectionPoint.Position.X, selectionPoint.Position.Y);
 					
-					Utility.Vector2Set(ref m_v2BarRenderPoint, helper21.Position.X, helper21.Position.Y);
+					Utility.Vector2Set(ref m_v2BarRenderPoint, upgradeTop.Position.X, upgradeTop.Position.Y);
 					Utility.Vector2Set(ref m_v2UpgradeRenderPoint, 0, 0);
-					Utility.Vector2Set(ref m_v2SelectionRenderPoint, helper210.Position.X, helper210.Position.Y);
-					Utility.Vector2Set(ref m_v2PlainUpgradeRenderPoint, helper24.Position.X, helper24.Position.Y);
+					Utility.Vector2Set(ref m_v2SelectionRenderPoint, selectionPoint.Position.X, selectionPoint.Position.Y);
+					Utility.Vector2Set(ref m_v2PlainUpgradeRenderPoint, upgradeStart.Position.X, upgradeStart.Position.Y);
 					
 					Utility.Vector2Set(ref m_v2BarTargetRenderPoint, m_v2UpgradeTopPoint.X, m_v2UpgradeTopPoint.Y);
 					Utility.Vector2Set(ref m_v2UpgradeTargetRenderPoint, 0, 0);
 					Utility.Vector2Set(ref m_v2SelectionTargetRenderPoint, m_v2TopSelectionPoint.X, m_v2TopSelectionPoint.Y);
 					
-					m_fUpgradeWidthIncrement	= helper25.Position.X - helper24.Position.X;
-					m_fUpgradeHeightIncrement	= helper26.Position.Y - helper24.Position.Y;
+					m_fUpgradeWidthIncrement	= upgradeWidthOffset.Position.X - upgradeStart.Position.X;
+					m_fUpgradeHeightIncrement	= upgradeHeightOffset.Position.Y - upgradeStart.Position.Y;
 					
-					Utility.Vector2Copy(ref m_v2UpgradeMoneyRenderPoint, helper29.Position);
-					Utility.Vector2Copy(ref m_v2UpgradeInfoARenderPoint, helper27.Position);
-					Utility.Vector2Copy(ref m_v2UpgradeInfoBRenderPoint, helper28.Position);
-					Utility.Vector2Copy(ref m_v2CurrentTextPosition, helper211.Position);
-					Utility.Vector2Copy(ref m_v2NextTextPosition, helper212.Position);
-					Utility.Vector2Copy(ref m_v2CurrentTopLeftPosition, helper213.Position);
-					Utility.Vector2Copy(ref m_v2NextTopLeftPosition, helper215.Position);
-					Utility.Vector2Set(ref m_v2BoxDimensions, helper214.Position.X - m_v2CurrentTopLeftPosition.X, helper214.Position.Y - m_v2CurrentTopLeftPosition.Y);
+					Utility.Vector2Copy(ref m_v2UpgradeMoneyRenderPoint, upgradeMoneyRenderPoint.Position);
+					Utility.Vector2Copy(ref m_v2UpgradeInfoARenderPoint, upgradeInfoA.Position);
+					Utility.Vector2Copy(ref m_v2UpgradeInfoBRenderPoint, upgradeInfoB.Position);
+					Utility.Vector2Copy(ref m_v2CurrentTextPosition, currentRenderPoint.Position);
+					Utility.Vector2Copy(ref m_v2NextTextPosition, nextRenderPoint.Position);
+					Utility.Vector2Copy(ref m_v2CurrentTopLeftPosition, currentTopLeft.Position);
+					Utility.Vector2Copy(ref m_v2NextTopLeftPosition, nextTopLeft.Position);
+					Utility.Vector2Set(ref m_v2BoxDimensions, currentBottomRight.Position.X - m_v2CurrentTopLeftPosition.X, currentBottomRight.Position.Y - m_v2CurrentTopLeftPosition.Y);
 					
-					Utility.Vector2Copy(ref m_v2TwoTopTextPosition, ((HelperTypes.GenericNode) pUpgradesSprite.GetHelper(17)).Position);
-					Utility.Vector2Copy(ref m_v2TwoBottomTextPosition, ((HelperTypes.GenericNode) pUpgradesSprite.GetHelper(18)).Position);
+					Utility.Vector2Copy(ref m_v2TwoTopTextPosition, ((HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.TwoUpgradeTop)).Position);
+					Utility.Vector2Copy(ref m_v2TwoBottomTextPosition, ((HelperTypes.GenericNode) pUpgradesSprite.GetHelper((int)Assets.UpgradeHelpers.TwoUpgradeBottom)).Position);
 					
-					Utility.Vector2Copy(ref m_v2ThreeTopTextPosition, ((HelperTypes.GenericNode) pThreeTierSprite.GetHelper(0)).Position);
-					Utility.Vector2Copy(ref m_v2ThreeMiddleTextPosition, ((HelperTypes.GenericNode) pThreeTierSprite.GetHelper(1)).Position);
-					Utility.Vector2Copy(ref m_v2ThreeBottomTextPosition, ((HelperTypes.GenericNode) pThreeTierSprite.GetHelper(2)).Position);
+					Utility.Vector2Copy(ref m_v2ThreeTopTextPosition, ((HelperTypes.GenericNode) pThreeTierSprite.GetHelper((int)Assets.Upgrade3TierHelpers.ThreeUpgradeTop)).Position);
+					Utility.Vector2Copy(ref m_v2ThreeMiddleTextPosition, ((HelperTypes.GenericNode) pThreeTierSprite.GetHelper((int)Assets.Upgrade3TierHelpers.ThreeUpgradeMiddle)).Position);
+					Utility.Vector2Copy(ref m_v2ThreeBottomTextPosition, ((HelperTypes.GenericNode) pThreeTierSprite.GetHelper((int)Assets.Upgrade3TierHelpers.ThreeUpgradeBottom)).Position);
 					
 					m_fInfoRenderIncrement = m_v2UpgradeInfoBRenderPoint.Y - m_v2UpgradeInfoARenderPoint.Y;
-					m_fBarIncrement = (helper23.Position.Y - helper21.Position.Y) / (k_iNumUpgrades - 1);
+					m_fBarIncrement = (upgradeBottom.Position.Y - upgradeTop.Position.Y) / (k_iNumUpgrades - 1);
 					
 					// Setup Level Links
 					SetupLevelLinks();
@@ -297,28 +297,28 @@ namespace OMGZ
 						m_VertexBuffer	= new VertexBuffer(4, 4, VertexFormat.Float3,
 														VertexFormat.Float2, VertexFormat.Float4);
 					
-						VertexPTC[] m_VertexArray = new VertexPTC[4];
+						VertexPTC[] vertexArray = new VertexPTC[4];
 					
 						// Left Bottom
-						VertexPTC.SetPosition( ref m_VertexArray[0], m_v2PreviewDrawPos.X, m_v2PreviewDrawPos.Y, 0);
-						VertexPTC.SetPosition( ref m_VertexArray[1], m_v2PreviewDrawPos.X, m_v2PreviewDrawPos.Y + 136.0f, 0);
-						VertexPTC.SetPosition( ref m_VertexArray[2], m_v2PreviewDrawPos.X + 240.0f, m_v2PreviewDrawPos.Y, 0);
-						VertexPTC.SetPosition( ref m_VertexArray[3], m_v2PreviewDrawPos.X + 240.0f, m_v2PreviewDrawPos.Y + 136.0f, 0);
+						VertexPTC.SetPosition( ref vertexArray[0], m_v2PreviewDrawPos.X, m_v2PreviewDrawPos.Y, 0);
+						VertexPTC.SetPosition( ref vertexArray[1], m_v2PreviewDrawPos.X, m_v2PreviewDrawPos.Y + 136.0f, 0);
+						VertexPTC.SetPosition( ref vertexArray[2], m_v2PreviewDrawPos.X + 240.0f, m_v2PreviewDrawPos.Y, 0);
+						VertexPTC.SetPosition( ref vertexArray[3], m_v2PreviewDrawPos.X + 240.0f, m_v2PreviewDrawPos.Y + 136.0f, 0);
 	
-						VertexPTC.SetUVs( ref m_VertexArray[0], 0.0f, 0.0f);
-						VertexPTC.SetUVs( ref m_VertexArray[1], 0.0f, 0.53125f);
-						VertexPTC.SetUVs( ref m_VertexArray[2], 0.9375f, 0.0f);
-						VertexPTC.SetUVs( ref m_VertexArray[3], 0.9375f, 0.53125f);
+						VertexPTC.SetUVs( ref vertexArray[0], 0.0f, 0.0f);
+						VertexPTC.SetUVs( ref vertexArray[1], 0.0f, 0.53125f);
+						VertexPTC.SetUVs( ref vertexArray[2], 0.9375f, 0.0f);
+						VertexPTC.SetUVs( ref vertexArray[3], 0.9375f, 0.53125f);
 
-						VertexPTC.SetColour( ref m_VertexArray[0], 1.0f, 1.0f, 1.0f, 1.0f);
-						VertexPTC.SetColour( ref m_VertexArray[1], 1.0f, 1.0f, 1.0f, 1.0f);
-						VertexPTC.SetColour( ref m_VertexArray[2], 1.0f, 1.0f, 1.0f, 1.0f);
-						VertexPTC.SetColour( ref m_VertexArray[3], 1.0f, 1.0f, 1.0f, 1.0f);
+						VertexPTC.SetColour( ref vertexArray[0], 1.0f, 1.0f, 1.0f, 1.0f);
+						VertexPTC.SetColour( ref vertexArray[1], 1.0f, 1.0f, 1.0f, 1.0f);
+						VertexPTC.SetColour( ref vertexArray[2], 1.0f, 1.0f, 1.0f, 1.0f);
+						VertexPTC.SetColour( ref vertexArray[3], 1.0f, 1.0f, 1.0f, 1.0f);
 	
 						int iVertexStride = 36;
-						m_VertexBuffer.SetVertices( 0, m_VertexArray, 8, iVertexStride);
-						m_VertexBuffer.SetVertices( 1, m_VertexArray, 0, iVertexStride);
-						m_VertexBuffer.SetVertices( 2, m_VertexArray, 20, iVertexStride);
+						m_VertexBuffer.SetVertices( 0, vertexArray, 8, iVertexStride);
+						m_VertexBuffer.SetVertices( 1, vertexArray, 0, iVertexStride);
+						m_VertexBuffer.SetVertices( 2, vertexArray, 20, iVertexStride);
 				
 						// Indices
 						m_VertexBuffer.SetIndices(m_IndexBuffer);
@@ -346,7 +346,7 @@ namespace OMGZ
 			m_eCurrentState		= eLevelSelectState.eLevelIn;
 			m_fAnimationTime	= 0.0f;
 			
-			m_fCurrentUpgradePosition	= 480.0f;
+			m_fCurrentUpgradePosition	= Graphics.ScreenWidth;
 			m_iCurrentUpgrade 			= 0;
 			
 			m_iCurrentMoney		= GameSettings.Instance.GetPlayerMoney();
@@ -467,7 +467,7 @@ namespace OMGZ
 				if (Input.IsKeyDown(GamePadButtons.R))
 				{
 					m_fAnimationTime			= 0.0f;
-					m_fCurrentUpgradePosition	= 480.0f;
+					m_fCurrentUpgradePosition	= Graphics.ScreenWidth;
 					m_eCurrentState				= eLevelSelectState.eUpgradeIn;
 				}
 				
@@ -948,10 +948,10 @@ namespace OMGZ
 			if (fDeltaTime < 0.50f)
 				m_fAnimationTime -= fDeltaTime;
 			
-			m_fCurrentUpgradePosition = Utility.Seek(m_fCurrentUpgradePosition, 480.0f, fDeltaTime * k_fUpgradePanSpeed);
-			if (m_fCurrentUpgradePosition >= 480.0f)
+			m_fCurrentUpgradePosition = Utility.Seek(m_fCurrentUpgradePosition, Graphics.ScreenWidth, fDeltaTime * k_fUpgradePanSpeed);
+			if (m_fCurrentUpgradePosition >= Graphics.ScreenWidth)
 			{
-				m_fCurrentUpgradePosition	= 480.0f;
+				m_fCurrentUpgradePosition	= Graphics.ScreenWidth;
 				m_fAnimationTime			= 0;
 				m_eCurrentState				= eLevelSelectState.eLevel;
 			}
@@ -963,10 +963,9 @@ namespace OMGZ
 		private void RenderLevelIn()
 		{
 			// Level
-			Vector2 v = Vector2.Zero;
 			int frame = (int) FMath.Floor(m_fAnimationTime * kAnimateInFPS);
 			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(frame));
-			EditorBankSprite.Render(v.X, v.Y);
+			EditorBankSprite.Render(0, 0);
 			
 			// Text
 			string text = "";
@@ -988,14 +987,13 @@ namespace OMGZ
 			Level level = m_levelLinks[m_iSelectedLevel];
 
 			// Level
-			Vector2 v = Vector2.Zero;
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(55));
-			EditorBankSprite.Render(v.X, v.Y);
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.Main));
+			EditorBankSprite.Render(0, 0);
 			
 			// Locked/Unlocked
 			if (!level.m_bUnlocked)
 			{
-				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(56));
+				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.LevelLocked));
 				EditorBankSprite.Render(0, 0);
 			}
 			else
@@ -1009,26 +1007,26 @@ namespace OMGZ
 				else
 				{
 					int frame = (int) FMath.Floor(m_fAnimationTime * kStaticFPS);
-					EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(66 + frame));
+					EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.Static + frame));
 					EditorBankSprite.Render(0, 0);
 				}
 			}
 			
 			// Cursor
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(69));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.LevelSelect));
 			EditorBankSprite.Render(m_v2CurrentSelectionDrawPos.X, m_v2CurrentSelectionDrawPos.Y);
 			
 			// Difficulty
 			if (level.m_bUnlocked)
 			{
-				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(57 + (LevelManager.Instance.GetLevelData(level.m_iLevelID).m_iLevelDifficulty - 1)));
+				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.Skulls + (LevelManager.Instance.GetLevelData(level.m_iLevelID).m_iLevelDifficulty - 1)));
 				EditorBankSprite.Render(0, 0);
 			}
 			
 			// Trophy
 			if (GameSettings.Instance.GetLevelTrophy(level.m_iLevelID) != eLevelTrophy.eNone)
 			{
-				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(62 + (int) GameSettings.Instance.GetLevelTrophy(level.m_iLevelID)));
+				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.LevelAwardBronze + (int) GameSettings.Instance.GetLevelTrophy(level.m_iLevelID)));
 				EditorBankSprite.Render(0, 0);
 			}
 
@@ -1048,7 +1046,7 @@ namespace OMGZ
 		{
 			RenderLevel();
 			
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(71));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.Upgrade));
 			EditorBankSprite.Render(m_fCurrentUpgradePosition, 0);
 		}
 		
@@ -1056,13 +1054,13 @@ namespace OMGZ
 		{
 			RenderLevel();
 			
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(71));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.Upgrade));
 			EditorBankSprite.Render(0, 0);
 			
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(72));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.UpgradeBar));
 			EditorBankSprite.Render(m_v2BarRenderPoint.X, m_v2BarRenderPoint.Y);
 			
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(73));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.UpgradeMenu));
 			EditorBankSprite.Render(0, m_v2UpgradeRenderPoint.Y);
 			
 			RenderTextUpgrades();
@@ -1071,31 +1069,31 @@ namespace OMGZ
 			RenderExtraUpgradeInfo();
 			RenderExtraUpgradeStats();
 			
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(74));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.UpgradeSelection));
 			EditorBankSprite.Render(m_v2SelectionRenderPoint.X, m_v2SelectionRenderPoint.Y);
 			
 			switch (m_iCurrentUpgrade)
 			{
 			case 0:
-				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(83));
+				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.PlainSelect));
 				break;
 			case 1:
-				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(84));
+				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.FatSelect));
 				break;
 			case 2:
-				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(85));
+				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.CopSelect));
 				break;
 			case 3:
-				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(86));
+				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.RiflemanSelect));
 				break;
 			case 4:
-				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(87));
+				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.BiliousSelect));
 				break;
 			case 5:
-				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(88));
+				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.PlayerSelect));
 				break;
 			case 6:
-				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(89));
+				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.BarrelSelect));
 				break;
 			}
 			
@@ -1122,19 +1120,19 @@ namespace OMGZ
 					switch (GameSettings.Instance.GetLevelTrophy(level.m_iLevelID))
 					{
 					case eLevelTrophy.eNone:
-						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(70));
+						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.LevelUnlocked));
 						break;
 					case eLevelTrophy.eBronze:
-						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(75));
+						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.LevelUnlockedBronze));
 						break;
 					case eLevelTrophy.eSilver:
-						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(76));
+						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.LevelUnlockedSilver));
 						break;
 					case eLevelTrophy.eGold:
-						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(77));
+						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.LevelUnlockedGold));
 						break;
 					case eLevelTrophy.ePlatinum:
-						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(78));
+						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.LevelUnlockedPlatinum));
 						break;
 					}
 			
@@ -1167,23 +1165,23 @@ namespace OMGZ
 			// Progress
 			if (level.m_bUnlocked)
 			{
-				string text = "%" + m_iTotalProgress;
-				GameFontSmall.Instance.Print(ref text, ref m_v2ProgressDrawPos, ETextJustification.eTJ_Left);
+				string progressText = "%" + m_iTotalProgress;
+				GameFontSmall.Instance.Print(ref progressText, ref m_v2ProgressDrawPos, ETextJustification.eTJ_Left);
 
 				Vector4 extendedTextPosition = new Vector4(10.0f, 69.0f, 116.0f, 16.0f);
-				int textID1 = 62 + ((int) m_iSelectedLevel + 1);
-				string text2 = (m_iSelectedLevel+1) + "-" + TranslationManager.GetTranslation((ETranslationEntry) textID1);
-				GameFontSmall.Instance.Print(ref text2, ref extendedTextPosition, ETextJustification.eTJ_Left);
+				int levelNameID = (int) ETranslationEntry.eTE_LevelsStart + ((int) m_iSelectedLevel + 1);
+				string levelName = (m_iSelectedLevel+1) + "-" + TranslationManager.GetTranslation((ETranslationEntry) levelNameID);
+				GameFontSmall.Instance.Print(ref levelName, ref extendedTextPosition, ETextJustification.eTJ_Left);
 			}	
 			
 			// Money
-			string text3 = "";
+			string moneyText = "";
 			if (m_iCurrentMoney < k_iMaxMoneyDisplay)
-				text3 = "$"+m_iCurrentMoney;
+				moneyText = "$"+m_iCurrentMoney;
 			else
-				text3 = "$"+k_iMaxMoneyDisplay;
+				moneyText = "$"+k_iMaxMoneyDisplay;
 				
-			GameFontLarge.Instance.PrintScaled(ref text3, ref m_v2MoneyDrawPos, ETextJustification.eTJ_Left, 0.75f);
+			GameFontLarge.Instance.PrintScaled(ref moneyText, ref m_v2MoneyDrawPos, ETextJustification.eTJ_Left, 0.75f);
 			
 			// Counters
 			if (level.m_bUnlocked)
@@ -1326,11 +1324,11 @@ namespace OMGZ
 				{
 					// Activated
 					if (j < currentLevel)
-						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(72));
+						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.UpgradeBar));
 					
 					// Deactivated
 					else
-						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(90));
+						EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.UpgradeBarBlue));
 					
 					EditorBankSprite.Render(v.X, v.Y);
 
@@ -1364,36 +1362,34 @@ namespace OMGZ
 			extendedTextPosition.Z = m_v2BoxDimensions.X;
 			extendedTextPosition.W = m_v2BoxDimensions.Y;
 
-			string plainInfo = TranslationManager.GetTranslation(ETranslationEntry.eTE_PlainExtraInfo);
-			
 			switch (m_iCurrentUpgrade)
 			{
 			case 0:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_PlainBaseHeath + (GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_PlainBaseHeath + (GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 1:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_FatBaseHeath + (GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_FatBaseHeath + (GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 2:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_PoliceBaseHeath + (GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_PoliceBaseHeath + (GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 3:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_RiflemanBaseHeath + (GameSettings.Instance.GetRiflemanZombieUpgrade() + m_iPreUpg_Rifleman))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_RiflemanBaseHeath + (GameSettings.Instance.GetRiflemanZombieUpgrade() + m_iPreUpg_Rifleman)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 4:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_BilliousBaseHeath + (GameSettings.Instance.GetBilliousZombieUpgrade() + m_iPreUpg_Bilious))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_BilliousBaseHeath + (GameSettings.Instance.GetBilliousZombieUpgrade() + m_iPreUpg_Bilious)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 5:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_RifleAmmoSize + (GameSettings.Instance.GetPlayerRifleUpgrade() + m_iPreUpg_Player))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_RifleAmmoSize + (GameSettings.Instance.GetPlayerRifleUpgrade() + m_iPreUpg_Player)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 6:
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_BarrelExplosionSize + (GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_BarrelExplosionSize + (GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 			}
 			
@@ -1404,43 +1400,43 @@ namespace OMGZ
 			case 0:
 				if (GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_PlainBaseHeath + ((GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_PlainBaseHeath + ((GameSettings.Instance.GetRegularZombieUpgrade() + m_iPreUpg_Plain) + 1)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 				
 			case 1:
 				if (GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_FatBaseHeath + ((GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_FatBaseHeath + ((GameSettings.Instance.GetFatZombieUpgrade() + m_iPreUpg_Fat) + 1)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 2:
 				if (GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_PoliceBaseHeath + ((GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_PoliceBaseHeath + ((GameSettings.Instance.GetPoliceZombieUpgrade() + m_iPreUpg_Cop) + 1)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 3:
 				if (GameSettings.Instance.GetRiflemanZombieUpgrade() + m_iPreUpg_Rifleman == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_RiflemanBaseHeath + ((GameSettings.Instance.GetRiflemanZombieUpgrade() + m_iPreUpg_Rifleman) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_RiflemanBaseHeath + ((GameSettings.Instance.GetRiflemanZombieUpgrade() + m_iPreUpg_Rifleman) + 1)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 4:
 				if (GameSettings.Instance.GetBilliousZombieUpgrade() + m_iPreUpg_Bilious == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_BilliousBaseHeath + ((GameSettings.Instance.GetBilliousZombieUpgrade() + m_iPreUpg_Bilious) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_BilliousBaseHeath + ((GameSettings.Instance.GetBilliousZombieUpgrade() + m_iPreUpg_Bilious) + 1)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 5:
 				if (GameSettings.Instance.GetPlayerRifleUpgrade() + m_iPreUpg_Player == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_RifleAmmoSize + ((GameSettings.Instance.GetPlayerRifleUpgrade() + m_iPreUpg_Player) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_RifleAmmoSize + ((GameSettings.Instance.GetPlayerRifleUpgrade() + m_iPreUpg_Player) + 1)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 
 			case 6:
 				if (GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel == GameSettings.k_iMaxUpgradeLevel)
 					break;
-				GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry) (ETranslationEntry.eTE_BarrelExplosionSize + ((GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel) + 1))), ref extendedTextPosition, ETextJustification.eTJ_Centre);
+				GameFontSmall.Instance.Print(TranslationManager.GetTranslation(ETranslationEntry.eTE_BarrelExplosionSize + ((GameSettings.Instance.GetExplosiveBarrelUpgrade() + m_iPreUpg_Barrel) + 1)), ref extendedTextPosition, ETextJustification.eTJ_Centre);
 				break;
 			}
 			
@@ -1456,35 +1452,34 @@ namespace OMGZ
 			
 			// Clean Underneath
 			// Render Background Before Doing Stats Ontop
-			SpriteDescriptor bg = m_pLevelSelectBank.GetSprite(71);
 			if (m_iCurrentUpgrade != 1)
 			{
-				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(79));
+				EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.Upgrade3Tier));
 				EditorBankSprite.Render(0, 0);
 			}
 			
-			int iPam1		= 0;
-			int iPam2		= 0;
-			int iPam3		= 0;
-			int iPam4		= 0;
-			int iPam5		= 0;
-			int iPam6		= 0;
+			int iTopCount		= 0;
+			int iMiddleCount		= 0;
+			int iBottomCount		= 0;
+			int iExtraTop		= 0;
+			int iExtraMiddle		= 0;
+			int iExtraBottom		= 0;
 			int currentUpg	= 0;
 			switch (m_iCurrentUpgrade)
 			{
 			case 0:
 				switch (GameSettings.Instance.GetRegularZombieUpgrade())
 				{
-				case 10:	iPam3++;	goto case 9;
-				case 9:		iPam3++;	goto case 8;
-				case 8:		iPam2++;	goto case 7;
-				case 7:		iPam1++;	goto case 6;
-				case 6:		iPam3++;	goto case 5;
-				case 5:		iPam2++;	goto case 4;
-				case 4:		iPam1++;	goto case 3;
-				case 3:		iPam3++;	goto case 2;
-				case 2:		iPam2++;	goto case 1;
-				case 1:		iPam1++;
+				case 10:	iBottomCount++;	goto case 9;
+				case 9:		iBottomCount++;	goto case 8;
+				case 8:		iMiddleCount++;	goto case 7;
+				case 7:		iTopCount++;	goto case 6;
+				case 6:		iBottomCount++;	goto case 5;
+				case 5:		iMiddleCount++;	goto case 4;
+				case 4:		iTopCount++;	goto case 3;
+				case 3:		iBottomCount++;	goto case 2;
+				case 2:		iMiddleCount++;	goto case 1;
+				case 1:		iTopCount++;
 					break;
 				default:
 					break;
@@ -1494,30 +1489,30 @@ namespace OMGZ
 				{
 					switch (GameSettings.Instance.GetRegularZombieUpgrade() + currentUpg)
 					{
-					case 10: iPam6++;
+					case 10: iExtraBottom++;
 						break;
-					case 9:	 iPam6++;
+					case 9:	 iExtraBottom++;
 						break;
-					case 8:	 iPam5++;
+					case 8:	 iExtraMiddle++;
 						break;
-					case 7:	 iPam4++;
+					case 7:	 iExtraTop++;
 						break;
-					case 6:	 iPam6++;
+					case 6:	 iExtraBottom++;
 						break;
-					case 5:	 iPam5++;
+					case 5:	 iExtraMiddle++;
 						break;
-					case 4:	 iPam4++;
+					case 4:	 iExtraTop++;
 						break;
-					case 3:	 iPam6++;
+					case 3:	 iExtraBottom++;
 						break;
-					case 2:	 iPam5++;
+					case 2:	 iExtraMiddle++;
 						break;
-					case 1:	 iPam4++;
+					case 1:	 iExtraTop++;
 						break;
 					}
 				}
 				
-				RenderThreeTierUpgrades(iPam1, iPam2, iPam3, iPam4, iPam5, iPam6);
+				RenderThreeTierUpgrades(iTopCount, iMiddleCount, iBottomCount, iExtraTop, iExtraMiddle, iExtraBottom);
 				
 				// Text
 				string plainText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_PopulationIncrease);
@@ -1531,16 +1526,16 @@ namespace OMGZ
 			case 1:
 				switch (GameSettings.Instance.GetFatZombieUpgrade())
 				{
-				case 10:	iPam3++;	goto case 9;
-				case 9:		iPam1++;	goto case 8;
-				case 8:		iPam3++;	goto case 7;
-				case 7:		iPam1++;	goto case 6;
-				case 6:		iPam3++;	goto case 5;
-				case 5:		iPam1++;	goto case 4;
-				case 4:		iPam3++;	goto case 3;
-				case 3:		iPam1++;	goto case 2;
-				case 2:		iPam3++;	goto case 1;
-				case 1:		iPam1++;
+				case 10:	iBottomCount++;	goto case 9;
+				case 9:		iTopCount++;	goto case 8;
+				case 8:		iBottomCount++;	goto case 7;
+				case 7:		iTopCount++;	goto case 6;
+				case 6:		iBottomCount++;	goto case 5;
+				case 5:		iTopCount++;	goto case 4;
+				case 4:		iBottomCount++;	goto case 3;
+				case 3:		iTopCount++;	goto case 2;
+				case 2:		iBottomCount++;	goto case 1;
+				case 1:		iTopCount++;
 					break;
 				default:
 					break;
@@ -1550,30 +1545,30 @@ namespace OMGZ
 				{
 					switch (GameSettings.Instance.GetFatZombieUpgrade() + currentUpg)
 					{
-					case 10: iPam6++;
+					case 10: iExtraBottom++;
 						break;
-					case 9:	 iPam4++;
+					case 9:	 iExtraTop++;
 						break;
-					case 8:	 iPam6++;
+					case 8:	 iExtraBottom++;
 						break;
-					case 7:	 iPam4++;
+					case 7:	 iExtraTop++;
 						break;
-					case 6:	 iPam6++;
+					case 6:	 iExtraBottom++;
 						break;
-					case 5:	 iPam4++;
+					case 5:	 iExtraTop++;
 						break;
-					case 4:	 iPam6++;
+					case 4:	 iExtraBottom++;
 						break;
-					case 3:	 iPam4++;
+					case 3:	 iExtraTop++;
 						break;
-					case 2:	 iPam6++;
+					case 2:	 iExtraBottom++;
 						break;
-					case 1:	 iPam4++;
+					case 1:	 iExtraTop++;
 						break;
 					}
 				}
 				
-				RenderTwoTierUpgrades(iPam1, iPam3, iPam4, iPam6);
+				RenderTwoTierUpgrades(iTopCount, iBottomCount, iExtraTop, iExtraBottom);
 				
 				// Text
 				string fatText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_ExplosionRadius);
@@ -1585,16 +1580,16 @@ namespace OMGZ
 			case 2:
 				switch (GameSettings.Instance.GetPoliceZombieUpgrade())
 				{
-				case 10:	iPam3++;	goto case 9;
-				case 9:		iPam3++;	goto case 8;
-				case 8:		iPam2++;	goto case 7;
-				case 7:		iPam1++;	goto case 6;
-				case 6:		iPam3++;	goto case 5;
-				case 5:		iPam2++;	goto case 4;
-				case 4:		iPam1++;	goto case 3;
-				case 3:		iPam3++;	goto case 2;
-				case 2:		iPam2++;	goto case 1;
-				case 1:		iPam1++;
+				case 10:	iBottomCount++;	goto case 9;
+				case 9:		iBottomCount++;	goto case 8;
+				case 8:		iMiddleCount++;	goto case 7;
+				case 7:		iTopCount++;	goto case 6;
+				case 6:		iBottomCount++;	goto case 5;
+				case 5:		iMiddleCount++;	goto case 4;
+				case 4:		iTopCount++;	goto case 3;
+				case 3:		iBottomCount++;	goto case 2;
+				case 2:		iMiddleCount++;	goto case 1;
+				case 1:		iTopCount++;
 					break;
 				default:
 					break;
@@ -1604,30 +1599,30 @@ namespace OMGZ
 				{
 					switch (GameSettings.Instance.GetPoliceZombieUpgrade() + currentUpg)
 					{
-					case 10: iPam6++;
+					case 10: iExtraBottom++;
 						break;
-					case 9:	 iPam6++;
+					case 9:	 iExtraBottom++;
 						break;
-					case 8:	 iPam5++;
+					case 8:	 iExtraMiddle++;
 						break;
-					case 7:	 iPam4++;
+					case 7:	 iExtraTop++;
 						break;
-					case 6:	 iPam6++;
+					case 6:	 iExtraBottom++;
 						break;
-					case 5:	 iPam5++;
+					case 5:	 iExtraMiddle++;
 						break;
-					case 4:	 iPam4++;
+					case 4:	 iExtraTop++;
 						break;
-					case 3:	 iPam6++;
+					case 3:	 iExtraBottom++;
 						break;
-					case 2:	 iPam5++;
+					case 2:	 iExtraMiddle++;
 						break;
-					case 1:	 iPam4++;
+					case 1:	 iExtraTop++;
 						break;
 					}
 				}
 				
-				RenderThreeTierUpgrades(iPam1, iPam2, iPam3, iPam4, iPam5, iPam6);
+				RenderThreeTierUpgrades(iTopCount, iMiddleCount, iBottomCount, iExtraTop, iExtraMiddle, iExtraBottom);
 				
 				// Text
 				string policeText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_DamageIncrease);
@@ -1641,16 +1636,16 @@ namespace OMGZ
 			case 3:
 				switch (GameSettings.Instance.GetRiflemanZombieUpgrade())
 				{
-				case 10:	iPam3++;	goto case 9;
-				case 9:		iPam3++;	goto case 8;
-				case 8:		iPam2++;	goto case 7;
-				case 7:		iPam1++;	goto case 6;
-				case 6:		iPam3++;	goto case 5;
-				case 5:		iPam2++;	goto case 4;
-				case 4:		iPam1++;	goto case 3;
-				case 3:		iPam3++;	goto case 2;
-				case 2:		iPam2++;	goto case 1;
-				case 1:		iPam1++;
+				case 10:	iBottomCount++;	goto case 9;
+				case 9:		iBottomCount++;	goto case 8;
+				case 8:		iMiddleCount++;	goto case 7;
+				case 7:		iTopCount++;	goto case 6;
+				case 6:		iBottomCount++;	goto case 5;
+				case 5:		iMiddleCount++;	goto case 4;
+				case 4:		iTopCount++;	goto case 3;
+				case 3:		iBottomCount++;	goto case 2;
+				case 2:		iMiddleCount++;	goto case 1;
+				case 1:		iTopCount++;
 					break;
 				default:
 					break;
@@ -1660,30 +1655,30 @@ namespace OMGZ
 				{
 					switch (GameSettings.Instance.GetRiflemanZombieUpgrade() + currentUpg)
 					{
-					case 10: iPam6++;
+					case 10: iExtraBottom++;
 						break;
-					case 9:	 iPam6++;
+					case 9:	 iExtraBottom++;
 						break;
-					case 8:	 iPam5++;
+					case 8:	 iExtraMiddle++;
 						break;
-					case 7:	 iPam4++;
+					case 7:	 iExtraTop++;
 						break;
-					case 6:	 iPam6++;
+					case 6:	 iExtraBottom++;
 						break;
-					case 5:	 iPam5++;
+					case 5:	 iExtraMiddle++;
 						break;
-					case 4:	 iPam4++;
+					case 4:	 iExtraTop++;
 						break;
-					case 3:	 iPam6++;
+					case 3:	 iExtraBottom++;
 						break;
-					case 2:	 iPam5++;
+					case 2:	 iExtraMiddle++;
 						break;
-					case 1:	 iPam4++;
+					case 1:	 iExtraTop++;
 						break;
 					}
 				}
 				
-				RenderThreeTierUpgrades(iPam1, iPam2, iPam3, iPam4, iPam5, iPam6);
+				RenderThreeTierUpgrades(iTopCount, iMiddleCount, iBottomCount, iExtraTop, iExtraMiddle, iExtraBottom);
 
 				// Text
 				string rifText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_ShotsFired);
@@ -1697,16 +1692,16 @@ namespace OMGZ
 			case 4:
 				switch (GameSettings.Instance.GetBilliousZombieUpgrade())
 				{
-				case 10:	iPam3++;	goto case 9;
-				case 9:		iPam1++;	goto case 8;
-				case 8:		iPam2++;	goto case 7;
-				case 7:		iPam3++;	goto case 6;
-				case 6:		iPam1++;	goto case 5;
-				case 5:		iPam2++;	goto case 4;
-				case 4:		iPam3++;	goto case 3;
-				case 3:		iPam1++;	goto case 2;
-				case 2:		iPam2++;	goto case 1;
-				case 1:		iPam3++;
+				case 10:	iBottomCount++;	goto case 9;
+				case 9:		iTopCount++;	goto case 8;
+				case 8:		iMiddleCount++;	goto case 7;
+				case 7:		iBottomCount++;	goto case 6;
+				case 6:		iTopCount++;	goto case 5;
+				case 5:		iMiddleCount++;	goto case 4;
+				case 4:		iBottomCount++;	goto case 3;
+				case 3:		iTopCount++;	goto case 2;
+				case 2:		iMiddleCount++;	goto case 1;
+				case 1:		iBottomCount++;
 					break;
 				default:
 					break;
@@ -1716,30 +1711,30 @@ namespace OMGZ
 				{
 					switch (GameSettings.Instance.GetBilliousZombieUpgrade() + currentUpg)
 					{
-					case 10: iPam6++;
+					case 10: iExtraBottom++;
 						break;
-					case 9:	 iPam4++;
+					case 9:	 iExtraTop++;
 						break;
-					case 8:	 iPam5++;
+					case 8:	 iExtraMiddle++;
 						break;
-					case 7:	 iPam6++;
+					case 7:	 iExtraBottom++;
 						break;
-					case 6:	 iPam4++;
+					case 6:	 iExtraTop++;
 						break;
-					case 5:	 iPam5++;
+					case 5:	 iExtraMiddle++;
 						break;
-					case 4:	 iPam6++;
+					case 4:	 iExtraBottom++;
 						break;
-					case 3:	 iPam4++;
+					case 3:	 iExtraTop++;
 						break;
-					case 2:	 iPam5++;
+					case 2:	 iExtraMiddle++;
 						break;
-					case 1:	 iPam6++;
+					case 1:	 iExtraBottom++;
 						break;
 					}
 				}
 				
-				RenderThreeTierUpgrades(iPam1, iPam2, iPam3, iPam4, iPam5, iPam6);
+				RenderThreeTierUpgrades(iTopCount, iMiddleCount, iBottomCount, iExtraTop, iExtraMiddle, iExtraBottom);
 
 				// Text
 				string bilText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_PoolDuration);
@@ -1753,16 +1748,16 @@ namespace OMGZ
 			case 5:
 				switch (GameSettings.Instance.GetPlayerRifleUpgrade())
 				{
-				case 10:	iPam3++;	goto case 9;
-				case 9:		iPam3++;	goto case 8;
-				case 8:		iPam2++;	goto case 7;
-				case 7:		iPam1++;	goto case 6;
-				case 6:		iPam3++;	goto case 5;
-				case 5:		iPam2++;	goto case 4;
-				case 4:		iPam1++;	goto case 3;
-				case 3:		iPam3++;	goto case 2;
-				case 2:		iPam2++;	goto case 1;
-				case 1:		iPam1++;
+				case 10:	iBottomCount++;	goto case 9;
+				case 9:		iBottomCount++;	goto case 8;
+				case 8:		iMiddleCount++;	goto case 7;
+				case 7:		iTopCount++;	goto case 6;
+				case 6:		iBottomCount++;	goto case 5;
+				case 5:		iMiddleCount++;	goto case 4;
+				case 4:		iTopCount++;	goto case 3;
+				case 3:		iBottomCount++;	goto case 2;
+				case 2:		iMiddleCount++;	goto case 1;
+				case 1:		iTopCount++;
 					break;
 				default:
 					break;
@@ -1772,30 +1767,30 @@ namespace OMGZ
 				{
 					switch (GameSettings.Instance.GetPlayerRifleUpgrade() + currentUpg)
 					{
-					case 10: iPam6++;
+					case 10: iExtraBottom++;
 						break;
-					case 9:	 iPam6++;
+					case 9:	 iExtraBottom++;
 						break;
-					case 8:	 iPam5++;
+					case 8:	 iExtraMiddle++;
 						break;
-					case 7:	 iPam4++;
+					case 7:	 iExtraTop++;
 						break;
-					case 6:	 iPam6++;
+					case 6:	 iExtraBottom++;
 						break;
-					case 5:	 iPam5++;
+					case 5:	 iExtraMiddle++;
 						break;
-					case 4:	 iPam4++;
+					case 4:	 iExtraTop++;
 						break;
-					case 3:	 iPam6++;
+					case 3:	 iExtraBottom++;
 						break;
-					case 2:	 iPam5++;
+					case 2:	 iExtraMiddle++;
 						break;
-					case 1:	 iPam4++;
+					case 1:	 iExtraTop++;
 						break;
 					}
 				}
 				
-				RenderThreeTierUpgrades(iPam1, iPam2, iPam3, iPam4, iPam5, iPam6);				
+				RenderThreeTierUpgrades(iTopCount, iMiddleCount, iBottomCount, iExtraTop, iExtraMiddle, iExtraBottom);				
 
 				// Text
 				string playerText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_AmmoIncrease);
@@ -1809,16 +1804,16 @@ namespace OMGZ
 			case 6:
 				switch (GameSettings.Instance.GetExplosiveBarrelUpgrade())
 				{
-				case 10:	iPam3++;	goto case 9;
-				case 9:		iPam3++;	goto case 8;
-				case 8:		iPam2++;	goto case 7;
-				case 7:		iPam1++;	goto case 6;
-				case 6:		iPam3++;	goto case 5;
-				case 5:		iPam2++;	goto case 4;
-				case 4:		iPam1++;	goto case 3;
-				case 3:		iPam3++;	goto case 2;
-				case 2:		iPam2++;	goto case 1;
-				case 1:		iPam1++;
+				case 10:	iBottomCount++;	goto case 9;
+				case 9:		iBottomCount++;	goto case 8;
+				case 8:		iMiddleCount++;	goto case 7;
+				case 7:		iTopCount++;	goto case 6;
+				case 6:		iBottomCount++;	goto case 5;
+				case 5:		iMiddleCount++;	goto case 4;
+				case 4:		iTopCount++;	goto case 3;
+				case 3:		iBottomCount++;	goto case 2;
+				case 2:		iMiddleCount++;	goto case 1;
+				case 1:		iTopCount++;
 					break;
 				default:
 					break;
@@ -1828,30 +1823,30 @@ namespace OMGZ
 				{
 					switch (GameSettings.Instance.GetExplosiveBarrelUpgrade() + currentUpg)
 					{
-					case 10: iPam6++;
+					case 10: iExtraBottom++;
 						break;
-					case 9:	 iPam6++;
+					case 9:	 iExtraBottom++;
 						break;
-					case 8:	 iPam5++;
+					case 8:	 iExtraMiddle++;
 						break;
-					case 7:	 iPam4++;
+					case 7:	 iExtraTop++;
 						break;
-					case 6:	 iPam6++;
+					case 6:	 iExtraBottom++;
 						break;
-					case 5:	 iPam5++;
+					case 5:	 iExtraMiddle++;
 						break;
-					case 4:	 iPam4++;
+					case 4:	 iExtraTop++;
 						break;
-					case 3:	 iPam6++;
+					case 3:	 iExtraBottom++;
 						break;
-					case 2:	 iPam5++;
+					case 2:	 iExtraMiddle++;
 						break;
-					case 1:	 iPam4++;
+					case 1:	 iExtraTop++;
 						break;
 					}
 				}
 				
-				RenderThreeTierUpgrades(iPam1, iPam2, iPam3, iPam4, iPam5, iPam6);
+				RenderThreeTierUpgrades(iTopCount, iMiddleCount, iBottomCount, iExtraTop, iExtraMiddle, iExtraBottom);
 
 				// Text
 				string barText1 = TranslationManager.GetTranslation(ETranslationEntry.eTE_PopulationIncrease);
@@ -1869,9 +1864,9 @@ namespace OMGZ
 		//////////////
 		// Render Two Tier Stats
 		//////////////
-		private void RenderTwoTierUpgrades(int iTopCount, int iBottomCount, int iExtraTop, int eExtraBottom)
+		private void RenderTwoTierUpgrades(int iTopCount, int iBottomCount, int iExtraTop, int iExtraBottom)
 		{
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(82));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.SmallBar));
 			
 			// Top Level
 			Vector2 v = Vector2.Zero;
@@ -1882,7 +1877,7 @@ namespace OMGZ
 				v.X += 22;
 			}
 			
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(93));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.SmallBarBlue));
 			for (int i = 0; i < iExtraTop; ++i)
 			{
 				EditorBankSprite.Render(v.X, v.Y);
@@ -1890,7 +1885,7 @@ namespace OMGZ
 			}
 			
 			// Bottom Level
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(82));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.SmallBar));
 			v.X = 353; v.Y = 241;
 			for (int i = 0; i < iBottomCount; ++i)
 			{
@@ -1898,8 +1893,8 @@ namespace OMGZ
 				v.X += 22;
 			}
 			
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(93));
-			for (int i = 0; i < eExtraBottom; ++i)
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.SmallBarBlue));
+			for (int i = 0; i < iExtraBottom; ++i)
 			{
 				EditorBankSprite.Render(v.X, v.Y);
 				v.X += 22;
@@ -1910,9 +1905,9 @@ namespace OMGZ
 		// Render Three Tier Stats
 		//////////////
 		private void RenderThreeTierUpgrades(int iTopCount, int iMediumCount, int iBottomCount, int iExtraTop,
-											 int iExtraMiddle, int eExtraBottom)
+											 int iExtraMiddle, int iExtraBottom)
 		{
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(80));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.BigBar));
 			
 			// Top Level
 			Vector2 v = Vector2.Zero;
@@ -1923,14 +1918,14 @@ namespace OMGZ
 				v.X += 38;
 			}
 
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(91));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.BigBarBlue));
 			for (int i = 0; i < iExtraTop; ++i)
 			{
 				EditorBankSprite.Render(v.X, v.Y);
 				v.X += 38;
 			}
 			
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(80));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.BigBar));
 			v.X = 351; v.Y = 228;
 			for (int i = 0; i < iMediumCount; ++i)
 			{
@@ -1938,7 +1933,7 @@ namespace OMGZ
 				v.X += 38;
 			}
 			
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(91));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.BigBarBlue));
 			for (int i = 0; i < iExtraMiddle; ++i)
 			{
 				EditorBankSprite.Render(v.X, v.Y);
@@ -1946,7 +1941,7 @@ namespace OMGZ
 			}
 			
 			// Lower Level
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(81));
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.MediumBar));
 			v.X = 352; v.Y = 247;
 			for (int i = 0; i < iBottomCount; ++i)
 			{
@@ -1954,8 +1949,8 @@ namespace OMGZ
 				v.X += 28;
 			}
 
-			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite(92));
-			for (int i = 0; i < eExtraBottom; ++i)
+			EditorBankSprite.Initialise(m_pLevelSelectBank.GetSprite((int)Assets.LevelSelect.MediumBarBlue));
+			for (int i = 0; i < iExtraBottom; ++i)
 			{
 				EditorBankSprite.Render(v.X, v.Y);
 				v.X += 28;
