@@ -34,7 +34,7 @@ namespace OMGZ
 			Graphics.Initialise();
 			TextureManager.SetDefaultTextureType( TextureFilterMode.Nearest, TextureWrapMode.ClampToEdge );
 			Matrix.Setup( 20 );
-			Matrix.Ortho( 0.0f, 480.0f, 272.0f, 0.0f, 1000.0f, -1000.0f );
+			Matrix.Ortho( 0.0f, Graphics.ScreenWidth, Graphics.ScreenHeight, 0.0f, 1000.0f, -1000.0f );
 			
 			GlobalFader = new Fader( 0.0f );
 			

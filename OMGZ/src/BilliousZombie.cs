@@ -142,7 +142,7 @@ namespace OMGZ
 					
 					
 				if (pOtherZombie.GetState() == eZombieState.eDying || pOtherZombie.GetState() == eZombieState.eStunned)
-					GameSettings.Instance.UpgradeKilledBy(this);
+					GameSettings.Instance.UpdateKilledBy(this);
 
 				return;
 			}

@@ -216,7 +216,7 @@ namespace OMGZ
 				
 					// Fat Zombie related achievement
 					if(pOtherZombie.GetState() == eZombieState.eDying || pOtherZombie.GetState() == eZombieState.eStunned)
-						GameSettings.Instance.UpgradeKilledBy(this);
+						GameSettings.Instance.UpdateKilledBy(this);
 				}
 
 				if(m_bUpgraded)

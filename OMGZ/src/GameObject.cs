@@ -59,7 +59,7 @@ namespace OMGZ
 		public abstract CollisionClump GetFeetCollisionClump();
 		public abstract void CheckEntityCollision(GameObject obj);
 		public abstract bool CheckCollision(ref CollisionClump col, ref Vector2 v2Pos);
-		public abstract void Hit(uint iIndex);
+		public abstract void Hit(uint iDamage);
 		public abstract CollisionCircle GetEntityRadius();
 		
 		protected abstract void UpdateIdle (float fDeltaTime);
@@ -156,7 +156,7 @@ namespace OMGZ
 		
 		public void SetRotation(float fNewRotation) { m_fRotation = fNewRotation; }
 		public void SetPosition(Vector2 v2Pos) { m_v2Position = v2Pos; }
-		public void SetHealth(ushort iHealth) { m_fHealth = (float)iHealth; }
+		public void SetHealth(ushort iHealth) { m_fHealth = iHealth; }
 		
 		public void UpdateDirection()
 		{

@@ -931,7 +931,7 @@ namespace OMGZ
 			m_Data.m_statsData.m_iTotalChainKills += iChain;
 		}
 
-		public void UpgradeKilledBy(GameObject pGameObject)
+		public void UpdateKilledBy(GameObject pGameObject)
 		{
 			switch (pGameObject.GetZombieType())
 			{

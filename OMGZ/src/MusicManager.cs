@@ -138,8 +138,8 @@ namespace OMGZ
 			// pick tune..
 			if ( track == EMusicTrack.eMT_Game )
 			{
-				m_JukeboxBase = 0;
-				m_JukeboxCount = 5;
+				m_JukeboxBase = (int)EMusicTrack.eMT_Game1;
+				m_JukeboxCount = (int)EMusicTrack.eMT_GameMusicTrackCount;
 				track = (EMusicTrack)(m_JukeboxBase + ( m_MusicChoice %m_JukeboxCount ));
 				m_MusicChoice++;
 			}

@@ -371,7 +371,7 @@ CheckEntityCollision
 			pOtherZombie.Hit((uint)k_iExplosionDamageBase + (uint)(ZombieManager.k_iPlainDamageIncrement * 4));
 		
 		if(pOtherZombie.GetState() == eZombieState.eDying || pOtherZombie.GetState() == eZombieState.eStunned)
-			GameSettings.Instance.UpgradeKilledBy(this);
+			GameSettings.Instance.UpdateKilledBy(this);
 	}
 	
 	if(m_bUpgraded)

@@ -278,7 +278,7 @@ public class Player
 		else
 		{
 			m_fReloadTime += fDeltaTime;
-			if( m_fReloadTime > ZombieManager.Instance.GetPlayerReloadTimeDecrease() )
+			if( m_fReloadTime > ZombieManager.Instance.GetPlayerReloadTime() )
 			{
 				if( m_bReloading == true ) SFXManager.PlaySoundEffect( eSFX.eReload );
 				m_Cursor.SetReloading( false );

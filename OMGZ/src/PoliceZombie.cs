@@ -88,17 +88,17 @@ namespace OMGZ
 		/// </param>
         public static void SetupCollisions(EditorBank editorBank)
         {
-            SpriteDescriptor spritePoliceNorth = editorBank.GetSprite(0);
-            SpriteDescriptor spritePoliceEast = editorBank.GetSprite(3);
-            SpriteDescriptor spritePoliceSouth = editorBank.GetSprite(1);
-            SpriteDescriptor spritePoliceWest = editorBank.GetSprite(2);
+            SpriteDescriptor spritePoliceNorth = editorBank.GetSprite((int)Assets.PoliceZombie.IdleNorth);
+            SpriteDescriptor spritePoliceEast = editorBank.GetSprite((int)Assets.PoliceZombie.IdleEast);
+            SpriteDescriptor spritePoliceSouth = editorBank.GetSprite((int)Assets.PoliceZombie.IdleSouth);
+            SpriteDescriptor spritePoliceWest = editorBank.GetSprite((int)Assets.PoliceZombie.IdleWest);
 			
-			SpriteDescriptor spritePoliceFeet = editorBank.GetSprite(0);
+			SpriteDescriptor spritePoliceFeet = editorBank.GetSprite((int)Assets.PoliceZombie.IdleNorth);
 
-            SpriteDescriptor spriteShotNorthPos = editorBank.GetSprite(47);
-            SpriteDescriptor spriteShotEastPos = editorBank.GetSprite(80);
-            SpriteDescriptor spriteShotSouthPos = editorBank.GetSprite(58);
-            SpriteDescriptor spriteShotWestPos = editorBank.GetSprite(69);
+            SpriteDescriptor spriteShotNorthPos = editorBank.GetSprite((int)Assets.PoliceZombie.DyingNorth3);
+            SpriteDescriptor spriteShotEastPos = editorBank.GetSprite((int)Assets.PoliceZombie.DyingEast3);
+            SpriteDescriptor spriteShotSouthPos = editorBank.GetSprite((int)Assets.PoliceZombie.DyingSouth3);
+            SpriteDescriptor spriteShotWestPos = editorBank.GetSprite((int)Assets.PoliceZombie.DyingWest3);
 
             HelperTypes.BaseHelper helperPoliceNorth = spritePoliceNorth.GetHelper(0);
             HelperTypes.BaseHelper helperPoliceEast = spritePoliceEast.GetHelper(0);
@@ -129,10 +129,10 @@ namespace OMGZ
             Utility.Vector2Set(ref m_v2ShotSouthOffset, helperShotSouthPos.Position.X, helperShotSouthPos.Position.Y);
             Utility.Vector2Set(ref m_v2ShotWestOffset, helperShotWestPos.Position.X, helperShotWestPos.Position.Y);
 			
-			SpriteDescriptor spriteNorthFireIndicator = editorBank.GetSprite(92);
-			SpriteDescriptor spriteEastFireIndicator = editorBank.GetSprite(95);
-			SpriteDescriptor spriteSouthFireIndicator = editorBank.GetSprite(93);
-			SpriteDescriptor spriteWestFireIndicator = editorBank.GetSprite(94);
+			SpriteDescriptor spriteNorthFireIndicator = editorBank.GetSprite((int)Assets.PoliceZombie.FireNorth);
+			SpriteDescriptor spriteEastFireIndicator = editorBank.GetSprite((int)Assets.PoliceZombie.FireEast);
+			SpriteDescriptor spriteSouthFireIndicator = editorBank.GetSprite((int)Assets.PoliceZombie.FireSouth);
+			SpriteDescriptor spriteWestFireIndicator = editorBank.GetSprite((int)Assets.PoliceZombie.FireWest);
 			
             HelperTypes.GenericNode helperNorthFireIndicator = (GenericNode)spriteNorthFireIndicator.GetHelper(0);
             HelperTypes.GenericNode helperEastFireIndicator = (GenericNode)spriteEastFireIndicator.GetHelper(0);
@@ -154,8 +154,8 @@ namespace OMGZ
     		m_fAnimationTime = 0.0f;
     		
     		m_fSpeed = PoliceZombie.kPoliceSpeed;
-    		Utility.Vector2Set(ref m_v2Position, (float)Utility.RandRange(110, 450), (float)Utility.RandRange(80, 240));
-            Utility.Vector2Set(ref m_v2TargetPosition, (float)Utility.RandRange(0, (int)Graphics.ScreenWidth), (float)Utility.RandRange(0, (int)Graphics.ScreenHeight));
+    		Utility.Vector2Set(ref m_v2Position, Utility.RandRange(110, 450), Utility.RandRange(80, 240));
+            Utility.Vector2Set(ref m_v2TargetPosition, Utility.RandRange(0, (int)Graphics.ScreenWidth), Utility.RandRange(0, (int)Graphics.ScreenHeight));
     		
     		m_entityType  = eZombieType.ePolice;
 			m_entityState = eZombieState.eIdle;
@@ -243,7 +243,7 @@ namespace OMGZ
       if((pOtherZombie.GetState() == eZombieState.eDying) || (pOtherZombie.GetState() == eZombieState.eStunned))
       {
 
-        GameSettings.Instance.UpgradeKilledBy(this);
+        GameSettings.Instance.UpdateKilledBy(this);
           
         // extra bullet kill
         GameSettings.Instance.IncrementDeathFromBullet();
@@ -278,7 +278,7 @@ namespace OMGZ
                     m_fAnimationTime = 0.0f;
 
                     int iSFX = Utility.RandRange(0, 12);
-                    SFXManager.PlaySoundEffect((eSFX)eSFX.eZombieDie1 + iSFX);
+                    SFXManager.PlaySoundEffect(eSFX.eZombieDie1 + iSFX);
 
                 }
             }
@@ -295,7 +295,7 @@ namespace OMGZ
                     m_fAnimationTime = 0.0f;
 
                     int iSFX = Utility.RandRange(0, 12);
-                    SFXManager.PlaySoundEffect((eSFX)eSFX.eZombieDie1 + iSFX);
+                    SFXManager.PlaySoundEffect(eSFX.eZombieDie1 + iSFX);
                 }
             }
         }
@@ -343,10 +343,10 @@ namespace OMGZ
 			
             Nereid.Utility.Vector2Add(ref v2Zomb, ref m_v2Position, ref m_v2ZombieRadiusOffset);
 			
-			Vector2 v2PlayerCircle = Vector2.Zero;
-			Nereid.Utility.Vector2Add(ref v2PlayerCircle, ref v2Zomb, ref v2CameraPos);
+			Vector2 v2ZombieCircle = Vector2.Zero;
+			Nereid.Utility.Vector2Add(ref v2ZombieCircle, ref v2Zomb, ref v2CameraPos);
 			
-            m_zombieRadius.Position = v2PlayerCircle;
+            m_zombieRadius.Position = v2ZombieCircle;
 			
 			return (m_zombieRadius);
         }
@@ -467,16 +467,16 @@ namespace OMGZ
             switch (m_faceDirection)
             {
 				case eFaceDirection.eNorth:
-					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(0));
+					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.IdleNorth));
 					break;
 				case eFaceDirection.eSouth:
-					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(1));
+					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.IdleSouth));
 					break;
 				case eFaceDirection.eWest:
-					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(2));
+					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.IdleWest));
 					break;
 				case eFaceDirection.eEast:
-					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(3));
+					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.IdleEast));
 					break;
             }
 			
@@ -504,16 +504,16 @@ namespace OMGZ
             switch (m_faceDirection)
             {
 				case eFaceDirection.eNorth:
-					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(4 + iFrame));
+					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.WalkNorth + iFrame));
 					break;
 				case eFaceDirection.eSouth:
-					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(14 + iFrame));
+					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.WalkSouth + iFrame));
 					break;
 				case eFaceDirection.eWest:
-					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(24 + iFrame));
+					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.WalkWest + iFrame));
 					break;
 				case eFaceDirection.eEast:
-					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(34 + iFrame));
+					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.WalkEast + iFrame));
 					break;
             }
 			
@@ -540,16 +540,16 @@ namespace OMGZ
             switch (m_faceDirection)
             {
                 case eFaceDirection.eNorth:
-                    EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(44 + iFrame));
+                    EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.DyingNorth + iFrame));
                     break;
                 case eFaceDirection.eSouth:
-                    EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(55 + iFrame));
+                    EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.DyingSouth + iFrame));
                     break;
                 case eFaceDirection.eWest:
-                    EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(66 + iFrame));
+                    EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.DyingWest + iFrame));
                     break;
                 case eFaceDirection.eEast:
-                    EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(77 + iFrame));
+                    EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.DyingEast + iFrame));
                     break;
             }
 
@@ -564,16 +564,16 @@ namespace OMGZ
 			switch (m_faceDirection)
             {
 				case eFaceDirection.eNorth:
-					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(88));
+					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.DeadNorth));
 					break;
 				case eFaceDirection.eSouth:
-					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(89));
+					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.DeadSouth));
 					break;
 				case eFaceDirection.eWest:
-					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(90));
+					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.DeadWest));
 					break;
 				case eFaceDirection.eEast:
-					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite(91));
+					EditorBankSprite.Initialise(ZombieManager.Instance.GetPoliceZombieBank().GetSprite((int)Assets.PoliceZombie.DeadEast));
 					break;    
             }
 
@@ -585,7 +585,7 @@ namespace OMGZ
         {
             Vector2 v2Temp = Vector2.One;
             int iFrame = (int)FMath.Floor(m_fFireAnimationTime * ZombieManager.kFireFPS);
-            EditorBankSprite.Initialise(ZombieManager.Instance.GetBarrelBank().GetSprite(20 + iFrame));
+            EditorBankSprite.Initialise(ZombieManager.Instance.GetBarrelBank().GetSprite((int)eZombieAnim.eBarrelFire00 + iFrame));
 
             switch (m_faceDirection)
             {
@@ -642,7 +642,7 @@ namespace OMGZ
         private ushort m_iBulletHealth;
         private ushort m_iBulletDamage;
         private ushort m_iRicochetsLeft;
-        private float m_fRotation; // keep as float
+        private float m_fRotation;
         
         private Vector2 m_v2Position;
         private Vector2 m_v2Velocity;
@@ -667,7 +667,7 @@ namespace OMGZ
         
 		public static void SetupCollisions(EditorBank pEditorBank)
         {
-            SpriteDescriptor spriteBullet = pEditorBank.GetSprite(0);
+            SpriteDescriptor spriteBullet = pEditorBank.GetSprite((int)Assets.Bullet.Bullet);
             
             HelperTypes.BaseHelper helperBullet = spriteBullet.GetHelper(0);
             HelperTypes.CirclePath helperBulletRadius = (CirclePath)spriteBullet.GetHelper(1); 
@@ -738,7 +738,7 @@ namespace OMGZ
                             if (pOtherObject.GetState() == eZombieState.eDying || pOtherObject.GetState() == eZombieState.eStunned)
                             {
                                 int iSFX = Utility.RandRange(0, 1);
-                                SFXManager.PlaySoundEffect((eSFX)eSFX.eBulletHitZombie1 + iSFX);
+                                SFXManager.PlaySoundEffect(eSFX.eBulletHitZombie1 + iSFX);
                             }
 
 
@@ -757,7 +757,7 @@ namespace OMGZ
                                 m_fRotation = FMath.Atan2(m_v2Velocity.Y, m_v2Velocity.X) * FMath.RadToDeg + 90.0f;
 
                                 int iSFX = Utility.RandRange(0, 2);
-                                SFXManager.PlaySoundEffect((eSFX)eSFX.eBulletRicochet1 + iSFX);
+                                SFXManager.PlaySoundEffect(eSFX.eBulletRicochet1 + iSFX);
                             }
                         }
                     }	
@@ -829,7 +829,7 @@ namespace OMGZ
         {
             if (m_bActive)
             {
-                EditorBankSprite.Initialise(ZombieManager.Instance.GetBulletBank().GetSprite(0));
+                EditorBankSprite.Initialise(ZombieManager.Instance.GetBulletBank().GetSprite((int)Assets.Bullet.Bullet));
                 EditorBankSprite.Render3D(m_v2Position.X, m_v2Position.Y, 480.0f - m_v2Position.Y, m_fRotation * FMath.DegToRad);
             }
         }

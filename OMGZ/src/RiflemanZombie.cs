@@ -54,22 +54,22 @@ namespace OMGZ
 
 		public static void SetupCollisions(EditorBank editorBank)
 		{
-			SpriteDescriptor indicatrixNorth = editorBank.GetSprite(0);
-			SpriteDescriptor indicatrixSouth = editorBank.GetSprite(1);
-			SpriteDescriptor indicatrixWest = editorBank.GetSprite(2);
-			SpriteDescriptor indicatrixEast = editorBank.GetSprite(3);
+			SpriteDescriptor spriteRiflemanNorth = editorBank.GetSprite((int)Assets.RiflemanZombie.IdleNorth);
+			SpriteDescriptor spriteRiflemanSouth = editorBank.GetSprite((int)Assets.RiflemanZombie.IdleSouth);
+			SpriteDescriptor spriteRiflemanWest = editorBank.GetSprite((int)Assets.RiflemanZombie.IdleWest);
+			SpriteDescriptor spriteRiflemanEast = editorBank.GetSprite((int)Assets.RiflemanZombie.IdleEast);
 
-			SpriteDescriptor zombieRadius = editorBank.GetSprite(0);
-			SpriteDescriptor shotSpawningNorth = editorBank.GetSprite(70);
-			SpriteDescriptor shotSpawningEast = editorBank.GetSprite(48);
-			SpriteDescriptor shotSpawningSouth = editorBank.GetSprite(81);
-			SpriteDescriptor shotSpawningWest = editorBank.GetSprite(59);
-			HelperTypes.BaseHelper polyRegionNorth = indicatrixNorth.GetHelper(0);
-			HelperTypes.BaseHelper polyRegionSouth = indicatrixSouth.GetHelper(0);
-			HelperTypes.BaseHelper polyRegionWest = indicatrixWest.GetHelper(0);
-			HelperTypes.BaseHelper polyRegionEast = indicatrixEast.GetHelper(0);
-			HelperTypes.CirclePath zombieRadiusHelper = (HelperTypes.CirclePath)zombieRadius.GetHelper(1);
-			HelperTypes.BaseHelper polyRegionFeet = indicatrixNorth.GetHelper(2);
+			SpriteDescriptor spriteZombieRadius = editorBank.GetSprite((int)Assets.RiflemanZombie.IdleNorth);
+			SpriteDescriptor shotSpawningNorth = editorBank.GetSprite((int)Assets.RiflemanZombie.DyingNorth4);
+			SpriteDescriptor shotSpawningEast = editorBank.GetSprite((int)Assets.RiflemanZombie.DyingEast4);
+			SpriteDescriptor shotSpawningSouth = editorBank.GetSprite((int)Assets.RiflemanZombie.DyingSouth4);
+			SpriteDescriptor shotSpawningWest = editorBank.GetSprite((int)Assets.RiflemanZombie.DyingWest4);
+			HelperTypes.BaseHelper polyRegionNorth = spriteRiflemanNorth.GetHelper(0);
+			HelperTypes.BaseHelper polyRegionSouth = spriteRiflemanSouth.GetHelper(0);
+			HelperTypes.BaseHelper polyRegionWest = spriteRiflemanWest.GetHelper(0);
+			HelperTypes.BaseHelper polyRegionEast = spriteRiflemanEast.GetHelper(0);
+			HelperTypes.CirclePath zombieRadiusHelper = (HelperTypes.CirclePath)spriteZombieRadius.GetHelper(1);
+			HelperTypes.BaseHelper polyRegionFeet = spriteRiflemanNorth.GetHelper(2);
 
 			HelperTypes.GenericNode shotSpawnNorth = (HelperTypes.GenericNode)shotSpawningNorth.GetHelper(0);
 			HelperTypes.GenericNode shotSpawnEast = (HelperTypes.GenericNode)shotSpawningEast.GetHelper(0);
@@ -90,15 +90,15 @@ namespace OMGZ
 			m_v2ShotSouthOffset = new Vector2(shotSpawnSouth.Position.X, shotSpawnSouth.Position.Y);
 			m_v2ShotWestOffset = new Vector2(shotSpawnWest.Position.X, shotSpawnWest.Position.Y);
 			
-			SpriteDescriptor NorthBarrelMuzzleHelper = editorBank.GetSprite(92);
-			SpriteDescriptor EastBarrelMuzzleHelper = editorBank.GetSprite(95);
-			SpriteDescriptor SouthBarrelMuzzleHelper = editorBank.GetSprite(93);
-			SpriteDescriptor WestBarrelMuzzleHelper = editorBank.GetSprite(94);
+			SpriteDescriptor spriteNorthFireIndicator = editorBank.GetSprite((int)Assets.RiflemanZombie.FireNorth);
+			SpriteDescriptor spriteEastFireIndicator = editorBank.GetSprite((int)Assets.RiflemanZombie.FireEast);
+			SpriteDescriptor spriteSouthFireIndicator = editorBank.GetSprite((int)Assets.RiflemanZombie.FireSouth);
+			SpriteDescriptor spriteWestFireIndicator = editorBank.GetSprite((int)Assets.RiflemanZombie.FireWest);
 			
-			HelperTypes.GenericNode fireNorth = (HelperTypes.GenericNode)NorthBarrelMuzzleHelper.GetHelper(0);
-			HelperTypes.GenericNode fireSouth = (HelperTypes.GenericNode)SouthBarrelMuzzleHelper.GetHelper(0);
-			HelperTypes.GenericNode fireEast = (HelperTypes.GenericNode)EastBarrelMuzzleHelper.GetHelper(0);
-			HelperTypes.GenericNode fireWest = (HelperTypes.GenericNode)WestBarrelMuzzleHelper.GetHelper(0);
+			HelperTypes.GenericNode fireNorth = (HelperTypes.GenericNode)spriteNorthFireIndicator.GetHelper(0);
+			HelperTypes.GenericNode fireSouth = (HelperTypes.GenericNode)spriteSouthFireIndicator.GetHelper(0);
+			HelperTypes.GenericNode fireEast = (HelperTypes.GenericNode)spriteEastFireIndicator.GetHelper(0);
+			HelperTypes.GenericNode fireWest = (HelperTypes.GenericNode)spriteWestFireIndicator.GetHelper(0);
 			
 			m_v2NorthFirePosA = new Vector2(fireNorth.Position.X,fireNorth.Position.Y);
 			m_v2EastFirePosA = new Vector2(fireEast.Position.X,fireEast.Position.Y);
@@ -185,7 +185,7 @@ namespace OMGZ
 
 			if (pOtherZombie.GetState() == eZombieState.eDying || pOtherZombie.GetState() == eZombieState.eStunned)
 			{
-				GameSettings.Instance.UpgradeKilledBy(this);
+				GameSettings.Instance.UpdateKilledBy(this);
 				GameSettings.Instance.IncrementDeathFromBullet();
 			}
 		}
@@ -220,7 +220,7 @@ namespace OMGZ
 					m_entityState = eZombieState.eStunned;
 					m_fAnimationTime = 0.0f;
 					int rand = Utility.RandRange(0,12);
-					SFXManager.PlaySoundEffect((eSFX)(15+rand));
+					SFXManager.PlaySoundEffect(eSFX.eZombieBurst1 + rand);
 				}
 			}
 			else
@@ -235,7 +235,7 @@ namespace OMGZ
 					m_entityState = eZombieState.eDying;
 					m_fAnimationTime = 0.0f;
 					int rand = Utility.RandRange(0,12);
-					SFXManager.PlaySoundEffect((eSFX)(15+rand));
+					SFXManager.PlaySoundEffect(eSFX.eZombieBurst1 + rand);
 				}
 			}
 		}
@@ -269,11 +269,7 @@ namespace OMGZ
 
 		public override CollisionCircle GetEntityRadius()
 		{
-			Vector2 v2Position = Vector2.Zero;
-		
-			v2Position = m_v2Position + m_v2ZombieRadiusOffset;
-
-			m_zombieRadius.Position = v2Position;
+			m_zombieRadius.Position = m_v2Position + m_v2ZombieRadiusOffset;
 		
 			return m_zombieRadius;
 		}
@@ -428,16 +424,16 @@ namespace OMGZ
 			switch (m_faceDirection)
 			{
 			case eFaceDirection.eNorth:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(0));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.IdleNorth));
 				break;
 			case eFaceDirection.eSouth:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(1));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.IdleSouth));
 				break;
 			case eFaceDirection.eWest:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(2));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.IdleWest));
 				break;
 			case eFaceDirection.eEast:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(3));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.IdleEast));
 				break;
 			}
 			
@@ -461,16 +457,16 @@ namespace OMGZ
 			switch (m_faceDirection)
 			{
 			case eFaceDirection.eNorth:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(4 + iFrame));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.WalkNorth + iFrame));
 				break;
 			case eFaceDirection.eSouth:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(14 + iFrame));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.WalkSouth + iFrame));
 				break;
 			case eFaceDirection.eWest:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(24 + iFrame));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.WalkWest + iFrame));
 				break;
 			case eFaceDirection.eEast:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(34 + iFrame));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.WalkEast + iFrame));
 				break;
 			}
 			
@@ -494,16 +490,16 @@ namespace OMGZ
 			switch (m_faceDirection)
 			{
 			case eFaceDirection.eNorth:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(66 + iFrame));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.DyingNorth + iFrame));
 				break;
 			case eFaceDirection.eSouth:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(77 + iFrame));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.DyingSouth + iFrame));
 				break;
 			case eFaceDirection.eWest:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(55 + iFrame));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.DyingWest + iFrame));
 				break;
 			case eFaceDirection.eEast:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(44 + iFrame));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.DyingEast + iFrame));
 				break;
 			}
 			
@@ -515,16 +511,16 @@ namespace OMGZ
 			switch (m_faceDirection)
 			{
 			case eFaceDirection.eNorth:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(88));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.DeadNorth));
 				break;
 			case eFaceDirection.eSouth:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(89));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.DeadSouth));
 				break;
 			case eFaceDirection.eWest:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(90));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.DeadWest));
 				break;
 			case eFaceDirection.eEast:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite(91));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetRiflemanZombieBank().GetSprite((int)Assets.RiflemanZombie.DeadEast));
 				break;
 			}
 
@@ -537,7 +533,7 @@ namespace OMGZ
 
 			int iFrame = (int)FMath.Floor(m_fFireAnimationTime * ZombieManager.kFireFPS);
 
-			EditorBankSprite.Initialise(ZombieManager.Instance.GetBarrelBank().GetSprite(20 + iFrame));
+			EditorBankSprite.Initialise(ZombieManager.Instance.GetBarrelBank().GetSprite((int)eZombieAnim.eBarrelFire00 + iFrame));
 
 			switch (m_faceDirection)
 			{

@@ -44,7 +44,7 @@ namespace OMGZ
 		public void PreLoad()
 		{
 			if(m_pStatsTexture == null)
-				m_pStatsTexture = TextureManager.LoadTexture("GameData/Menu/Stats_Screen.png", 9, null);
+				m_pStatsTexture = TextureManager.LoadTexture("GameData/Menu/Stats_Screen.png", (int)TextureBanks.eTB_Stats, null);
 		}
 		/// <summary>
 		/// Enter
@@ -73,7 +73,7 @@ namespace OMGZ
 		public void Exit()
 		{
 			m_bQuitRequest	= false;
-			TextureManager.Unload(9);
+			TextureManager.Unload((int)TextureBanks.eTB_Stats);
 			m_pStatsTexture = null;
 		}
 		/// <summary>

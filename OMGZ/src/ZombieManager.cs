@@ -488,8 +488,7 @@ namespace OMGZ
 			else
 				iPlainZombCount += ZombieManager.Instance.GetPlainZombiePopulationIncrease ();
 
-			float temp = (float)levelData.m_iPlainZombieCount / 100.0f * (float)levelData.m_iPlainZombiePercentAtMaxHealth;
-			int zombsInMaxHealth = (int)temp;
+			int zombsInMaxHealth = (int)((float)levelData.m_iPlainZombieCount / 100.0f * (float)levelData.m_iPlainZombiePercentAtMaxHealth);
 
 			int iRemainingUpgrades = levelData.m_iPlainZombieMaxUpgrades;
 			for(int i = 0; i < iPlainZombCount ; i++)
@@ -526,8 +525,7 @@ namespace OMGZ
 				iFatZombCount += GetFatZombiePopulationIncrease ();
 			
 			
-			float temp = (float)levelData.m_iFatZombieCount / 100.0f * (float)levelData.m_iFatZombiePercentAtMaxHealth;
-			int zombsInMaxHealth = (int)temp;
+			int zombsInMaxHealth = (int)((float)levelData.m_iFatZombieCount / 100.0f * (float)levelData.m_iFatZombiePercentAtMaxHealth);
 			
 			int iRemainingUpgrades = levelData.m_iFatZombieMaxUpgrades;
 			
@@ -565,8 +563,7 @@ namespace OMGZ
 				iZombCount += GetPolicePopulationIncrease ();
 			
 			
-			float temp = (float)levelData.m_iPoliceZombieCount / 100.0f * (float)levelData.m_iPoliceZombiePercentAtMaxHealth;
-			int zombsInMaxHealth = (int)temp;
+			int zombsInMaxHealth = (int)((float)levelData.m_iPoliceZombieCount / 100.0f * (float)levelData.m_iPoliceZombiePercentAtMaxHealth);
 			
 			int iRemainingUpgrades = levelData.m_iPoliceZombieMaxUpgrades;
 			
@@ -604,8 +601,7 @@ namespace OMGZ
 				iZombCount += GetRiflemanPopulationIncrease ();
 			
 			
-			float temp = (float)levelData.m_iRifleZombieCount / 100.0f * (float)levelData.m_iRifleZombiePercentAtMaxHealth;
-			int zombsInMaxHealth = (int)temp;
+			int zombsInMaxHealth = (int)((float)levelData.m_iRifleZombieCount / 100.0f * (float)levelData.m_iRifleZombiePercentAtMaxHealth);
 			
 			int iRemainingUpgrades = levelData.m_iRifleZombieMaxUpgrades;
 			
@@ -643,8 +639,7 @@ namespace OMGZ
 				iZombCount += GetBiliousPopulationIncrease ();
 			
 			
-			float temp = (float)levelData.m_iBilliousZombieCount / 100.0f * (float)levelData.m_iBilliousZombiePercentAtMaxHealth;
-			int zombsInMaxHealth = (int)temp;
+			int zombsInMaxHealth = (int)((float)levelData.m_iBilliousZombieCount / 100.0f * (float)levelData.m_iBilliousZombiePercentAtMaxHealth);
 			
 			int iRemainingUpgrades = levelData.m_iBilliousZombieMaxUpgrades;
 			
@@ -682,8 +677,7 @@ namespace OMGZ
 				iZombCount += GetBarrelPopulationIncrease ();
 			
 			
-			float temp = (float)levelData.m_iBarrelCount / 100.0f * (float)levelData.m_iBarrelZombiePercentAtMaxHealth;
-			int zombsInMaxHealth = (int)temp;
+			int zombsInMaxHealth = (int)((float)levelData.m_iBarrelCount / 100.0f * (float)levelData.m_iBarrelZombiePercentAtMaxHealth);
 			
 			int iRemainingUpgrades = levelData.m_iBarrelMaxUpgrades;
 			
@@ -819,7 +813,7 @@ namespace OMGZ
 		{
 			return m_iPlayerExtraBullets;
 		}
-		public float GetPlayerReloadTimeDecrease()
+		public float GetPlayerReloadTime()
 		{
 			return 1.5f-m_iReloadTimeDecrease;
 		}
@@ -839,7 +833,7 @@ namespace OMGZ
 
 		public SpriteDescriptor GetHealthBar(int iHealth)
 		{
-			return m_plainZombieEditorBank.GetSprite (59+iHealth);
+			return m_plainZombieEditorBank.GetSprite ((int)Assets.PlainZombie.Health+iHealth);
 
 		}
 
