@@ -46,7 +46,7 @@ namespace OMGZ
 		MakeZombiesWalk
 		()
 		{
-			ushort iMaxWalkers = AIManager.k_iZombiesWalkToggle;
+			ushort iMaxWalkers = AIManager.k_iMaxWalkers;
 			ushort iTotalWalking = 0;
 			
 			if(iMaxWalkers > m_iNumberOfZombiesInScene) iMaxWalkers = (ushort)m_iNumberOfZombiesInScene;
@@ -107,7 +107,7 @@ namespace OMGZ
 		// Private statics
 		static private float k_fAIProcessInterval = 0.5f;
 		
-		static private ushort k_iZombiesWalkToggle = 30; // Process only x number
+		static private ushort k_iMaxWalkers = 30; // Process only x number
 		
 		// Locals
 		uint m_iNumberOfZombiesInScene;

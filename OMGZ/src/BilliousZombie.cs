@@ -21,24 +21,24 @@ namespace OMGZ
 		
 		public static void SetupCollisions(EditorBank editorBank)
 		{
-			SpriteDescriptor spriteNorth = editorBank.GetSprite(0);
+			SpriteDescriptor spriteNorth = editorBank.GetSprite((int)Assets.BilliousZombie.IdleNorth);
 					
-			SpriteDescriptor spriteEast = editorBank.GetSprite(3);
+			SpriteDescriptor spriteEast = editorBank.GetSprite((int)Assets.BilliousZombie.IdleEast);
 
-			SpriteDescriptor spriteSouth = editorBank.GetSprite(1);
+			SpriteDescriptor spriteSouth = editorBank.GetSprite((int)Assets.BilliousZombie.IdleSouth);
 
-			SpriteDescriptor spriteWest = editorBank.GetSprite(2);
+			SpriteDescriptor spriteWest = editorBank.GetSprite((int)Assets.BilliousZombie.IdleWest);
 			
-			SpriteDescriptor spriteBase = editorBank.GetSprite(0);
+			SpriteDescriptor spriteBase = editorBank.GetSprite((int)Assets.BilliousZombie.IdleNorth);
 			
-			SpriteDescriptor spriteDeath = editorBank.GetSprite(55);
+			SpriteDescriptor spriteDeath = editorBank.GetSprite((int)Assets.BilliousZombie.Dead);
 		
 			HelperTypes.BaseHelper helperNorth = spriteNorth.GetHelper(0);
 			HelperTypes.BaseHelper helperEast = spriteEast.GetHelper(0);
 			HelperTypes.BaseHelper helperSouth = spriteSouth.GetHelper(0);
 			HelperTypes.BaseHelper helperWest = spriteWest.GetHelper(0);
 			
-			HelperTypes.CirclePath helperBase = (HelperTypes.CirclePath)spriteBase.GetHelper(1);
+			HelperTypes.CirclePath helperZombieRadius = (HelperTypes.CirclePath)spriteBase.GetHelper(1);
 			
 			HelperTypes.BaseHelper helperDeath = spriteDeath.GetHelper(0);
 			HelperTypes.BaseHelper helperFeet = spriteNorth.GetHelper(3);
@@ -50,25 +50,25 @@ namespace OMGZ
 			m_DeathCollisionClump.SetupFromPolygonRegion((HelperTypes.PolygonRegion)helperDeath);
 			m_FeetCollisionClump.SetupFromPolygonRegion((HelperTypes.PolygonRegion)helperFeet);
 
-			m_zombieRadius.Setup(helperBase.m_X, helperBase.m_Y, helperBase.m_Width);
+			m_zombieRadius.Setup(helperZombieRadius.m_X, helperZombieRadius.m_Y, helperZombieRadius.m_Width);
 			
-			Utility.Vector2Set (ref m_v2ZombieRadiusOffset, helperBase.m_X, helperBase.m_Y);
+			Utility.Vector2Set (ref m_v2ZombieRadiusOffset, helperZombieRadius.m_X, helperZombieRadius.m_Y);
 			
-			SpriteDescriptor spriteNorthBase = editorBank.GetSprite(70);
-			SpriteDescriptor spriteSouthBase = editorBank.GetSprite(73);
-			SpriteDescriptor spriteEastBase = editorBank.GetSprite(71);
-			SpriteDescriptor spriteWestBase = editorBank.GetSprite(72);
+			SpriteDescriptor spriteNorthFire = editorBank.GetSprite((int)Assets.BilliousZombie.FireNorth);
+			SpriteDescriptor spriteEastFire = editorBank.GetSprite((int)Assets.BilliousZombie.FireEast);
+			SpriteDescriptor spriteSouthFire = editorBank.GetSprite((int)Assets.BilliousZombie.FireSouth);
+			SpriteDescriptor spriteWestFire = editorBank.GetSprite((int)Assets.BilliousZombie.FireWest);
 			
-			HelperTypes.GenericNode helperNorthBase = (HelperTypes.GenericNode)spriteNorthBase.GetHelper(0);
-			HelperTypes.GenericNode helperSouthBase = (HelperTypes.GenericNode)spriteEastBase.GetHelper(0);
-			HelperTypes.GenericNode helperEastBase = (HelperTypes.GenericNode)spriteSouthBase.GetHelper(0);
-			HelperTypes.GenericNode helperWestBase = (HelperTypes.GenericNode)spriteWestBase.GetHelper(0);
+			HelperTypes.GenericNode helperNorthFire = (HelperTypes.GenericNode)spriteNorthFire.GetHelper(0);
+			HelperTypes.GenericNode helperSouthFire = (HelperTypes.GenericNode)spriteSouthFire.GetHelper(0);
+			HelperTypes.GenericNode helperEastFire = (HelperTypes.GenericNode)spriteEastFire.GetHelper(0);
+			HelperTypes.GenericNode helperWestFire = (HelperTypes.GenericNode)spriteWestFire.GetHelper(0);
 			
 			
-			Utility.Vector2Set (ref m_v2NorthFirePosA, helperNorthBase.Position.X, helperNorthBase.Position.Y);
-			Utility.Vector2Set (ref m_v2EastFirePosA, helperEastBase.Position.X, helperEastBase.Position.Y);
-			Utility.Vector2Set (ref m_v2SouthFirePosA, helperSouthBase.Position.X, helperSouthBase.Position.Y);
-			Utility.Vector2Set (ref m_v2WestFirePosA, helperWestBase.Position.X, helperWestBase.Position.Y);
+			Utility.Vector2Set (ref m_v2NorthFirePosA, helperNorthFire.Position.X, helperNorthFire.Position.Y);
+			Utility.Vector2Set (ref m_v2EastFirePosA, helperEastFire.Position.X, helperEastFire.Position.Y);
+			Utility.Vector2Set (ref m_v2SouthFirePosA, helperSouthFire.Position.X, helperSouthFire.Position.Y);
+			Utility.Vector2Set (ref m_v2WestFirePosA, helperWestFire.Position.X, helperWestFire.Position.Y);
 		}
 
 		public override void Setup ()
@@ -186,7 +186,7 @@ namespace OMGZ
 					m_entityState = eZombieState.eStunned;
 					m_fAnimationTime = 0;
 					int iDeath = Utility.RandRange(0, 12);
-					SFXManager.PlaySoundEffect((eSFX)((int)eSFX.eBiliousDeath0 + iDeath));
+					SFXManager.PlaySoundEffect(eSFX.eBiliousDeath0 + iDeath);
 				}
 			}
 			else
@@ -201,7 +201,7 @@ namespace OMGZ
 					m_entityState = eZombieState.eDying;
 					m_fAnimationTime = 0;
 					int iDeath = Utility.RandRange(0, 12);
-					SFXManager.PlaySoundEffect((eSFX)((int)eSFX.eBiliousDeath0 + iDeath));
+					SFXManager.PlaySoundEffect(eSFX.eBiliousDeath0 + iDeath);
 				}
 			}
 		}
@@ -330,16 +330,16 @@ namespace OMGZ
 			switch (m_faceDirection)
 			{
 			case eFaceDirection.eNorth :
-				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite(0));
+				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite((int)Assets.BilliousZombie.IdleNorth));
 				break;
 			case eFaceDirection.eSouth :
-				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite(1));
+				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite((int)Assets.BilliousZombie.IdleSouth));
 				break;
 			case eFaceDirection.eWest :
-				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite(2));
+				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite((int)Assets.BilliousZombie.IdleWest));
 				break;
 			case eFaceDirection.eEast :
-				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite(3));
+				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite((int)Assets.BilliousZombie.IdleEast));
 				break;
 			}
 			
@@ -361,16 +361,16 @@ namespace OMGZ
 			switch (m_faceDirection)
 			{
 			case eFaceDirection.eNorth :
-				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite(4 + iWalk));
+				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite((int)Assets.BilliousZombie.WalkNorth + iWalk));
 				break;
 			case eFaceDirection.eSouth :
-				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite(14 + iWalk));
+				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite((int)Assets.BilliousZombie.WalkSouth + iWalk));
 				break;
 			case eFaceDirection.eWest :
-				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite(24 + iWalk));
+				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite((int)Assets.BilliousZombie.WalkWest + iWalk));
 				break;
 			case eFaceDirection.eEast :
-				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite(34 + iWalk));
+				EditorBankSprite.Initialise (ZombieManager.Instance.GetBilliousZombieBank().GetSprite((int)Assets.BilliousZombie.WalkEast + iWalk));
 				break;
 			}
 			
@@ -389,7 +389,7 @@ namespace OMGZ
 		protected override void RenderDying ()
 		{
 			int iDeath = (int)FMath.Floor(m_fAnimationTime * kDyingFPS);
-			EditorBankSprite.Initialise(ZombieManager.Instance.GetBilliousZombieBank().GetSprite(44 + iDeath));
+			EditorBankSprite.Initialise(ZombieManager.Instance.GetBilliousZombieBank().GetSprite((int)Assets.BilliousZombie.Dying + iDeath));
 			EditorBankSprite.Render3D (m_v2Position.X, m_v2Position.Y, 480f);
 		}
 		
@@ -398,7 +398,7 @@ namespace OMGZ
 			if (m_bStopRender) return;
 			
 			int iDead = (int)FMath.Floor(m_fAnimationTime * kDeadFPS);
-			EditorBankSprite.Initialise(ZombieManager.Instance.GetBilliousZombieBank().GetSprite(55 + iDead));
+			EditorBankSprite.Initialise(ZombieManager.Instance.GetBilliousZombieBank().GetSprite((int)Assets.BilliousZombie.Dead + iDead));
 			EditorBankSprite.Render3D (m_v2Position.X, m_v2Position.Y, 480f);
 		}
 
@@ -407,7 +407,7 @@ namespace OMGZ
 			Vector2 v2FirePos = Vector2.One;
 			
 			int iFire = (int)FMath.Floor(m_fFireAnimationTime * ZombieManager.kFireFPS);
-			EditorBankSprite.Initialise (ZombieManager.Instance.GetBarrelBank().GetSprite(20 + iFire));
+			EditorBankSprite.Initialise (ZombieManager.Instance.GetBarrelBank().GetSprite((int)eZombieAnim.eBarrelFire00 + iFire));
 			
 			switch (m_faceDirection)
 			{

@@ -54,7 +54,7 @@ public class Cursor
 		m_pHighlightedObject = null;
 		m_pPreviousObject = null;
 		
-		m_iCursorCanvas = 0;
+		m_iCursorCanvas = (int)Assets.Cursor.CursorPlain;
 		m_fRotation = 0.0f;
 		m_fLastPlayTime = 0.0f;
 		m_fAnimationTime = 0.0f;
@@ -73,7 +73,7 @@ public class Cursor
 		m_cursorEditorBank      = new EditorBank();
 		m_cursorEditorBank.LoadBank( "GameData/GUI/Cursor.edb" );
 		
-		SpriteDescriptor pSprite = m_cursorEditorBank.GetSprite(0);
+		SpriteDescriptor pSprite = m_cursorEditorBank.GetSprite((int)Assets.Cursor.CursorPlain);
 		
 		HelperTypes.PolygonRegion pCursorPoly = (HelperTypes.PolygonRegion)pSprite.GetHelper( 0 );
 		
@@ -127,10 +127,10 @@ public class Cursor
 		m_v2Position.Y += Input.LeftAnalogueY() * k_fAnalogueMovementSpeed * fDeltaTime;
 
 		if( m_v2Position.X < 0 ) m_v2Position.X = 0;
-		else if( m_v2Position.X > 480.0f ) m_v2Position.X = 480.0f;
+		else if( m_v2Position.X > Graphics.ScreenWidth ) m_v2Position.X = Graphics.ScreenWidth;
 		
 		if( m_v2Position.Y < 0 ) m_v2Position.Y = 0;
-		else if( m_v2Position.Y > 272.0f ) m_v2Position.Y = 272.0f;
+		else if( m_v2Position.Y > Graphics.ScreenHeight ) m_v2Position.Y = Graphics.ScreenHeight;
 	}
 
 /**
@@ -158,7 +158,7 @@ public class Cursor
 		{
 			int i = (int)FMath.Floor( m_fAnimationTime * kReloadFPS );
 			i = Utility.Clamp<int>( i, 0, 7 );
-			EditorBankSprite.Initialise( m_cursorEditorBank.GetSprite(2 + i));
+			EditorBankSprite.Initialise( m_cursorEditorBank.GetSprite((int)Assets.Cursor.Reload + i));
 		}
 		EditorBankSprite.Render( m_v2Position.X, m_v2Position.Y );
 	}
@@ -175,7 +175,7 @@ public class Cursor
 		m_cursorRadius.Position = m_v2Position;
 		
 		// reset the editor bank
-		m_iCursorCanvas = 0;
+		m_iCursorCanvas = (int)Assets.Cursor.CursorPlain;
 
 		if( m_pHighlightedObject != null )
 		{
@@ -197,7 +197,7 @@ public class Cursor
 					m_pHighlightedObject.SetDisplayHealth( true );
 					
 					// change crosshair.
-					m_iCursorCanvas = 1;
+					m_iCursorCanvas = (int)Assets.Cursor.CursorTargeted;
 
 					if( m_pHighlightedObject != m_pPreviousObject && m_fLastPlayTime > k_fPlayFrequency )
 					{

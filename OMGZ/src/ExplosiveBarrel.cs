@@ -46,13 +46,13 @@ namespace OMGZ
 		
 		public static void SetupCollisions(EditorBank editorBank)
 		{
-			SpriteDescriptor spriteNorth = editorBank.GetSprite(0);
+			SpriteDescriptor spriteIdle = editorBank.GetSprite((int)Assets.Barrel.Idle);
 			
-			HelperTypes.BaseHelper helperNorth = spriteNorth.GetHelper(1);
-			HelperTypes.CirclePath helperBarrel = (HelperTypes.CirclePath)spriteNorth.GetHelper(2);
-			HelperTypes.CirclePath helperExplosion = (HelperTypes.CirclePath)spriteNorth.GetHelper(0);
+			HelperTypes.BaseHelper helperCollision = spriteIdle.GetHelper(1);
+			HelperTypes.CirclePath helperBarrel = (HelperTypes.CirclePath)spriteIdle.GetHelper(2);
+			HelperTypes.CirclePath helperExplosion = (HelperTypes.CirclePath)spriteIdle.GetHelper(0);
 			
-			m_barrelCollisionClump.SetupFromPolygonRegion((HelperTypes.PolygonRegion)helperNorth);
+			m_barrelCollisionClump.SetupFromPolygonRegion((HelperTypes.PolygonRegion)helperCollision);
 
 			m_barrelRadius.Setup(helperBarrel.m_X, helperBarrel.m_Y, helperBarrel.m_Width);
 			m_explosionRadius.Setup(helperExplosion.m_X, helperExplosion.m_Y, helperExplosion.m_Width);
@@ -193,7 +193,7 @@ namespace OMGZ
 		protected override void RenderDying ()
 		{			
 			int iDeath = (int)FMath.Floor(m_fAnimationTime * kDyingFPS);
-			EditorBankSprite.Initialise(ZombieManager.Instance.GetBarrelBank().GetSprite(5 + iDeath));
+			EditorBankSprite.Initialise(ZombieManager.Instance.GetBarrelBank().GetSprite((int)Assets.Barrel.Exploding + iDeath));
 			EditorBankSprite.Render (m_v2Position.X, m_v2Position.Y);
 		}
 		

@@ -63,11 +63,11 @@ namespace OMGZ
 		public static void SetupCollisions(EditorBank editorBank)
 		{
 			// Collision Clumps (Centred on Sprite(0)):
-			SpriteDescriptor NorthSprite		= editorBank.GetSprite(0);
-			SpriteDescriptor EastSprite			= editorBank.GetSprite(3);
-			SpriteDescriptor SouthSprite		= editorBank.GetSprite(1);
-			SpriteDescriptor WestSprite			= editorBank.GetSprite(2);	
-			SpriteDescriptor CommonSprite		= editorBank.GetSprite(0);			// The source of all the other data
+			SpriteDescriptor NorthSprite		= editorBank.GetSprite((int)Assets.FatZombie.IdleNorth);
+			SpriteDescriptor EastSprite			= editorBank.GetSprite((int)Assets.FatZombie.IdleEast);
+			SpriteDescriptor SouthSprite		= editorBank.GetSprite((int)Assets.FatZombie.IdleSouth);
+			SpriteDescriptor WestSprite			= editorBank.GetSprite((int)Assets.FatZombie.IdleWest);	
+			SpriteDescriptor CommonSprite		= editorBank.GetSprite((int)Assets.FatZombie.IdleNorth);			// The source of all the other data
 		
 			HelperTypes.BaseHelper NorthColHelper		= NorthSprite.GetHelper(0);
 			HelperTypes.BaseHelper EastColHelper		= EastSprite.GetHelper(0);
@@ -94,35 +94,35 @@ namespace OMGZ
 			Utility.Vector2Set(ref m_v2ZombieRadiusOffset, ZombieCircle.m_X, ZombieCircle.m_Y);
 			Utility.Vector2Set(ref m_v2ZombieExplosionOffset, ExplosionCircle.m_X, ExplosionCircle.m_Y);
 			
-			// Barrel Sprites
-			SpriteDescriptor NorthBarrelSprite	= editorBank.GetSprite(56);
-			SpriteDescriptor EastBarrelSprite	= editorBank.GetSprite(59);
-			SpriteDescriptor SouthBarrelSprite	= editorBank.GetSprite(57);
-			SpriteDescriptor WestBarrelSprite	= editorBank.GetSprite(58);
+			// Fire Sprites
+			SpriteDescriptor NorthFireSprite	= editorBank.GetSprite((int)Assets.FatZombie.FireNorth);
+			SpriteDescriptor EastFireSprite	= editorBank.GetSprite((int)Assets.FatZombie.FireEast);
+			SpriteDescriptor SouthFireSprite	= editorBank.GetSprite((int)Assets.FatZombie.FireSouth);
+			SpriteDescriptor WestFireSprite	= editorBank.GetSprite((int)Assets.FatZombie.FireWest);
 
 			// Fire Soft Anchor Nodes
-			HelperTypes.GenericNode NorthFActor = NorthBarrelSprite.GetHelper(0) as HelperTypes.GenericNode;
-			HelperTypes.GenericNode NorthFBctor = NorthBarrelSprite.GetHelper(1) as HelperTypes.GenericNode;
-			HelperTypes.GenericNode SouthFActor = SouthBarrelSprite.GetHelper(0) as HelperTypes.GenericNode;
-			HelperTypes.GenericNode SouthFBctor = SouthBarrelSprite.GetHelper(1) as HelperTypes.GenericNode;
+			HelperTypes.GenericNode NorthFireAnchorA = NorthFireSprite.GetHelper(0) as HelperTypes.GenericNode;
+			HelperTypes.GenericNode NorthFireAnchorB = NorthFireSprite.GetHelper(1) as HelperTypes.GenericNode;
+			HelperTypes.GenericNode SouthFireAnchorA = SouthFireSprite.GetHelper(0) as HelperTypes.GenericNode;
+			HelperTypes.GenericNode SouthFireAnchorB = SouthFireSprite.GetHelper(1) as HelperTypes.GenericNode;
 
-			HelperTypes.GenericNode EastFActor = EastBarrelSprite.GetHelper(0) as HelperTypes.GenericNode;
-			HelperTypes.GenericNode EastFBctor = EastBarrelSprite.GetHelper(1) as HelperTypes.GenericNode;
-			HelperTypes.GenericNode WestFActor = WestBarrelSprite.GetHelper(0) as HelperTypes.GenericNode;
-			HelperTypes.GenericNode WestFBctor = WestBarrelSprite.GetHelper(1) as HelperTypes.GenericNode;
+			HelperTypes.GenericNode EastFireAnchorA = EastFireSprite.GetHelper(0) as HelperTypes.GenericNode;
+			HelperTypes.GenericNode EastFireAnchorB = EastFireSprite.GetHelper(1) as HelperTypes.GenericNode;
+			HelperTypes.GenericNode WestFireAnchorA = WestFireSprite.GetHelper(0) as HelperTypes.GenericNode;
+			HelperTypes.GenericNode WestFireAnchorB = WestFireSprite.GetHelper(1) as HelperTypes.GenericNode;
 			
 			// Copy to nodes vars
-			Utility.Vector2Set(ref m_v2NorthFirePosA, NorthFActor.Position.X, NorthFActor.Position.Y);
-			Utility.Vector2Set(ref m_v2NorthFirePosB, NorthFBctor.Position.X, NorthFBctor.Position.Y);
+			Utility.Vector2Set(ref m_v2NorthFirePosA, NorthFireAnchorA.Position.X, NorthFireAnchorA.Position.Y);
+			Utility.Vector2Set(ref m_v2NorthFirePosB, NorthFireAnchorB.Position.X, NorthFireAnchorB.Position.Y);
 			
-			Utility.Vector2Set(ref m_v2EastFirePosA, EastFActor.Position.X, EastFActor.Position.Y);
-			Utility.Vector2Set(ref m_v2EastFirePosB, EastFBctor.Position.X, EastFBctor.Position.Y);
+			Utility.Vector2Set(ref m_v2EastFirePosA, EastFireAnchorA.Position.X, EastFireAnchorA.Position.Y);
+			Utility.Vector2Set(ref m_v2EastFirePosB, EastFireAnchorB.Position.X, EastFireAnchorB.Position.Y);
 			
-			Utility.Vector2Set(ref m_v2SouthFirePosA, SouthFActor.Position.X, SouthFActor.Position.Y);
-			Utility.Vector2Set(ref m_v2SouthFirePosB, SouthFBctor.Position.X, SouthFBctor.Position.Y);
+			Utility.Vector2Set(ref m_v2SouthFirePosA, SouthFireAnchorA.Position.X, SouthFireAnchorA.Position.Y);
+			Utility.Vector2Set(ref m_v2SouthFirePosB, SouthFireAnchorB.Position.X, SouthFireAnchorB.Position.Y);
 			
-			Utility.Vector2Set(ref m_v2WestFirePosA, WestFActor.Position.X, WestFActor.Position.Y);
-			Utility.Vector2Set(ref m_v2WestFirePosB, WestFBctor.Position.X, WestFBctor.Position.Y);
+			Utility.Vector2Set(ref m_v2WestFirePosA, WestFireAnchorA.Position.X, WestFireAnchorA.Position.Y);
+			Utility.Vector2Set(ref m_v2WestFirePosB, WestFireAnchorB.Position.X, WestFireAnchorB.Position.Y);
 		}
 		
 		public override void Setup()
@@ -343,8 +343,8 @@ namespace OMGZ
 		protected override void UpdateWalking(float fDeltaTime)
 		{
 			// Walking behaviour
-			m_v2Position.X = Utility.Seek((float)m_v2Position.X, (float)m_v2TargetPosition.X, m_fSpeed * fDeltaTime);
-			m_v2Position.Y = Utility.Seek((float)m_v2Position.Y, (float)m_v2TargetPosition.Y, m_fSpeed * fDeltaTime);
+			m_v2Position.X = Utility.Seek(m_v2Position.X, m_v2TargetPosition.X, m_fSpeed * fDeltaTime);
+			m_v2Position.Y = Utility.Seek(m_v2Position.Y, m_v2TargetPosition.Y, m_fSpeed * fDeltaTime);
 
 			// If it's reached it's destination, make it idle
 			if(FMath.Abs((m_v2TargetPosition.X - m_v2Position.X)) < 1.0f && 
@@ -383,16 +383,16 @@ namespace OMGZ
 			switch (m_faceDirection)
 			{
 			case eFaceDirection.eNorth:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite(0));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite((int)Assets.FatZombie.IdleNorth));
 				break;
 			case eFaceDirection.eSouth:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite(1));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite((int)Assets.FatZombie.IdleSouth));
 				break;
 			case eFaceDirection.eWest:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite(2));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite((int)Assets.FatZombie.IdleWest));
 				break;
 			case eFaceDirection.eEast:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite(3));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite((int)Assets.FatZombie.IdleEast));
 				break;
 			}
 
@@ -418,16 +418,16 @@ namespace OMGZ
 			switch (m_faceDirection)
 			{
 			case eFaceDirection.eNorth:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite(4 + animFrame));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite((int)Assets.FatZombie.WalkNorth + animFrame));
 				break;
 			case eFaceDirection.eSouth:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite(14 + animFrame));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite((int)Assets.FatZombie.WalkSouth + animFrame));
 				break;
 			case eFaceDirection.eWest:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite(24 + animFrame));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite((int)Assets.FatZombie.WalkWest + animFrame));
 				break;
 			case eFaceDirection.eEast:
-				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite(34 + animFrame));
+				EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite((int)Assets.FatZombie.WalkEast + animFrame));
 				break;
 			}
 
@@ -450,13 +450,13 @@ namespace OMGZ
 			int animFrame = (int)FMath.Floor(m_fAnimationTime * kDyingFPS);
 			
 			// Render the current frame
-			EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite(44 + animFrame));
+			EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite((int)Assets.FatZombie.Dying + animFrame));
 			EditorBankSprite.Render3D(m_v2Position.X, m_v2Position.Y, 0);			
 		}
 		
 		protected override void RenderDead()
 		{			
-			EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite(55));
+			EditorBankSprite.Initialise(ZombieManager.Instance.GetFatZombieBank().GetSprite((int)Assets.FatZombie.Dead));
 			EditorBankSprite.Render3D(m_v2Position.X, m_v2Position.Y, 480.0f);
 		}
 
@@ -468,7 +468,7 @@ namespace OMGZ
 			
 			// Flames
 			int animFrame = (int)FMath.Floor(m_fFireAnimationTime * ZombieManager.kFireFPS);
-			EditorBankSprite.Initialise(ZombieManager.Instance.GetBarrelBank().GetSprite(20 + animFrame));
+			EditorBankSprite.Initialise(ZombieManager.Instance.GetBarrelBank().GetSprite((int)eZombieAnim.eBarrelFire00 + animFrame));
 			switch (m_faceDirection)
 			{
 			case eFaceDirection.eNorth:

@@ -83,7 +83,7 @@ namespace OMGZ
 			
 			// Check for off-screen
 			int iLast = iCurrent;
-			int iMaxIndex = ((int)LevelData.k_iNumGridsX * (int)LevelData.k_iNumGridsY) - 1;
+			int iMaxIndex = (LevelData.k_iNumGridsX * LevelData.k_iNumGridsY) - 1;
 			int iFirstTest = iCurrent + iFirst;
 			int iSecondTest = iCurrent + iSecond;
 			int iThirdTest = iCurrent + iThird;
@@ -100,8 +100,7 @@ namespace OMGZ
 				return;
 			
 			Grid currentGrid = null;
-			Grid fovCheckGrid = m_Grids[iCurrent];
-			Grid newFovGrid = fovCheckGrid;
+			Grid newFovGrid = m_Grids[iCurrent];
 			
 			// If the grid is traversable, update grid to probing tile
 			currentGrid = m_Grids[iFirstTest];
@@ -130,7 +129,7 @@ namespace OMGZ
 		public int ReturnRandomTraversablePoint(ref Vector2 pTraversePoint)
 		{
 			// Pick a grid at random from the set of all tiles
-			int iMax = (int)LevelData.k_iNumGridsX * (int)LevelData.k_iNumGridsY;
+			int iMax = LevelData.k_iNumGridsX * LevelData.k_iNumGridsY;
 			int iRand = Utility.RandRange(0, iMax-1);
 			
 			// Check for valid traversable tile

@@ -93,16 +93,13 @@ public override void
 Setup
 ()
 {	
-	float		fSpeedDecrease;
-	fSpeedDecrease = ZombieManager.Instance.GetPlainZombieSpeedDecrease();
-	
 	m_bDisplayHealth = false;
 	
 	m_bAwaitingCollisionResponse = false;
 	
 	m_fAnimationTime = 0.0f;
 	m_fFireAnimationTime = 0.0f;
-	m_fSpeed = kPlainSpeed + fSpeedDecrease;
+	m_fSpeed = kPlainSpeed + ZombieManager.Instance.GetPlainZombieSpeedDecrease();
 	Nereid.Utility.Vector2Set(ref m_v2Position, (float)Utility.RandRange(110,450), (float)Utility.RandRange(80,240));
 	Nereid.Utility.Vector2Set(ref m_v2TargetPosition, (float)Utility.RandRange(0,360), (float)Utility.RandRange(0,360));
 	
@@ -382,9 +379,9 @@ public override bool
 CheckCollision
 (ref CollisionClump pOtherClump, ref Vector2 pOffset)
 {
-	Vector2	 zero = Vector2.Zero;
-	Nereid.Utility.Vector2Sub(ref zero, ref pOffset, ref m_v2Position);
-	if(m_CurrentCollisionClump.Collide(pOtherClump, zero))
+	Vector2	 v2Offset = Vector2.Zero;
+	Nereid.Utility.Vector2Sub(ref v2Offset, ref pOffset, ref m_v2Position);
+	if(m_CurrentCollisionClump.Collide(pOtherClump, v2Offset))
 		return true;
 
 	return false;
@@ -448,7 +445,7 @@ Hit
 			m_fAnimationTime = 0.0f;
 
 			int index = Utility.RandRange(0, 12);
-			SFXManager.PlaySoundEffect( (eSFX)((int)eSFX.eSFX_Squelch01 + index) );
+			SFXManager.PlaySoundEffect( eSFX.eSFX_Squelch01 + index );
 		}
 	}
 	else
@@ -464,7 +461,7 @@ Hit
 			m_fAnimationTime = 0.0f;
 			
 			int index = Utility.RandRange(0, 12);
-			SFXManager.PlaySoundEffect( (eSFX)((int)eSFX.eSFX_Squelch01 + index) );
+			SFXManager.PlaySoundEffect( eSFX.eSFX_Squelch01 + index );
 		}
 	}
 }

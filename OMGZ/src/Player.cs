@@ -311,7 +311,7 @@ public class Player
 		if( m_bLevelOver == true )
 		{
 			int i = (int)FMath.Floor( m_fAnimationTime * kVictoryFPS );
-			EditorBankSprite.Initialise( m_playerEditorBank.GetSprite(28 + i));
+			EditorBankSprite.Initialise( m_playerEditorBank.GetSprite((int)Assets.Player.Victory + i));
 		}
 		else if( m_bShooting == false )
 		{
