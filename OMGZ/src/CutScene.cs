@@ -69,52 +69,52 @@ namespace OMGZ
 			switch(m_currentScene)
 			{
 				case eScene.eIntro:
-					TextureManager.LoadTexture("GameData/Cutscenes/Front_1.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/Front_2.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/Front_3.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/Front_4.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/Front_5.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/Front_6.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/Front_7.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/Front_8.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/Front_9.png", 7, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/Front_1.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/Front_2.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/Front_3.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/Front_4.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/Front_5.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/Front_6.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/Front_7.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/Front_8.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/Front_9.png", (int)TextureBanks.eTB_Scene, null);
 
 					m_pSceneBank.LoadBank("GameData/Cutscenes/Intro.edb");
 					m_iSceneParts			= 9;
 					break;
 				case eScene.eEnding1:
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_1.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_2.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_3.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_4.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_5.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_6.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_7.png", 7, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_1.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_2.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_3.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_4.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_5.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_6.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_7.png", (int)TextureBanks.eTB_Scene, null);
 
 					m_pSceneBank.LoadBank("GameData/Cutscenes/EndingA.edb");
 					m_iSceneParts			= 7;
 					break;
 				case eScene.eEnding2:
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_1.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_2.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_3.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_4.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_5.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_6.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_7.png", 7, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_1.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_2.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_3.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_4.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_5.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_6.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_7.png", (int)TextureBanks.eTB_Scene, null);
 
 					m_pSceneBank.LoadBank("GameData/Cutscenes/EndingB.edb");
 					m_iSceneParts			= 7;
 					break;
 				case eScene.eEnding3:
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_1.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_2.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_3.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_4.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_5.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingC_6.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingC_7.png", 7, null);
-					TextureManager.LoadTexture("GameData/Cutscenes/EndingC_8.png", 7, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_1.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingA_2.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_3.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_4.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingB_5.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingC_6.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingC_7.png", (int)TextureBanks.eTB_Scene, null);
+					TextureManager.LoadTexture("GameData/Cutscenes/EndingC_8.png", (int)TextureBanks.eTB_Scene, null);
 
 					m_pSceneBank.LoadBank("GameData/Cutscenes/EndingC.edb");
 					m_iSceneParts			= 8;
@@ -158,7 +158,7 @@ namespace OMGZ
 		/// </summary>
 		public void Exit()
 		{
-			TextureManager.Unload(7);
+			TextureManager.Unload((int)TextureBanks.eTB_Scene);
 			m_pSceneBank = null;
 		}
 		/// <summary>
@@ -204,7 +204,7 @@ namespace OMGZ
 			{
 				EditorBankSprite.Initialise(m_pSceneBank.GetSprite(i));
 				EditorBankSprite.Render(fOffset, 0.0f);
-				fOffset	+= 480.0f;
+				fOffset	+= Graphics.ScreenWidth;
 			}
 
 			AppMain.GlobalFader.Render();
@@ -222,7 +222,7 @@ namespace OMGZ
 				if(m_iCurrentPart < (m_iSceneParts - 1))
 				{
 					m_iCurrentPart++;
-					m_fRenderTarget	-= 480.0f;
+					m_fRenderTarget	-= Graphics.ScreenWidth;
 				}
 				else
 				{

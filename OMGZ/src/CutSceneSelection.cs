@@ -43,7 +43,7 @@ namespace OMGZ
 		{
 			m_iCurrentSelection		= 0;
 
-			TextureManager.LoadTexture("GameData/Menu/SceneSelection.png", 8, null);
+			TextureManager.LoadTexture("GameData/Menu/SceneSelection.png", (int)TextureBanks.eTB_SceneSelection, null);
 
 			if(m_pSceneSelectBank == null)
 			{
@@ -65,7 +65,7 @@ namespace OMGZ
 		public void Exit()
 		{
 			m_pSceneSelectBank	= null;
-			TextureManager.Unload(8);
+			TextureManager.Unload((int)TextureBanks.eTB_SceneSelection);
 		}
 		/// <summary>
 		/// Update
@@ -277,41 +277,41 @@ namespace OMGZ
 			Vector2	v2Base	= Vector2.One;
 
 			// Render the BG
-			EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite(0));
+			EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite((int)Assets.SceneSelect.Background));
 			EditorBankSprite.Render(0.0f, 0.0f);
 
 			// Render the locked checks
 			if(!GameSettings.Instance.IsEndingAUnlocked())
 			{
-				EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite(1));
+				EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite((int)Assets.SceneSelect.LockedEndingA));
 				EditorBankSprite.Render(0.0f, 0.0f);
 			}
 
 			if(!GameSettings.Instance.IsEndingBUnlocked())
 			{
-				EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite(2));
+				EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite((int)Assets.SceneSelect.LockedEndingB));
 				EditorBankSprite.Render(0.0f, 0.0f);
 			}
 
 			if(!GameSettings.Instance.IsEndingCUnlocked())
 			{
-				EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite(3));
+				EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite((int)Assets.SceneSelect.LockedEndingC));
 				EditorBankSprite.Render(0.0f, 0.0f);
 			}
 
 			switch(m_iCurrentSelection)
 			{
 				case 0:
-					EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite(4));
+					EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite((int)Assets.SceneSelect.SelectionIntro));
 					break;
 				case 1:
-					EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite(5));
+					EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite((int)Assets.SceneSelect.SelectionEndingA));
 					break;
 				case 2:
-					EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite(6));
+					EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite((int)Assets.SceneSelect.SelectionEndingB));
 					break;
 				case 3:
-					EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite(7));
+					EditorBankSprite.Initialise(m_pSceneSelectBank.GetSprite((int)Assets.SceneSelect.SelectionEndingC));
 					break;
 			}
 

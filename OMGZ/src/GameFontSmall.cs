@@ -26,7 +26,7 @@ namespace OMGZ
 		
 		public void Initialise()
 		{
-			m_Texture           = TextureManager.LoadTexture("GameData/Font/Gamefontsmall.png", 0, null);
+			m_Texture           = TextureManager.LoadTexture("GameData/Font/Gamefontsmall.png", (int)TextureBanks.eTB_Global, null);
 			
 			this.SetCharacterSize(new Vector2(GLYPHWIDTH, GLYPHHEIGHT));
 			

@@ -40,7 +40,7 @@ namespace OMGZ
 		public void Initialise()
 		{
 			// Bundle Loading
-			TextureManager.LoadTexture("GameData/Intro/WELROREN.png", 1);
+			TextureManager.LoadTexture("GameData/Intro/WELROREN.png", (int)TextureBanks.eTB_Intro);
 			
 			m_introBank = new EditorBank();
 			m_introBank.LoadBank ("GameData/Intro/Intro.edb");
@@ -82,7 +82,7 @@ namespace OMGZ
 		/// </summary>
 		public void Exit()
 		{
-			TextureManager.Unload(1);
+			TextureManager.Unload((int)TextureBanks.eTB_Intro);
 			
 			m_introBank = null;
 		}
@@ -169,7 +169,7 @@ namespace OMGZ
 	
 				Graphics.AmbientColour = new Vector4(m_fCurrentFade, m_fCurrentFade, m_fCurrentFade, m_fCurrentFade);
 				
-				EditorBankSprite.Initialise(m_introBank.GetSprite(0));
+				EditorBankSprite.Initialise(m_introBank.GetSprite((int)Assets.Intro.Logo));
 				EditorBankSprite.Render(240,136);
 							
 			}

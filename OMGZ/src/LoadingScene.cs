@@ -163,7 +163,7 @@ namespace OMGZ
 			
 			GameFontRed.Instance.RenderBatch();
 			
-			EditorBankSprite.Initialise(m_LoadingBank.GetSprite(0));
+			EditorBankSprite.Initialise(m_LoadingBank.GetSprite((int)Assets.LoadingIcon.Loading1));
 			EditorBankSprite.Render(0f, 0f);
 			
 			AppMain.GlobalFader.Render();

@@ -70,41 +70,41 @@ namespace OMGZ
 	        switch(m_tutorialPage)
 	        {
 		        case eTutorialPage.eGameplay:
-			        m_pTutorials[0] = TextureManager.LoadTexture("GameData/Tutorial/Page1.png",	4, null );
-			        m_pTutorials[1] = TextureManager.LoadTexture("GameData/Tutorial/Page2.png",	4, null );
-			        m_pTutorials[2] = TextureManager.LoadTexture("GameData/Tutorial/Page3.png",	4, null );
-			        m_pTutorials[3] = TextureManager.LoadTexture("GameData/Tutorial/Page4.png",	4, null );
-			        m_pTutorials[4] = TextureManager.LoadTexture("GameData/Tutorial/Page5.png",	4, null );
-			        m_pTutorials[5] = TextureManager.LoadTexture("GameData/Tutorial/Page6.png",	4, null );
-			        m_pTutorials[6] = TextureManager.LoadTexture("GameData/Tutorial/Page7.png",	4, null );
-			        m_pTutorials[7] = TextureManager.LoadTexture("GameData/Tutorial/Page11.png",4, null );
-			        m_tutorialTextStart = 144;
+			        m_pTutorials[0] = TextureManager.LoadTexture("GameData/Tutorial/Page1.png",	(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[1] = TextureManager.LoadTexture("GameData/Tutorial/Page2.png",	(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[2] = TextureManager.LoadTexture("GameData/Tutorial/Page3.png",	(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[3] = TextureManager.LoadTexture("GameData/Tutorial/Page4.png",	(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[4] = TextureManager.LoadTexture("GameData/Tutorial/Page5.png",	(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[5] = TextureManager.LoadTexture("GameData/Tutorial/Page6.png",	(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[6] = TextureManager.LoadTexture("GameData/Tutorial/Page7.png",	(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[7] = TextureManager.LoadTexture("GameData/Tutorial/Page11.png",(int)TextureBanks.eTB_Tutorial, null );
+			        m_tutorialTextStart = (int)ETranslationEntry.eTE_GameplayTutorial1;
 			        m_iTutorialsInScene = 8;
-			        m_iAssetStart = 0;
+			        m_iAssetStart = (int)Assets.Tutorial.Tut1;
 			        break;
 		        case eTutorialPage.eControls:
-			        m_pTutorials[0] = TextureManager.LoadTexture("GameData/Tutorial/Page8.png",	4, null );
-			        m_pTutorials[1] =TextureManager.LoadTexture("GameData/Tutorial/Page9.png",	4, null );
-			        m_pTutorials[2] = TextureManager.LoadTexture("GameData/Tutorial/Page10.png",	4, null );
-			        m_tutorialTextStart = 158;
+			        m_pTutorials[0] = TextureManager.LoadTexture("GameData/Tutorial/Page8.png",	(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[1] =TextureManager.LoadTexture("GameData/Tutorial/Page9.png",	(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[2] = TextureManager.LoadTexture("GameData/Tutorial/Page10.png",	(int)TextureBanks.eTB_Tutorial, null );
+			        m_tutorialTextStart = (int)ETranslationEntry.eTE_ControlTutorial1;
 			        m_iTutorialsInScene = 3;
-			        m_iAssetStart = 8;
+			        m_iAssetStart = (int)Assets.Tutorial.Tut9;
 			        break;
 		        case eTutorialPage.eLevelSelectTutorial:
-			        m_pTutorials[0] = TextureManager.LoadTexture("GameData/Tutorial/Page12.png",4, null );
-			        m_pTutorials[1] = TextureManager.LoadTexture("GameData/Tutorial/Page13.png",4, null );
-			        m_pTutorials[2] = TextureManager.LoadTexture("GameData/Tutorial/Page14.png",4, null );
-			        m_pTutorials[3] = TextureManager.LoadTexture("GameData/Tutorial/Page15.png",4, null );
-			        m_tutorialTextStart = 161;
+			        m_pTutorials[0] = TextureManager.LoadTexture("GameData/Tutorial/Page12.png",(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[1] = TextureManager.LoadTexture("GameData/Tutorial/Page13.png",(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[2] = TextureManager.LoadTexture("GameData/Tutorial/Page14.png",(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[3] = TextureManager.LoadTexture("GameData/Tutorial/Page15.png",(int)TextureBanks.eTB_Tutorial, null );
+			        m_tutorialTextStart = (int)ETranslationEntry.eTE_LevelSelectTutorial1;
 			        m_iTutorialsInScene = 4;
-			        m_iAssetStart = 11;
+			        m_iAssetStart = (int)Assets.Tutorial.Tut12;
 			        break;
 		        case eTutorialPage.eUpgrades:
-			        m_pTutorials[0] = TextureManager.LoadTexture("GameData/Tutorial/Page16.png",4, null );
-			        m_pTutorials[1] = TextureManager.LoadTexture("GameData/Tutorial/Page17.png",4, null );
-			        m_pTutorials[2] = TextureManager.LoadTexture("GameData/Tutorial/Page18.png",4, null );
-			        m_tutorialTextStart = 165;
-			        m_iAssetStart = 15;
+			        m_pTutorials[0] = TextureManager.LoadTexture("GameData/Tutorial/Page16.png",(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[1] = TextureManager.LoadTexture("GameData/Tutorial/Page17.png",(int)TextureBanks.eTB_Tutorial, null );
+			        m_pTutorials[2] = TextureManager.LoadTexture("GameData/Tutorial/Page18.png",(int)TextureBanks.eTB_Tutorial, null );
+			        m_tutorialTextStart = (int)ETranslationEntry.eTE_Upgrades1;
+			        m_iAssetStart = (int)Assets.Tutorial.Tut16;
 			        m_iTutorialsInScene = 3;
 			        break;
 	        }
@@ -127,7 +127,7 @@ namespace OMGZ
         /// </summary>
         public void Exit()
         {
-            TextureManager.Unload(4);		
+            TextureManager.Unload((int)TextureBanks.eTB_Tutorial);		
         }
 
         //! Update function
@@ -136,7 +136,7 @@ namespace OMGZ
         {
 	        ProcessInput();
 
-	        m_fCurrentXDraw = Utility.Seek(m_fCurrentXDraw, m_iCurrentTutorial * -480.0f, fDeltaTime * k_fScrollSpeed);
+	        m_fCurrentXDraw = Utility.Seek(m_fCurrentXDraw, m_iCurrentTutorial * -Graphics.ScreenWidth, fDeltaTime * k_fScrollSpeed);
 
 	        AppMain.GlobalFader.Update(fDeltaTime);
 	        if(m_bBack)
@@ -161,11 +161,11 @@ namespace OMGZ
         public void Render()
         {
 	        float fCurrentXDraw = m_fCurrentXDraw;
-            Vector4 point = new Vector4(m_fCurrentXDraw + 5.0f, 5.0f, m_fCurrentXDraw + 475.0f, 268.0f);
+            Vector4 textArea = new Vector4(m_fCurrentXDraw + 5.0f, 5.0f, m_fCurrentXDraw + 475.0f, 268.0f);
 	        for(int i = 0; i < m_iTutorialsInScene; ++i)
 	        {
 		        Background.Render(m_pTutorials[i], fCurrentXDraw, 0.0f, 0.0f);
-		        fCurrentXDraw += 480.0f;
+		        fCurrentXDraw += Graphics.ScreenWidth;
 
 		        int spriteIndex = m_iAssetStart +i;
 		        int textIndex = m_tutorialTextStart + i;
@@ -174,28 +174,28 @@ namespace OMGZ
 			        switch(i)
 			        {
 				        case 2:
-					        spriteIndex = 2;
-					        textIndex = 147;
+					        spriteIndex = (int)Assets.Tutorial.Tut3;
+					        textIndex = (int)ETranslationEntry.eTE_GameplayTutorial3;
 					        break;
 				        case 3:
-					        spriteIndex = 3;
-					        textIndex = 148;
+					        spriteIndex = (int)Assets.Tutorial.Tut4;
+					        textIndex = (int)ETranslationEntry.eTE_GameplayTutorial4;
 					        break;
 				        case 4:
-					        spriteIndex = 4;
-					        textIndex = 149;
+					        spriteIndex = (int)Assets.Tutorial.Tut5;
+					        textIndex = (int)ETranslationEntry.eTE_GameplayTutorial5;
 					        break;
 				        case 5:
-					        spriteIndex = 5;
-					        textIndex = 150;
+					        spriteIndex = (int)Assets.Tutorial.Tut6;
+					        textIndex = (int)ETranslationEntry.eTE_GameplayTutorial6;
 					        break;
 				        case 6:
-					        spriteIndex = 6;
-					        textIndex = 154;
+					        spriteIndex = (int)Assets.Tutorial.Tut7;
+					        textIndex = (int)ETranslationEntry.eTE_GameplayTutorial7;
 					        break;
 				        case 7:
-					        spriteIndex = 7;
-					        textIndex = 157;
+					        spriteIndex = (int)Assets.Tutorial.Tut8;
+					        textIndex = (int)ETranslationEntry.eTE_GameplayTutorial8;
 					        break;
 			        }
 		        }
@@ -203,89 +203,89 @@ namespace OMGZ
 		        GameFontRed.Instance.StartBatch();
 		        GameFontSmall.Instance.StartBatch();
 		        Nereid.SpriteDescriptor editorSprite = m_pTutorialBank.GetSprite(spriteIndex);
-		        if(i == m_iCurrentTutorial && m_fCurrentXDraw == m_iCurrentTutorial * -480.0f)
+		        if(i == m_iCurrentTutorial && m_fCurrentXDraw == m_iCurrentTutorial * -Graphics.ScreenWidth)
 		        {
-			        if(spriteIndex == 1)
+			        if(spriteIndex == (int)Assets.Tutorial.Tut2)
 			        {
 				        Nereid.HelperTypes.GenericNode nodeOne = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(0);
 				        Nereid.HelperTypes.GenericNode nodeTwo = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(1);
-				        point.X = nodeOne.Position.X;
-				        point.Y = nodeOne.Position.Y;
-				        point.Z = nodeTwo.Position.X - nodeOne.Position.X;
-				        point.W = nodeTwo.Position.Y - nodeOne.Position.Y;
-				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex), ref point, ETextJustification.eTJ_Left);
+				        textArea.X = nodeOne.Position.X;
+				        textArea.Y = nodeOne.Position.Y;
+				        textArea.Z = nodeTwo.Position.X - nodeOne.Position.X;
+				        textArea.W = nodeTwo.Position.Y - nodeOne.Position.Y;
+				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex), ref textArea, ETextJustification.eTJ_Left);
 				        nodeOne = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(2);
 				        nodeTwo = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(3);
-				        point.X = nodeOne.Position.X;
-				        point.Y = nodeOne.Position.Y;
-				        point.Z = nodeTwo.Position.X - nodeOne.Position.X;
-				        point.W = nodeTwo.Position.Y - nodeOne.Position.Y;
-				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex + 1), ref point, ETextJustification.eTJ_Left);
+				        textArea.X = nodeOne.Position.X;
+				        textArea.Y = nodeOne.Position.Y;
+				        textArea.Z = nodeTwo.Position.X - nodeOne.Position.X;
+				        textArea.W = nodeTwo.Position.Y - nodeOne.Position.Y;
+				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex + 1), ref textArea, ETextJustification.eTJ_Left);
 			        }
-			        else if(spriteIndex == 5)
+			        else if(spriteIndex == (int)Assets.Tutorial.Tut6)
 			        {
 				        Nereid.HelperTypes.GenericNode nodeOne = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(0);
 				        Nereid.HelperTypes.GenericNode nodeTwo = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(1);
-				        point.X = nodeOne.Position.X;
-				        point.Y = nodeOne.Position.Y;
-				        point.Z = nodeTwo.Position.X - nodeOne.Position.X;
-				        point.W = nodeTwo.Position.Y - nodeOne.Position.Y;
-				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex), ref point, ETextJustification.eTJ_Left);
+				        textArea.X = nodeOne.Position.X;
+				        textArea.Y = nodeOne.Position.Y;
+				        textArea.Z = nodeTwo.Position.X - nodeOne.Position.X;
+				        textArea.W = nodeTwo.Position.Y - nodeOne.Position.Y;
+				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex), ref textArea, ETextJustification.eTJ_Left);
 				        nodeOne = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(2);
 				        nodeTwo = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(3);
-				        point.X = nodeOne.Position.X;
-				        point.Y = nodeOne.Position.Y;
-				        point.Z = nodeTwo.Position.X - nodeOne.Position.X;
-				        point.W = nodeTwo.Position.Y - nodeOne.Position.Y;
-				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex + 1), ref point, ETextJustification.eTJ_Left);
+				        textArea.X = nodeOne.Position.X;
+				        textArea.Y = nodeOne.Position.Y;
+				        textArea.Z = nodeTwo.Position.X - nodeOne.Position.X;
+				        textArea.W = nodeTwo.Position.Y - nodeOne.Position.Y;
+				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex + 1), ref textArea, ETextJustification.eTJ_Left);
 				        nodeOne = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(4);
 				        nodeTwo = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(5);
-				        point.X = nodeOne.Position.X;
-				        point.Y = nodeOne.Position.Y;
-				        point.Z = nodeTwo.Position.X - nodeOne.Position.X;
-				        point.W = nodeTwo.Position.Y - nodeOne.Position.Y;
-				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex + 2), ref point, ETextJustification.eTJ_Left);
+				        textArea.X = nodeOne.Position.X;
+				        textArea.Y = nodeOne.Position.Y;
+				        textArea.Z = nodeTwo.Position.X - nodeOne.Position.X;
+				        textArea.W = nodeTwo.Position.Y - nodeOne.Position.Y;
+				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex + 2), ref textArea, ETextJustification.eTJ_Left);
 				        nodeOne = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(6);
 				        nodeTwo = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(7);
-				        point.X = nodeOne.Position.X;
-				        point.Y = nodeOne.Position.Y;
-				        point.Z = nodeTwo.Position.X - nodeOne.Position.X;
-				        point.W = nodeTwo.Position.Y - nodeOne.Position.Y;
-				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex + 3), ref point, ETextJustification.eTJ_Left);
+				        textArea.X = nodeOne.Position.X;
+				        textArea.Y = nodeOne.Position.Y;
+				        textArea.Z = nodeTwo.Position.X - nodeOne.Position.X;
+				        textArea.W = nodeTwo.Position.Y - nodeOne.Position.Y;
+				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex + 3), ref textArea, ETextJustification.eTJ_Left);
 			        }
-			        else if(spriteIndex == 6)
+			        else if(spriteIndex == (int)Assets.Tutorial.Tut7)
 			        {
 				        Nereid.HelperTypes.GenericNode nodeOne = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(0);
 				        Nereid.HelperTypes.GenericNode nodeTwo = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(1);
-				        point.X = nodeOne.Position.X;
-				        point.Y = nodeOne.Position.Y;
-				        point.Z = nodeTwo.Position.X - nodeOne.Position.X;
-				        point.W = nodeTwo.Position.Y - nodeOne.Position.Y;
-				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex), ref point, ETextJustification.eTJ_Left);
+				        textArea.X = nodeOne.Position.X;
+				        textArea.Y = nodeOne.Position.Y;
+				        textArea.Z = nodeTwo.Position.X - nodeOne.Position.X;
+				        textArea.W = nodeTwo.Position.Y - nodeOne.Position.Y;
+				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex), ref textArea, ETextJustification.eTJ_Left);
 				        nodeOne = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(2);
 				        nodeTwo = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(3);
-				        point.X = nodeOne.Position.X;
-				        point.Y = nodeOne.Position.Y;
-				        point.Z = nodeTwo.Position.X - nodeOne.Position.X;
-				        point.W = nodeTwo.Position.Y - nodeOne.Position.Y;
-				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex + 1), ref point, ETextJustification.eTJ_Left);
+				        textArea.X = nodeOne.Position.X;
+				        textArea.Y = nodeOne.Position.Y;
+				        textArea.Z = nodeTwo.Position.X - nodeOne.Position.X;
+				        textArea.W = nodeTwo.Position.Y - nodeOne.Position.Y;
+				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex + 1), ref textArea, ETextJustification.eTJ_Left);
 				        nodeOne = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(4);
 				        nodeTwo = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(5);
-				        point.X = nodeOne.Position.X;
-				        point.Y = nodeOne.Position.Y;
-				        point.Z = nodeTwo.Position.X - nodeOne.Position.X;
-				        point.W = nodeTwo.Position.Y - nodeOne.Position.Y;
-				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex + 2), ref point, ETextJustification.eTJ_Left);
+				        textArea.X = nodeOne.Position.X;
+				        textArea.Y = nodeOne.Position.Y;
+				        textArea.Z = nodeTwo.Position.X - nodeOne.Position.X;
+				        textArea.W = nodeTwo.Position.Y - nodeOne.Position.Y;
+				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex + 2), ref textArea, ETextJustification.eTJ_Left);
 			        }
 			        else
 			        {
 				        Nereid.HelperTypes.GenericNode nodeOne = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(0);
 				        Nereid.HelperTypes.GenericNode nodeTwo = (Nereid.HelperTypes.GenericNode) editorSprite.GetHelper(1);
-				        point.X = nodeOne.Position.X;
-				        point.Y = nodeOne.Position.Y;
-				        point.Z = nodeTwo.Position.X - nodeOne.Position.X;
-				        point.W = nodeTwo.Position.Y - nodeOne.Position.Y;
-				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex), ref point, ETextJustification.eTJ_Left);
+				        textArea.X = nodeOne.Position.X;
+				        textArea.Y = nodeOne.Position.Y;
+				        textArea.Z = nodeTwo.Position.X - nodeOne.Position.X;
+				        textArea.W = nodeTwo.Position.Y - nodeOne.Position.Y;
+				        GameFontSmall.Instance.Print(TranslationManager.GetTranslation((ETranslationEntry)textIndex), ref textArea, ETextJustification.eTJ_Left);
 			        }
 			        GameFontSmall.Instance.RenderBatch();
 		        }
